@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class BigTireController : FSMSystem
+{
+    public float speed;
+    [System.NonSerialized]
+    public BigTireBehaviour bigTireItem;
+    public ExplosionBigTireFallState fallState;
+	public ExplosionBigTireRollState rollState;
+    public Renderer imageRender;
+    Vector3 posTarget;
+    [System.NonSerialized]
+    public int layerOrder;
+    void Awake()
+    {
+        AddState(fallState); fallState.parent = this;
+        AddState(rollState); rollState.parent = this;
+    }
+
+    public void SetParent(BigTireBehaviour _bigTireItem)
+    {
+        bigTireItem = _bigTireItem;
+    }
+
+    public void Setup(Vector3 _posTarget)
+    {
+        speed = 8;
+        ConfigLayerRecord temp = ConfigManager.configLayer.GetRecord(1);
+        int numLine = temp.numberLine;
+        float minY = temp.minY;
+        float maxY = temp.minY + temp.distanceLine * (numLine - 2);
+        float height = _posTarget.y - minY;
+        float d = height / temp.distanceLine;
+        posTarget = new Vector2(-2.2f, minY + Mathf.Floor(d) * temp.distanceLine);
+        if (_posTarget.y > maxY)
+        {
+            d = 12;
+            posTarget = new Vector2(posTarget.x, maxY);
+        }
+        if (_posTarget.y < minY)
+        {
+            d = 0;
+            posTarget = new Vector2(posTarget.x, minY + temp.distanceLine);
+        }
+        layerOrder = numLine * 2 - (int)d + 1;
+        imageRender.sortingOrder = layerOrder + 1;
+        GoToState(fallState, posTarget);
+    }
+}

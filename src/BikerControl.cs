@@ -1,0 +1,120 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class BikerControl : EnemyControl
+{
+    public BikerDataBiding dataBiding;
+    public FSM_BikerHeadupState headupState;
+    public FSM_BikerIdleState idleState;
+    public FSM_BikerMoveState moveState;
+    public FSM_BikerDieState dieState;
+    public FSM_BikerHeadupDieState headupdieState;
+    public FSM_BikerLightState lightState;
+
+    private void Awake()
+    {
+        anim = gameObject.GetComponent<Spine.Unity.SkeletonAnimation>();
+        dataBiding.SetupAnim(anim);
+
+        AddState(headupState);
+        headupState.parent = this;
+
+        AddState(idleState);
+        idleState.parent = this;
+
+        AddState(moveState);
+        moveState.parent = this;
+
+        AddState(dieState);
+        dieState.parent = this;
+
+        AddState(headupdieState);
+        headupdieState.parent = this;
+
+        AddState(lightState);
+        lightState.parent = this;
+    }
+    public override void Settup(ConfigEnemyRecord config_)
+    {
+        base.Settup(config_);
+
+        GoToState(moveState);
+    }
+
+    public override void OnApplyDamage(float damage, BodyType typeBody,bool _canHeadshot, DamageType _damageType = DamageType.Normal)
+    {
+        base.OnApplyDamage(damage, typeBody, _canHeadshot, _damageType);
+    }
+
+    public override void LightDamage(float damage, float _timeEffect)
+    {
+        if(timerHit >=_timeEffect)
+            GoToState(lightState);
+
+        base.LightDamage(damage, _timeEffect);
+    }
+
+    public override void OnDamage(float damage, DamageType damageType = DamageType.Normal)
+    {
+        base.OnDamage(damage, damageType);
+
+        if (currentHP <= 0 ) 
+        {
+            if (!isDie)  GoToState(dieState);
+          
+        }
+    }
+    public override void OnFreeze(float timeFreeze_)
+    {
+        tempTimeScale = dataBiding.anim.timeScale;
+        base.OnFreeze(timeFreeze_);
+        isFrezee = true;
+    }
+
+    public override void LateUpdateSystem()
+    {
+        if (isFrezee)
+        {
+            timeFreeze -= Time.deltaTime;
+            if (timeFreeze > 0)
+            {
+
+                if (CurrentState == dieState || CurrentState == lightState)
+                    return;
+                if (dataBiding.anim.timeScale != 0)
+                    dataBiding.anim.timeScale = 0;
+                if (isStart)
+                    isStart = false;
+                if (tween != null)
+                    tween.Pause();
+            }
+            else
+            {
+                dataBiding.anim.timeScale = tempTimeScale;
+               
+                    isStart = true;
+                isFrezee = false;
+                if (tween != null)
+                    tween.Play();
+            }
+        }
+
+        base.LateUpdateSystem();
+    }
+
+
+    public override void OnDead()
+    {
+        base.OnDead();
+    }
+
+    public override void AttackByAnim()
+    {
+        base.AttackByAnim();
+    }
+    public override void CheckEnterGameZone()
+    {
+        base.CheckEnterGameZone();
+    }
+
+}

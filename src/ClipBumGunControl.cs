@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class ClipBumGunControl : ClipBulletControl {
+
+    public override void Setup()
+	{
+		fullBullet.sizeDelta = new Vector3 (25 * weaponBehaviour.clipSize, fullBullet.sizeDelta.y);
+		currentBullet.sizeDelta = new Vector3 (25 * weaponBehaviour.bulletsInMagazine, currentBullet.sizeDelta.y);
+		base.Setup ();
+	}
+	public override void UdateBullet ()
+	{
+		currentBullet.sizeDelta = new Vector3 (25 * weaponBehaviour.bulletsInMagazine, currentBullet.sizeDelta.y,0);
+		base.UdateBullet ();
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ClipMachinegunBulletControl : ClipBulletControl {
+
+	public override void Setup ()
+	{
+		fullBullet.sizeDelta = new Vector3 (22 * weaponBehaviour.clipSize, fullBullet.sizeDelta.y);
+		currentBullet.sizeDelta = new Vector3 (22 * weaponBehaviour.bulletsInMagazine, currentBullet.sizeDelta.y);
+		base.Setup ();
+	}
+	public override void UdateBullet ()
+	{
+		currentBullet.sizeDelta = new Vector3 (22 * weaponBehaviour.bulletsInMagazine, currentBullet.sizeDelta.y, 0);
+		base.UdateBullet ();
+	}
+}

@@ -1,0 +1,143 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class DaddyZombieControl : EnemyControl, IZombie
+{
+    public DaddyZombieDataBiding dataBiding;
+    public FSM_DDZJumpState jumpState;
+    public FSM_DDZMouthState mouthState;
+    public FSM_DDZHandState handState;
+    public FSM_DDZIdleState idleState;
+    public FSM_DDZMoveState moveState;
+    public FSM_DDZDieState dieState;
+    public FSM_DDZLightState lightState;
+
+    public AudioClip handSound;
+    public AudioClip mouthSound;
+    public AudioClip snarlSound;
+
+    private void Awake()
+    {
+        anim = gameObject.GetComponent<Spine.Unity.SkeletonAnimation>();
+        dataBiding.SetupAnim(anim);
+
+        AddState(idleState);
+        idleState.parent = this;
+
+        AddState(handState);
+        handState.parent = this;
+
+        AddState(mouthState);
+        mouthState.parent = this;
+
+        AddState(jumpState);
+        jumpState.parent = this;
+
+        AddState(dieState);
+        dieState.parent = this;
+
+        AddState(lightState);
+        lightState.parent = this;
+
+        AddState(moveState);
+        moveState.parent = this;
+
+    }
+
+    public override void Settup(ConfigEnemyRecord config_)
+    {
+        base.Settup(config_);
+        GoToState(moveState);
+    }
+
+    public override void OnApplyDamage(float damage, BodyType typeBody, bool _canHeadshot, DamageType _damageType = DamageType.Normal)
+    {
+        base.OnApplyDamage(damage, typeBody, _canHeadshot, _damageType);
+    }
+
+    public override void LightDamage(float damage, float _timeEffect)
+    {
+        if (timerHit >= _timeEffect)
+            GoToState(lightState);
+        base.LightDamage(damage, _timeEffect);
+    }
+
+    public override void OnDamage(float damage, DamageType damageType = DamageType.Normal)
+    {
+        base.OnDamage(damage, damageType);
+        if (currentHP <= 0 && !isDie)
+        {
+            GoToState(dieState);
+        }
+    }
+
+    public override void OnFreeze(float timeFreeze_)
+    {
+        tempTimeScale = dataBiding.anim.timeScale;
+        base.OnFreeze(timeFreeze_);
+        isFrezee = true; 
+    }
+
+    public override void LateUpdateSystem()
+    {
+        if (isFrezee)
+        {
+            timeFreeze -= Time.deltaTime;
+            if (timeFreeze > 0)
+            {
+                if (CurrentState == dieState || CurrentState == lightState)
+                    return;
+                if (dataBiding.anim.timeScale != 0)
+                    dataBiding.anim.timeScale = 0;
+                if (isStart)
+                    isStart = false;
+                if (tween != null)
+                    tween.Pause();
+                if (sequence != null)
+                    sequence.Pause();
+            }
+            else
+            {
+                dataBiding.anim.timeScale = tempTimeScale;
+                isStart = true;
+                isFrezee = false;
+                if (tween != null)
+                    tween.Play();
+                if (sequence != null)
+                    sequence.Play();
+            }
+        }
+        base.LateUpdateSystem();
+    }
+
+    public override void OnDead()
+    {
+        base.OnDead();
+    }
+
+    public override void AttackByAnim()
+    {
+        
+        base.AttackByAnim();
+    }
+
+    public override void CheckEnterGameZone()
+    {
+        base.CheckEnterGameZone();
+    }
+
+    public override void JumpBack(int _value)    {
+
+        if (CurrentState == jumpState)
+        {
+            if (sequence != null)
+                sequence.Kill(false);
+
+            if(tween != null)
+                tween.Kill(false);
+
+            this.GoToState(idleState);
+        }
+        base.JumpBack(_value);
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+using DG.Tweening;
+using System;
+
+[Serializable]
+public class Explosion_BombMoveState : FSMState
+{
+    [SerializeField]
+    public BombController parent;
+    Transform itemTrans;
+
+    Sequence seq;
+
+    public override void OnEnter(object userData)
+    {
+        parent.bombItem.throwSFX.Play();
+        //Sound_Ingame
+        Vector3 _posTarget = (Vector3)userData;
+        itemTrans = parent.transform;
+
+        Vector3 target = new Vector3(_posTarget.x, _posTarget.y, 0);
+        float dst = Vector3.Distance(itemTrans.position, target);
+        float time = dst / 15f;
+
+        seq = itemTrans.DOJump(target, dst/3f, 1, time, false).OnUpdate(()=> 
+        {
+            if (Vector3.Distance(itemTrans.position, target) <= 0.5f)
+            {
+                parent.throwObject.gameObject.SetActive(false);
+            }
+        }).OnComplete(() => {
+            parent.GoToState(parent.bombExplodeState);
+        });
+
+        base.OnEnter(userData);
+    }
+
+    public override void OnExit()
+    {
+        if (seq != null)
+            seq.Kill();
+        base.OnExit();
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using DG.Tweening;
+
+[System.Serializable]
+public class FSM_AZLightState : FSMState
+{
+    [System.NonSerialized]
+    public AtheleteZombieControl parent;
+
+    public override void OnEnter()
+    {
+        parent.dataBiding.Light = true;
+        parent.isStart = true;
+        if (parent.dataBiding.anim.timeScale == 0f)
+            parent.dataBiding.anim.timeScale = 1f;
+        base.OnEnter();
+    }
+
+    public override void OnUpdate()
+    {
+        parent.timeEffect -= Time.deltaTime;
+        if (parent.timeEffect <= 0f && parent.currentHP > 0f)
+        {
+            if (parent.PreviousState != parent.lightState)
+                parent.GoToState(parent.PreviousState);
+            else
+                parent.GoToState(parent.moveState);
+        }
+
+        base.OnUpdate();
+    }
+
+    public override void OnExit()
+    {
+        parent.dataBiding.Light = false;
+        parent.isStart = false;
+
+        base.OnExit();
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FSM_BBMoveState : FSMState
+{
+    public BigBossControl parent;
+    private Transform enemyTrans;
+    private float time;
+    private float randMove;
+    private bool isMelee;
+    private float tempTimeScale;
+
+    public override void OnEnter()
+    {
+        parent.dataBiding.Move = true;
+        parent.isStart = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+        enemyTrans = parent.transform;
+        randMove += parent.config.atk_speed / 1.9f;
+        if (parent.PreviousState != parent.meleeState && UnityEngine.Random.Range(0, 100) % 2 == 0)
+        {
+            parent.speedMove = -parent.speedMove;
+            if (UnityEngine.Random.Range(0, 100) % 2 == 0)
+            {
+                isMelee = true;
+            }
+        }
+        tempTimeScale = parent.dataBiding.anim.timeScale;
+        base.OnEnter();
+    }
+
+    public override void OnFixedUpdate()
+    {
+        Vector3 playerPos = parent.transform.position;
+        enemyTrans.position = Vector3.Lerp(playerPos, new Vector3(playerPos.x - parent.speedMove, playerPos.y, playerPos.z), UnityEngine.Time.fixedDeltaTime);
+        if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow / 100) parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow / 100;
+        parent.CheckEnterGameZone();
+        if (enemyTrans.position.x >= 6.5f)
+        {
+            parent.speedMove = Mathf.Abs(parent.speedMove);
+            return;
+        }
+        if (isMelee)
+        {
+            parent.speedMove = Mathf.Abs(parent.speedMove);
+            if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
+            {
+                parent.GoToState(parent.meleeState);
+                time = 0;
+                randMove = 0;
+                isMelee = false;
+            }
+
+        }
+        else
+        {
+            time += UnityEngine.Time.deltaTime;
+
+
+            if (time >= parent.config.atk_speed)
+            {
+                parent.GoToState(parent.idleState);
+
+                time = 0;
+                randMove = 0;
+            }
+            else if (time >= randMove)
+            {
+                parent.GoToState(parent.moveState);
+
+            }
+        }
+        if (parent.targetBullet.position.x < parent.playerTrans.position.x + parent.rangerAttack - 0.1f)
+        {
+            parent.speedMove = -Mathf.Abs(parent.speedMove);
+        }
+
+        base.OnFixedUpdate();
+    }
+
+    public override void OnExit()
+    {
+        parent.dataBiding.anim.timeScale += parent.slow / 100;
+        parent.isStart = false;
+        parent.dataBiding.Move = false;
+        base.OnExit();
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+using DG.Tweening;
+
+[Serializable]
+public class FSM_BCarDieState : FSMState
+{
+	[NonSerialized]
+	public BadCarControl parent;
+
+	public FSM_BCarDieState() {}
+	public override void OnEnter()
+	{
+		parent.isDie = true;
+		parent.dataBiding.Die = true;
+		if (parent.dataBiding.anim.timeScale == 0.0f)
+		{
+			parent.dataBiding.anim.timeScale = 1.0f;
+		}
+		parent.Dead ();
+		float timeCount = 0f;
+		parent.tween = DOTween.To (
+			() => timeCount,
+			x => timeCount = x,
+			0f, 
+			1f
+		).OnComplete (() => {
+			SingletonMono<DataMissionManager>.instance.SudEnemy(parent, null);
+		});
+		base.OnEnter();
+	}
+
+	public override void OnExit() {
+		if (parent.tween != null) {
+			parent.tween.Kill ();
+		}
+		parent.dataBiding.Die = false;
+	}
+}

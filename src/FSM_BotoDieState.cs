@@ -1,0 +1,35 @@
+using System;
+using DG.Tweening;
+
+[Serializable]
+public class FSM_BotoDieState : FSMState {
+    [NonSerialized]
+    public BotoControl parent;
+
+    public override void OnEnter()
+    {
+        parent.isDie = true;
+        parent.dataBiding.Die = true;
+
+        if (parent.dataBiding.anim.timeScale == 0)
+            parent.dataBiding.anim.timeScale = 1;
+
+        parent.Dead();
+        
+        float timeCount = 0;
+
+        parent.tween = DOTween.To(() => timeCount, x => timeCount = x, 1, 0.733f).OnComplete(() =>
+        {
+            SingletonMono<DataMissionManager>.instance.SudEnemy(parent);
+        });
+
+        base.OnEnter();
+    }
+
+    public override void OnExit()
+    {
+        if (parent.tween != null)
+            parent.tween.Kill(false);
+        parent.dataBiding.Die = false;
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class FSM_BotoLightState : FSMState
+{
+    [NonSerialized]
+    public BotoControl parent; 
+    
+
+    public override void OnEnter()
+    {
+        parent.dataBiding.Light = true;
+        parent.isStart = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+            parent.dataBiding.anim.timeScale = 1;
+        base.OnEnter();
+    }
+
+    public override void OnUpdate()
+    {
+        parent.timeEffect -= Time.deltaTime;
+        if (parent.timeEffect <= 0 && parent.currentHP > 0)
+        {
+            if (parent.PreviousState != parent.lightState)
+            {
+                parent.GoToState(parent.PreviousState);
+            }
+            else
+            {
+                parent.GoToState(parent.moveState);
+            }
+        }
+        base.OnUpdate();
+    }
+
+    public override void OnExit()
+    {
+        parent.dataBiding.Light = false;
+        parent.isStart = false;
+        base.OnExit();
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FSM_BotoMoveState : FSMState
+{
+    [NonSerialized]
+    public BotoControl parent; 
+
+    Transform enemyTrans;
+    float tempTimeScale;
+
+    public override void OnEnter()
+    {
+        parent.dataBiding.Move = true;
+        parent.isStart = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+            parent.dataBiding.anim.timeScale = 1;
+        enemyTrans = parent.transform;
+        tempTimeScale = parent.dataBiding.anim.timeScale;
+
+        base.OnEnter();
+    }
+
+    public override void OnFixedUpdate()
+    {
+        Vector3 tempPos = enemyTrans.position;
+        enemyTrans.position = Vector3.Lerp(tempPos, new Vector3(tempPos.x - parent.speedMove, tempPos.y, tempPos.z), Time.fixedDeltaTime);
+        if (parent.dataBiding.anim.timeScale != (tempTimeScale - parent.slow / 100))
+            parent.dataBiding.anim.timeScale = (tempTimeScale - parent.slow / 100);
+        if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
+        {
+            parent.GoToState(parent.attackState);
+        }
+
+        parent.CheckEnterGameZone();
+        base.OnFixedUpdate();
+    }
+
+    public override void OnExit()
+    {
+        parent.dataBiding.anim.timeScale += (parent.slow / 100);
+        parent.isStart = false;
+        parent.dataBiding.Move = false;
+        base.OnExit();
+    }
+}

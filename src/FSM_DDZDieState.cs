@@ -1,0 +1,35 @@
+[System.Serializable]
+public class FSM_DDZDieState : FSMState
+{
+    [System.NonSerialized]
+    public DaddyZombieControl parent;
+
+    public override void OnEnter()
+    {
+        parent.isDie = true;
+        parent.dataBiding.Die = true;
+
+        if (parent.dataBiding.anim.timeScale == 0)
+            parent.dataBiding.anim.timeScale = 1;
+
+        parent.Dead();
+
+        float timeCount = 0;
+
+        parent.tween = DG.Tweening.DOTween.To(() => timeCount, x => timeCount = x, 1, 0.9f).OnComplete(() =>
+        {
+            SingletonMono<DataMissionManager>.instance.SudEnemy(parent);
+        });
+        
+        base.OnEnter();
+    }
+
+    public override void OnExit()
+    {
+        if (parent.tween != null)
+            parent.tween.Kill(false);
+        if (parent.sequence != null)
+            parent.sequence.Kill(false);
+        parent.dataBiding.Die = false;
+    }
+}

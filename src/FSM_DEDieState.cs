@@ -1,0 +1,33 @@
+using System;
+using UnityEngine;
+using DG.Tweening;
+[Serializable]
+public class FSM_DEDieState : FSMState {
+	[SerializeField]
+	public DroneEControl parent;
+	public override void OnEnter ()
+	{
+		parent.isDie = true;
+		parent.dataBiding.Die = true;
+		if (parent.dataBiding.anim.timeScale == 0) {
+			parent.dataBiding.anim.timeScale = 1;
+		}
+		parent.Dead ();
+
+		float timeCount = 0;
+		parent.tween = DOTween.To (() => timeCount, x => timeCount = x,
+			                        1f, 0.467f).OnComplete (delegate() {
+				SingletonMono<DataMissionManager>.instance.SudEnemy(parent);
+		});
+		base.OnEnter ();
+	}
+
+	public override void OnExit ()
+	{
+		// To prevent some problem.
+		if (parent.tween != null) {
+			parent.tween.Kill ();
+		}
+		parent.dataBiding.Die = false;
+	}
+}

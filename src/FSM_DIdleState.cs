@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+using DG.Tweening;
+[Serializable]
+public class FSM_DIdleState : FSMState
+{
+    [SerializeField]
+    public DrumControl parent;
+    public override void OnEnter()
+    {
+        parent.dataBiding.Idle = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+        if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
+        {
+            parent.GoToState(parent.dieState);
+        }
+        else
+        {
+            parent.GoToState(parent.moveState);
+        }
+
+        base.OnEnter();
+    }
+
+    public override void OnExit()
+    {
+        // To prevent some problem.
+        parent.dataBiding.Idle = false;
+        base.OnExit();
+    }
+}

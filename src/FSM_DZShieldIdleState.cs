@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class FSM_DZShieldIdleState : FSMState
+{
+    [SerializeField] public DefenderZombieControl parent;
+    private float time;
+    public override void OnEnter()
+    {
+        parent.dataBiding.IdleShield = true;
+        parent.isStart = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1f;
+        }
+        base.OnEnter();
+    }
+
+    public override void OnUpdate()
+    {
+        if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
+        {
+            time += Time.deltaTime;
+            if (time >= parent.config.atk_speed)
+            {
+                parent.GoToState(parent.attackShieldState);
+                time = 0;
+            }
+        }
+        else
+        {
+            parent.GoToState(parent.moveShieldState);
+        }
+        base.OnUpdate();
+    }
+    public override void OnExit()
+    {
+        parent.isStart = false;
+        parent.dataBiding.IdleShield = false;
+        base.OnExit();
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+[Serializable]
+public class FSM_DroneGiveBackItem : FSMState
+{
+    [NonSerialized]
+    public DroneControl parent;
+
+    public override void OnEnter()
+    {
+        base.OnEnter();
+    }
+
+    public override void OnExit()
+    {
+        base.OnExit();
+    }
+}

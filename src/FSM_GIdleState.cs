@@ -1,0 +1,35 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+
+[Serializable]
+public class FSM_GIdleState : FSMState
+{
+   [SerializeField]
+    public GankerControl parent;
+
+    public override void OnEnter()
+    {
+        parent.dataBiding.Idle = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+
+        parent.GoToState(parent.attackState);
+        base.OnEnter();
+
+    }
+
+    public override void OnExit()
+    {
+        
+
+        parent.dataBiding.Idle = false;
+        base.OnExit();
+    }
+
+   
+
+  
+}

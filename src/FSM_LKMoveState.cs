@@ -1,0 +1,61 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+
+[Serializable]
+public class FSM_LKMoveState : FSMState
+{
+    [SerializeField]
+    public LittleKidControl parent;
+    private Transform enemyTrans;
+    private bool isJump = false;
+    public override void OnEnter()
+    {
+        this.parent.dataBiding.Move = true;
+        parent.isStart = true;
+        parent.PlaySound(parent.moveSound);
+        parent.audioSource.loop = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+            parent.dataBiding.anim.timeScale = 1;
+
+        enemyTrans = this.parent.transform;
+        if (parent.sequence != null)
+            parent.sequence.Play();
+        if (parent.tween != null)
+            parent.tween.Play();
+        if (!isJump)
+        {
+            float rota = enemyTrans.position.y - parent.playerTrans.position.y;
+            float toRota = 80 + enemyTrans.localRotation.z;
+            parent.sequence = enemyTrans.DOJump(parent.playerTrans.position, 3, 1, 9).SetEase(Ease.Linear);
+            parent.tween = enemyTrans.DOLocalRotate(new Vector3(0, 0, toRota), 30 - rota);
+            isJump = true;
+        }
+
+        base.OnEnter();
+
+    }
+
+    public override void OnFixedUpdate()
+    {
+        if (parent.playerTrans.position.x >= parent.targetBullet.position.x)
+        {
+            this.parent.GoToState(parent.dieState);
+        }
+
+        parent.CheckEnterGameZone();
+
+        base.OnFixedUpdate();
+    }
+    public override void OnExit()
+    {
+        parent.audioSource.loop = false;
+        if (parent.sequence != null)
+            parent.sequence.Pause();
+        if (parent.tween != null)
+            parent.tween.Pause();
+        parent.isStart = false;
+        this.parent.dataBiding.Move = false;
+        base.OnExit();
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FSM_MEMoveState : FSMState
+{
+    public MovingEyeControl parent;
+
+    private Transform enemyTrans;
+    private Vector3 tempPos;
+    private Vector3 tempPosChange;
+    private float timeAttack = 0;
+    private float timeSin = 0;
+    private float delayTime;
+    private float horSpeed;
+    private float verSpeed;
+    private float camplitude;
+    private int changeMove;
+    private bool isRanger = false;
+    public override void OnEnter()
+    {
+        parent.dataBiding.Move = true;
+        parent.isStart = true;
+        parent.PlaySound(parent.moveSound);
+        parent.audioSource.loop = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+        enemyTrans = parent.transform;
+        horSpeed = verSpeed = parent.speedMove;
+        tempPosChange = tempPos = enemyTrans.position;
+        camplitude = 0.4f;
+        changeMove = UnityEngine.Random.Range(0, 2);
+        delayTime = UnityEngine.Random.Range(0.5f, 1.5f);
+        if (UnityEngine.Random.Range(0, 100) % 2 == 0)
+        {
+            horSpeed = -horSpeed;
+        }
+        if (UnityEngine.Random.Range(0, 100) % 2 == 0)
+        {
+            verSpeed = -verSpeed;
+        }
+        base.OnEnter();
+    }
+
+    public override void OnUpdate()
+    {
+
+        if (!isRanger)
+        {
+            Vector3 p = enemyTrans.position;
+            enemyTrans.position = Vector3.Lerp(p, new Vector3(p.x - parent.speedMove * 2, p.y, p.z), Time.deltaTime);
+            tempPosChange = tempPos = enemyTrans.position;
+        }
+        Vector3 pos1 = parent.targetBullet.position;
+        if (pos1.x >= SingletonMono<ScenceConfig>.instance.posEnterZone.position.x)
+        {
+            isRanger = false;
+        }
+
+
+        if (isRanger || (parent.playerTrans.position.x + 9.8f) > parent.targetBullet.position.x)
+        {
+            isRanger = true;
+            timeSin += Time.deltaTime;
+
+            switch (changeMove)
+            {
+                case 0:
+                    tempPos.x += horSpeed * 2.4f * Time.deltaTime;
+                    tempPos.y = tempPosChange.y + Mathf.Sin(timeSin * Mathf.Abs(verSpeed) * 8) * camplitude;
+                    break;
+                case 1:
+                    tempPos.x = tempPosChange.x + Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
+                    tempPos.y += verSpeed * 2.4f * Time.deltaTime;
+                    break;
+            }
+
+            if (tempPos.x < -3 || tempPos.x > 6.8f)
+            {
+                horSpeed = -horSpeed;
+            }
+            if (tempPos.y < -2 || tempPos.y > 2)
+            {
+                verSpeed = -verSpeed;
+            }
+            tempPos = new Vector3(Mathf.Clamp(tempPos.x, -3, 6), Mathf.Clamp(tempPos.y, -2, 2), 0);
+            enemyTrans.position = tempPos;
+
+            if (timeSin >= delayTime)
+            {
+                parent.GoToState(parent.moveState);
+                timeSin = 0;
+            }
+
+            timeAttack += Time.deltaTime;
+            if (timeAttack >= parent.config.atk_speed)
+            {
+                parent.GoToState(parent.attackState);
+                timeSin = 0;
+                timeAttack = 0;
+            }
+        }
+        parent.CheckEnterGameZone();
+        base.OnUpdate();
+    }
+
+    public override void OnExit()
+    {
+        parent.audioSource.loop = false;
+        parent.isStart = false;
+        parent.dataBiding.Move = false;
+       
+        base.OnExit();
+    }
+}

@@ -1,0 +1,36 @@
+using DG.Tweening;
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FSM_ODieState : FSMState
+{
+    [SerializeField] public OctopussyControl parent;
+
+    public override void OnEnter()
+    {
+        parent.isDie = true;
+        parent.dataBiding.Die = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+        parent.Dead();
+        float timeCount = 0;
+        parent.tween = DOTween.To(() => timeCount, x => timeCount = x, 1.0f, 0.833f)
+            .OnComplete(() =>
+            {
+                SingletonMono<DataMissionManager>.instance.SudEnemy(parent, null);
+            }
+        );
+    }
+
+    public override void OnExit()
+    {
+        if (parent.tween != null)
+        {
+            parent.tween.Kill();
+        }
+        parent.dataBiding.Die = false;
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FSM_OMoveState : FSMState
+{
+    public OctopussyControl parent;
+
+    private Transform enemyTrans;
+    private float time;
+    private float randMove;
+    private bool isArm = false;
+    private float tempTimeScale;
+
+    public override void OnEnter()
+    {
+        parent.dataBiding.Move = true;
+        parent.isStart = true;
+        parent.PlaySound(parent.moveSound);
+        parent.audioSource.loop = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+        enemyTrans = parent.transform;
+        randMove = randMove + (parent.config.atk_speed/1.9f);
+        if (parent.PreviousState != parent.armState && UnityEngine.Random.Range(0, 100) % 2 == 0)
+        {
+            parent.speedMove = -parent.speedMove;
+            if (UnityEngine.Random.Range(0, 100) % 2 == 0)
+            {
+                isArm = true;
+            }
+        }
+        tempTimeScale = parent.dataBiding.anim.timeScale;
+        base.OnEnter();
+    }
+    public override void OnFixedUpdate()
+    {
+        Vector3 p = parent.transform.position;
+        enemyTrans.position = Vector3.Lerp(p, new Vector3(p.x - parent.speedMove, p.y, p.z), Time.fixedDeltaTime);
+        if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow/100f)
+        {
+            parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow/100f;
+        }
+        parent.CheckEnterGameZone();
+        if (enemyTrans.position.x >= 6.5f)
+        {
+            parent.speedMove = Mathf.Abs(parent.speedMove);
+            return;
+        }
+        else if (isArm)
+        {
+            parent.speedMove = Mathf.Abs(parent.speedMove);
+            if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
+            {
+                parent.GoToState(parent.armState);
+                time = 0;
+                randMove = 0;
+                isArm = false;
+            }
+        }
+        else
+        {
+            time += Time.deltaTime;
+            if (time >= parent.config.atk_speed)
+            {
+                parent.GoToState(parent.attackState);
+                time = 0;
+                randMove = 0;
+            }
+            else if (time >= randMove)
+            {
+                parent.GoToState(parent.moveState);
+            }
+        }
+
+        if (parent.targetBullet.position.x < parent.playerTrans.position.x + parent.rangerAttack - 0.1f)
+        {
+            parent.speedMove = -Mathf.Abs(parent.speedMove);
+        }
+        base.OnFixedUpdate();
+    }
+
+    public override void OnExit()
+    {
+        parent.audioSource.loop = false;
+        parent.dataBiding.anim.timeScale += parent.slow/100f;
+        parent.isStart = false;
+        parent.dataBiding.Move = false;
+        base.OnExit();
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using Spine.Unity;
+using Spine;
+using DG.Tweening;
+[System.Serializable]
+public class FSM_ParaChangeState : FSMState
+{
+    [SerializeField]
+    public ParachutistControl parent;
+    public override void OnEnter()
+    {
+        parent.dataBiding.Change = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+        float timeCount = 0;
+        parent.tween = DOTween.To(() => timeCount, x => timeCount = x, 1, 0.5f)
+             .OnComplete(() =>
+             {
+                SingletonMono<DataMissionManager>.instance.SudEnemy(parent,new SubEnemyAction(2,parent.transform.position,parent.render.sortingOrder));
+
+             });
+
+        base.OnEnter();
+    }
+    public override void OnExit()
+    {
+        if (parent.tween != null)
+        {
+            parent.tween.Kill();
+        }
+        parent.dataBiding.Change = false;
+        base.OnExit();
+    }
+
+}

@@ -1,0 +1,48 @@
+using DG.Tweening;
+using UnityEngine;
+
+[System.Serializable]
+public class FSM_SBDieState : FSMState
+{
+    [SerializeField]
+    public SuicideBobControl parent;
+
+    public override void OnEnter()
+    {
+        parent.isDie = true;
+        parent.dataBiding.Die = true;
+
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+
+        if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
+        {
+            parent.AttackByAnim();
+
+            parent.isSuicide = true;
+        }
+
+        parent.Dead();
+
+        float timeCount = 0;
+
+        parent.tween = DOTween.To(() => timeCount, x => timeCount = x, 1, 0.733f).OnComplete(() =>
+        {
+            SingletonMono<DataMissionManager>.instance.SudEnemy(parent);
+        });
+
+        base.OnEnter();
+    }
+
+    public override void OnExit()
+    {
+        if (parent.tween != null)
+        {
+            parent.tween.Kill();
+        }
+
+        parent.dataBiding.Die = false;
+    }
+}

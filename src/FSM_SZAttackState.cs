@@ -1,0 +1,44 @@
+using DG.Tweening;
+using UnityEngine;
+
+[System.Serializable]
+public class FSM_SZAttackState : FSMState
+{
+    [System.NonSerialized]
+    public SnakeZombieControl parent;
+
+    public override void OnEnter()
+    {
+        parent.dataBiding.Attack = true;
+
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+
+        float timeCount = 0;
+
+        parent.tween = DOTween.To(() => timeCount, x => timeCount = x, 2, 0.367f).OnComplete(() =>
+        {
+            parent.AttackByAnim();
+
+            parent.tween = DOTween.To(() => timeCount, x => timeCount = x, 1, 0.3f).OnComplete(() =>
+            {
+                parent.GoToState(parent.idleState);
+            });
+        });
+        
+        base.OnEnter();
+    }
+
+    public override void OnExit()
+    {
+        if (parent.tween != null)
+        {
+            parent.tween.Kill();
+        }
+
+        parent.dataBiding.Attack = false;
+        base.OnExit();
+    }
+}

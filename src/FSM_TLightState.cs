@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FSM_TLightState : FSMState
+{
+    [SerializeField] public TransporterControl parent;
+    public override void OnEnter()
+    {
+        parent.dataBiding.Light = true;
+        parent.isStart = true;
+        if(parent.dataBiding.anim.timeScale == 0) parent.dataBiding.anim.timeScale = 1;
+        base.OnEnter();
+    }
+
+    public override void OnUpdate()
+    {
+        parent.timeEffect -= Time.deltaTime;
+        if (parent.timeEffect <= 0)
+        {
+            if (parent.currentHP > 0)
+            {
+                if(parent.PreviousState != parent.lightState) parent.GoToState(parent.PreviousState);
+                else parent.GoToState(parent.moveState);
+            }
+        }
+        
+        base.OnUpdate();
+    }
+
+
+    public override void OnExit()
+    {
+        parent.dataBiding.Light = false;
+        parent.isStart = false;
+        base.OnExit();
+    }
+}

@@ -1,0 +1,37 @@
+using DG.Tweening;
+using System;
+using UnityEngine;
+[Serializable]
+public class FSM_YLLDieState : FSMState
+{
+    [SerializeField]
+    public YololoControl parent;
+
+    public override void OnEnter()
+    {
+        parent.isDie = true;
+        parent.dataBiding.Die = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+
+        parent.Dead();
+        float timeCount = 0;
+        parent.tween = DOTween.To(() => timeCount, x => timeCount = x, 1, 0.667f).OnComplete(() =>
+        {
+            SingletonMono<DataMissionManager>.instance.SudEnemy(parent, null);
+        });
+        base.OnEnter();
+    }
+
+    public override void OnExit()
+    {
+        if (parent.tween != null)
+        {
+            parent.tween.Kill();
+        }
+        parent.dataBiding.Die = false;
+        base.OnExit();
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class FSM_YLLMoveState : FSMState
+{
+    [SerializeField]
+    public YololoControl parent;
+    private Transform enemyTrans = null;
+    private float tempTimeScale = 0;
+
+    public override void OnEnter()
+    {
+        parent.dataBiding.Move = true;
+        parent.isStart = true;
+        if (parent.dataBiding.anim.timeScale == 0)
+        {
+            parent.dataBiding.anim.timeScale = 1;
+        }
+
+        enemyTrans = parent.transform;
+        tempTimeScale = parent.dataBiding.anim.timeScale;
+        base.OnEnter();
+    }
+
+    public override void OnFixedUpdate()
+    {
+        Vector3 posOrigin = enemyTrans.position;
+        enemyTrans.position = Vector3.Lerp(posOrigin, new Vector3(posOrigin.x - parent.speedMove , posOrigin.y, posOrigin.z), 
+            Time.fixedDeltaTime);
+        if (parent.dataBiding.anim.timeScale != (tempTimeScale - (parent.slow / 100)))
+        {
+            parent.dataBiding.anim.timeScale = (tempTimeScale - (parent.slow / 100));
+        }
+
+        if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
+        {
+            parent.GoToState(parent.attackState);
+        }
+        parent.CheckEnterGameZone();
+        base.OnFixedUpdate();
+    }
+
+    public override void OnExit()
+    {
+        parent.dataBiding.anim.timeScale += (parent.slow / 100);
+        parent.isStart = false;
+        parent.dataBiding.Move = false;
+        base.OnExit();
+    }
+}

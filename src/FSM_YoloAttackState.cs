@@ -1,0 +1,33 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+[Serializable]
+public class FSM_YoloAttackState : FSMState
+{
+    [NonSerialized]public YoloControl parent;
+    public override void OnEnter()
+    {
+      
+        parent.dataBiding.Attack = true;
+        if(parent.dataBiding.anim.timeScale == 0) parent.dataBiding.anim.timeScale = 1;
+        float timeCount = 0;
+        parent.tween = DOTween.To(()=> timeCount , x=> timeCount = x, 2, 0.3f).OnComplete(() =>
+        {
+            
+            parent.AttackByAnim();
+            parent.tween = DOTween.To(()=> timeCount , x=>timeCount = x , 1 , 0.367f).OnComplete(() =>
+            {
+                
+                parent.GoToState(parent.idleState);
+            });
+        });
+        base.OnEnter();
+    }
+
+    public override void OnExit()
+    {
+        if(parent.tween != null) parent.tween.Kill(); 
+        parent.dataBiding.Attack = false;
+        base.OnExit();
+    }
+}

@@ -1,0 +1,160 @@
+using DG.Tweening;
+using Spine.Unity;
+using UnityEngine;
+
+public class GankerControl : EnemyControl
+{
+
+    public Spine.Bone gunBone;
+
+    public GankerDataBiding dataBiding;
+
+    public FSM_GIdleState idleState;
+
+    public FSM_GMoveState moveState;
+
+    public FSM_GAttackState attackState;
+
+    public FSM_GDieState dieState;
+
+    public FSM_GLightState lightState;
+
+    
+    private void Awake()
+    {
+        anim = gameObject.GetComponent<SkeletonAnimation>();
+        dataBiding.SetupAnim(anim);
+        AddState(attackState);
+        attackState.parent = this;
+        AddState(idleState);
+        idleState.parent = this;
+        AddState(moveState);
+        moveState.parent = this;
+        AddState(dieState);
+        dieState.parent = this;
+        AddState(lightState);
+        lightState.parent = this;
+
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        gunBone = anim.skeleton.FindBone("Gun_head");
+    }
+
+    public override void Settup(ConfigEnemyRecord config_)
+    {
+        base.Settup(config_);
+        GoToState(moveState);
+    }
+    
+    public override void SettupTransSorting(ConfigEnemyRecord config_, Vector3 transEnemy, int order)
+    {
+        base.SettupTransSorting( config_, transEnemy, order);
+        
+    }
+
+
+    public override void UpdateEnemy(EnemyControl enemyControl, int order)
+    {
+        base.UpdateEnemy(enemyControl, order);
+        GoToState(moveState);
+    }
+
+    public override void OnApplyDamage(float damage, BodyType typeBody, bool _canHeadshot, DamageType _damageType = DamageType.Normal)
+    {
+        base.OnApplyDamage(damage, typeBody, _canHeadshot, _damageType);
+    }
+
+
+    public override void LightDamage(float damage, float _timeEffect)
+    {
+        if (timerHit >= _timeEffect)
+        {
+            GoToState(lightState);
+        }
+        
+        base.LightDamage(damage, _timeEffect);
+    }
+
+    public override void OnDamage(float damage, DamageType damageType = DamageType.Normal)
+    {
+        
+        base.OnDamage(damage, damageType);
+        if (currentHP <= 0 && !isDie)
+        {
+            GoToState(dieState);
+        } 
+        
+    }
+
+    public override void OnFreeze(float timeFreeze_)
+    {
+        tempTimeScale = dataBiding.anim.timeScale;
+        base.OnFreeze(timeFreeze_);
+       
+        isFrezee = true;
+        
+    }
+
+    public override void LateUpdateSystem()
+    {
+        if (isFrezee)
+        {
+            timeFreeze -= Time.deltaTime;
+            if (timeFreeze > 0)
+            {
+                if (CurrentState == dieState || CurrentState == lightState)
+                {
+                    return;
+                }
+                if (dataBiding.anim.timeScale != 0)
+                {
+                    dataBiding.anim.timeScale = 0;
+                }
+
+                if (isStart)
+                {
+                    isStart = false;
+                }
+                
+                if (tween != null)
+                {
+                    tween.Pause();
+                }
+            }
+            else
+            {
+                dataBiding.anim.timeScale = tempTimeScale;
+
+                isStart = true;
+                isFrezee = false;
+                
+                if (tween != null)
+                {
+                    tween.Play();
+                }
+            }
+        }
+       
+        base.LateUpdateSystem();
+
+    }
+
+    public override void OnDead()
+    {
+        base.OnDead();
+    }
+    
+    public override void AttackByBullet(string prefabBullet, Vector3 posShoot)
+    {
+        base.AttackByBullet(prefabBullet, posShoot);
+    }
+
+    public override void CheckEnterGameZone()
+    {
+        base.CheckEnterGameZone();
+       
+    }
+}

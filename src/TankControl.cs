@@ -1,0 +1,121 @@
+using DG.Tweening;
+using Spine;
+using UnityEngine;
+
+public class TankControl : EnemyControl
+{
+    public Bone gunBone;
+    
+    public TankDataBiding dataBiding;
+    
+    public FSM_TankAttackState attackState;
+    public FSM_TankIdleState idleState;
+    public FSM_TankMoveState moveState;
+    public FSM_TankDieState dieState;
+    public FSM_TankLightState lightState;
+
+    private void Awake()
+    {
+       
+        anim = gameObject.GetComponent<Spine.Unity.SkeletonAnimation>();
+        dataBiding.SetupAnim(anim);
+        
+        AddState(attackState);
+        attackState.parent = this;
+
+        AddState(idleState);
+        idleState.parent = this;
+
+        AddState(moveState);
+        moveState.parent = this;
+
+        AddState(dieState);
+        dieState.parent = this;
+        
+        AddState(lightState);
+        lightState.parent = this;
+    }
+
+    private void Start()
+    {
+        gunBone = anim.skeleton.FindBone("Head gun");
+    }
+
+    public override void Settup(ConfigEnemyRecord config_)
+    {
+        base.Settup(config_);
+        GoToState(moveState);
+    }
+
+    public override void OnApplyDamage(float damage, BodyType typeBody, bool _canHeadshot,
+        DamageType _damageType = DamageType.Normal)
+    {
+        base.OnApplyDamage(damage, typeBody, _canHeadshot, _damageType);
+    }
+    
+    public override void LightDamage(float damage, float _timeEffect)
+    {
+        if (timerHit >= _timeEffect)
+        {
+            GoToState(lightState);
+        }
+        base.LightDamage(damage, _timeEffect);
+    }
+
+   
+
+    public override void OnDamage(float damage, DamageType damageType = DamageType.Normal)
+    {
+        base.OnDamage(damage, damageType);
+        
+        if (currentHP <= 0 && !isDie)
+        {
+            GoToState(dieState);
+        }
+    }
+    public override void OnFreeze(float timeFreeze_)
+    {
+        tempTimeScale = dataBiding.anim.timeScale;
+        base.OnFreeze(timeFreeze_);
+        isFrezee = true;
+    }
+
+    public override void LateUpdateSystem()
+    {
+        if (isFrezee)
+        {
+            timeFreeze -= Time.deltaTime;
+            if (timeFreeze > 0)
+            {
+                if (CurrentState == dieState || CurrentState == lightState) return;
+                if (dataBiding.anim.timeScale != 0) dataBiding.anim.timeScale = 0;
+                if (isStart) isStart = false;
+                if(tween!=null) tween.Pause();
+            }
+            else
+            {
+                dataBiding.anim.timeScale = tempTimeScale;
+                isStart = true;
+                isFrezee = false;
+                if(tween!=null) tween.Play();
+            }
+        }
+       
+        base.LateUpdateSystem();
+    }
+
+    public override void OnDead()
+    {
+        base.OnDead();
+    }
+
+    public override void AttackByBullet(string prefabBullet, Vector3 posShoot)
+    {
+        base.AttackByBullet(prefabBullet, posShoot);
+    }
+
+    public override void CheckEnterGameZone()
+    {
+        base.CheckEnterGameZone();
+    }
+}

@@ -1,0 +1,81 @@
+using PathologicalGames;
+using UnityEngine;
+
+public class WeaponBehaviourAK47 : WeaponBehaviour
+{
+	public override void StartWeapon()
+	{
+		useLaser = false;
+		if (!PoolManager.Pools["PoolBulletAK47"].prefabPools.ContainsKey(prefabProjectile.name))
+		{
+			PrefabPool prefabPool = new PrefabPool(prefabProjectile);
+			prefabPool.preloadAmount = clipSize;
+			prefabPool.limitAmount = clipSize * 2;
+			prefabPool.limitInstances = true;
+			prefabPool.limitFIFO = true;
+			prefabPool.cullDespawned = false;
+			PoolManager.Pools["PoolBulletAK47"].CreatePrefabPool(prefabPool);
+		}
+		if (!PoolManager.Pools["PoolBulletAK47"].prefabPools.ContainsKey(gunImpactPrefab.name))
+		{
+			PrefabPool prefabPool2 = new PrefabPool(gunImpactPrefab);
+			prefabPool2.preloadAmount = clipSize;
+			prefabPool2.limitAmount = clipSize * 2;
+			prefabPool2.limitInstances = true;
+			prefabPool2.limitFIFO = true;
+			prefabPool2.cullDespawned = false;
+			PoolManager.Pools["PoolBulletAK47"].CreatePrefabPool(prefabPool2);
+		}
+		poolBullet = PoolManager.Pools["PoolBulletAK47"];
+		SetGoAlgorithm(new IAlgorithmAK47(this));
+		base.StartWeapon();
+	}
+
+	public override void FireBulletHandle(Vector3 _currentTargetPosition)
+	{
+		shootSource.Play();
+		float num = Vector2.Distance(_currentTargetPosition, posSpawnBullet);
+		float num2 = (100f - currentAccuracy) * accuracyViewportDrop / 20f * num;
+		float num3 = 0f;
+		float num4 = 0f;
+		num3 += Random.Range(0f - num2, num2);
+		num4 += Random.Range(0f - num2, num2);
+		Vector3 vector = new Vector2(_currentTargetPosition.x + num3, _currentTargetPosition.y + num4 / 2f);
+		totalBullets--;
+		weaponButton.CurrentBullet = totalBullets;
+		SingletonMono<DataController>.instance.DecreaseWeaponBullet(weaponID);
+		if (totalBullets <= 0)
+		{
+			PlayerControl.instance.weaponController.ChangeToDefaultGun();
+		}
+		Vector3 direction = vector - posSpawnBullet;
+		hitTime = Vector3.Distance(vector, posSpawnBullet) / bulletSpeed;
+		ialgorithm.FireBullet(direction, vector);
+		base.FireBulletHandle(_currentTargetPosition);
+	}
+
+	public override void ReloadHandle()
+	{
+		if (totalBullets > clipSize)
+		{
+			bulletsInMagazine = clipSize;
+		}
+		else
+		{
+			bulletsInMagazine = totalBullets;
+			canReload = false;
+		}
+		isReloading = false;
+	}
+
+	public override void PlayReLoadSound()
+	{
+		reloadSource.Play();
+		base.PlayReLoadSound();
+	}
+
+	public override void UpdateBulletDrop(int value)
+	{
+		base.UpdateBulletDrop(value);
+	}
+}

@@ -1,0 +1,119 @@
+using UnityEngine;
+using Spine.Unity;
+using DG.Tweening;
+
+public class ZizikaDataBiding : MonoBehaviour {
+
+    [SerializeField] string animationIdle = string.Empty;
+    [SerializeField] string animationAttack = string.Empty;
+    [SerializeField] string animationAttackDistance = string.Empty;
+    [SerializeField] string animationMove = string.Empty;
+    [SerializeField] string animationDie = string.Empty;
+    [SerializeField] string animationLight = string.Empty;
+
+    private bool idle;
+    private bool move;
+    private bool attack;
+    private bool attackDistance;
+    private bool die;
+    private bool lightEnemy;
+    public bool Idle
+    {
+        get { return idle; }
+
+        set
+        {
+            idle = value;
+            if (idle)
+            {
+                anim.state.SetAnimation(0, animationIdle, true);
+
+            }
+        }
+    }
+    public bool Move
+    {
+        get { return move; }
+
+        set
+        {
+            move = value;
+            if (move)
+            {
+                anim.state.SetAnimation(0, animationMove, true);
+
+            }
+        }
+    }
+    public bool Attack
+    {
+        get { return attack; }
+
+        set
+        {
+            attack = value;
+            if (attack)
+            {
+                anim.state.SetAnimation(0, animationAttack, false);
+
+            }
+            else
+            {
+                anim.state.SetAnimation(0, animationIdle, true);
+            }
+        }
+    }
+    public bool AttackDistance
+    {
+        get { return attackDistance; }
+
+        set
+        {
+            attackDistance = value;
+            if (attackDistance)
+            {
+                anim.state.SetAnimation(0, animationAttackDistance, false);
+            }
+            else
+            {
+                anim.state.SetAnimation(0, animationIdle, true);
+            }
+        }
+    }
+    public bool Die
+    {
+        get { return die; }
+
+        set
+        {
+            die = value;
+            if (die)
+            {
+                anim.state.SetAnimation(0, animationDie, false);
+
+            }
+
+        }
+    }
+
+    public bool Light
+    {
+        get { return lightEnemy; }
+
+        set
+        {
+            lightEnemy = value;
+            if (lightEnemy)
+            {
+                anim.state.SetAnimation(0, animationLight, true);
+
+            }
+
+        }
+    }
+    public SkeletonAnimation anim;
+    public void SetupAnim(SkeletonAnimation anim_)
+    {
+        anim = anim_;
+    }
+}
