@@ -12,6 +12,8 @@ public class BigMouthDataBiding : UnityEngine.MonoBehaviour
     private string animationMove = string.Empty;
     [SerializeField]
     private string animationDie = string.Empty;
+    [SerializeField]
+    private string animationBeir = string.Empty;
 
     [SerializeField]
     private string animationLight = string.Empty;

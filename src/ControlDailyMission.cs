@@ -5,6 +5,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+public delegate void CheckDailyEnemiesInWaveHandler(List<int> enemyIds);
+
 public class ControlDailyMission : SingletonMono<ControlDailyMission>
 {
     public event CheckDailyEnemiesInWaveHandler CheckEnemiesInWaveEvent;

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
+public delegate void DragItemHandler();
 
 public class ItemDragIngame : MonoBehaviour
 {
@@ -55,6 +56,7 @@ public class ItemDragIngame : MonoBehaviour
     }
     public void OnDrag()
     {
+        dragObject.position = Input.mousePosition;
         if(dragObject.localPosition.y >= 0)
         {
             dragImage.color = new Color(1, 1, 0.5f, 0.5f);

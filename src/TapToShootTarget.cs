@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+public delegate void ObstacleHandler();
+
 public class TapToShootTarget : MonoBehaviour
 {
     public event ObstacleHandler ShowObstacleEvent;

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class ConfigDefault
+{
+    public float timeRecoveryNeedle;
+    public int goldDropIngameValue;
+    public int goldDropDailyIngameValue;
+}

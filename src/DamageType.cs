@@ -1,0 +1,6 @@
+/// <summary>How a hit hurts: a plain hit, or burning.</summary>
+public enum DamageType
+{
+    Normal,
+    FireDamage
+}

@@ -1,0 +1,144 @@
+// Engine stand-in (Unity): renderers, audio, particles, animator and camera are a renderer's and a device's:
+// plain components that keep the state set on them. Camera gives a fixed orthographic screen-to-world mapping.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Sprite : Object { }
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class AudioClip : Object { }
+    public class Font : Object { }
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public void SetColor(string property, Color value) { if (property == "_Color") color = value; }
+        public void SetTextureOffset(string property, Vector2 value) { }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+        [NonSerialized] Material mat;
+        public Material material { get => mat ?? (mat = new Material { name = "material" }); set => mat = value; }
+    }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+    public class MeshRenderer : Renderer { }
+    public class LineRenderer : Renderer
+    {
+        public Vector3[] positions = new Vector3[2];
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index >= positions.Length) Array.Resize(ref positions, index + 1);
+            positions[index] = position;
+        }
+    }
+
+    public class Canvas : Behaviour { public int sortingOrder; }
+    public class CanvasGroup : Behaviour { public float alpha = 1; }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1, pitch = 1;
+        public bool loop, ignoreListenerVolume, playOnAwake;
+        [NonSerialized] bool playing;
+        public bool isPlaying => playing;
+        public void Play() => playing = clip != null;
+        public void PlayOneShot(AudioClip c) { }
+        public void Stop() => playing = false;
+        public void Pause() => playing = false;
+        public void UnPause() => playing = clip != null;
+    }
+    public class AudioListener : Behaviour { public static float volume = 1; }
+
+    public class Animator : Behaviour
+    {
+        [NonSerialized] public readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
+        public static int StringToHash(string name) => name.GetHashCode();
+        public void SetTrigger(int id) => parameters[id] = true;
+        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
+        public void SetBool(int id, bool value) => parameters[id] = value;
+        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
+        public bool GetBool(int id) => parameters.TryGetValue(id, out var v) && v is bool b && b;
+    }
+
+    public class ParticleSystem : Component
+    {
+        [NonSerialized] bool playing;
+        public bool isPlaying => playing;
+        public void Play() => playing = true;
+        public void Stop() => playing = false;
+        public void Pause() => playing = false;
+        public EmissionModule emission => new EmissionModule { ps = this };
+        public MainModule main => new MainModule { ps = this };
+        public bool emissionEnabled = true;
+        public float startSpeedMultiplier = 1;
+        public MinMaxCurve startLifetime, startSize, startRotation;
+        public struct EmissionModule { internal ParticleSystem ps; public bool enabled { get => ps.emissionEnabled; set => ps.emissionEnabled = value; } }
+        public struct MainModule
+        {
+            internal ParticleSystem ps;
+            public MinMaxCurve startLifetime { get => ps.startLifetime; set => ps.startLifetime = value; }
+            public MinMaxCurve startSize { get => ps.startSize; set => ps.startSize = value; }
+            public MinMaxCurve startRotation { get => ps.startRotation; set => ps.startRotation = value; }
+            public float startSpeedMultiplier { get => ps.startSpeedMultiplier; set => ps.startSpeedMultiplier = value; }
+        }
+        [Serializable]
+        public struct MinMaxCurve
+        {
+            public float constant;
+            public MinMaxCurve(float constant) { this.constant = constant; }
+            public static implicit operator MinMaxCurve(float c) => new MinMaxCurve(c);
+        }
+    }
+
+    /// <summary>An orthographic camera with a fixed mapping: the screen (Screen.width x Screen.height pixels)
+    /// shows 2*orthographicSize world units of height around the camera's position.</summary>
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5;
+        static Camera fallback;
+        public static Camera main
+        {
+            get
+            {
+                var c = EngineHost.FindAll<Camera>().FirstOrDefault();
+                if (c != null) return c;
+                foreach (var g in EngineHost.AllObjects()) { var cam = g.GetComponent<Camera>(); if (cam != null && g.activeInHierarchy) return cam; }
+                if (fallback == null) { fallback = new GameObject("Main Camera", true).AddComponent<Camera>(); fallback.transform.position = new Vector3(0, 0, -10); }
+                return fallback;
+            }
+        }
+        float Aspect => (float)Screen.width / Screen.height;
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            var c = transform.position;
+            return new Vector3(c.x + (p.x / Screen.width - 0.5f) * 2 * orthographicSize * Aspect, c.y + (p.y / Screen.height - 0.5f) * 2 * orthographicSize, c.z + p.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 w)
+        {
+            var c = transform.position;
+            return new Vector3(((w.x - c.x) / (2 * orthographicSize * Aspect) + 0.5f) * Screen.width, ((w.y - c.y) / (2 * orthographicSize) + 0.5f) * Screen.height, w.z - c.z);
+        }
+    }
+
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            worldPoint = cam != null ? cam.ScreenToWorldPoint(screenPoint) : (Vector3)screenPoint;
+            worldPoint.z = rect != null ? rect.position.z : 0;
+            return true;
+        }
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => cam != null ? (Vector2)cam.WorldToScreenPoint(worldPoint) : (Vector2)worldPoint;
+    }
+}
