@@ -36,6 +36,32 @@ public abstract class GameTest : IDisposable
 
     protected static string Screen() => GameHost.Screen();
 
+    /// <summary>A player who has finished the tutorial, with gold, as the database would hold it.</summary>
+    protected static PlayerData ReturningPlayer(int gold = 100000)
+    {
+        var player = new PlayerData();
+        player.progress.isEndTutorial = true;
+        player.inventory.gold = gold;
+        return player;
+    }
+
+    /// <summary>Stores the player as this machine's signed-in user before the game starts.</summary>
+    protected void Seed(PlayerData player)
+    {
+        File.WriteAllText(Path.Combine(dataPath, "auth-user"), "test-user");
+        File.WriteAllText(Path.Combine(dataPath, "database.json"), "{\"users\":{\"test-user\":" + JsonUtility.ToJson(player) + "}}");
+    }
+
+    /// <summary>Starts mission <paramref name="id"/> as the map does and waits until it has begun.</summary>
+    protected static void StartMission(int id, float seconds = 4f)
+    {
+        DataController.instance.PlayerDataInstance.progress.temp_missionID = id + 2;
+        GameManager.instance.idMission = id;
+        GameManager.instance.isDailyMission = false;
+        GameManager.instance.LoadScenceIngameByTempID(id + 1);
+        GameHost.Wait(seconds);
+    }
+
     public void Dispose()
     {
         EngineHost.Reset();
