@@ -637,7 +637,7 @@ public class DataController : SingletonMono<DataController>
         int bulletInventory = PlayerDataInstance.inventory.gunsInventory.lsGun.Find(gun => gun.id == idWeapon).totalCurrentBullets;
         int bulletSetting = PlayerDataInstance.info.gunsInfo.lsGunCurrent.Find(gun => gun.id == idWeapon).totalCurrentBullets;
 
-        if (SingletonMono<ControlMissionManager>.instance.mag != null)
+        if (SingletonMono<ControlMissionManager>.instance != null && SingletonMono<ControlMissionManager>.instance.mag != null && SingletonMono<ControlMissionManager>.instance.mag.dicGun.ContainsKey(idWeapon))
         {
             SingletonMono<ControlMissionManager>.instance.mag.dicGun[idWeapon]--;
         }
@@ -660,7 +660,7 @@ public class DataController : SingletonMono<DataController>
         int bulletSetting = PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(gun => gun.id == idExplosive).amount;
         int bulletInventory = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(gun => gun.id == idExplosive).amount;
 
-        if (SingletonMono<ControlMissionManager>.instance.mag != null)
+        if (SingletonMono<ControlMissionManager>.instance != null && SingletonMono<ControlMissionManager>.instance.mag != null)
         {
             SingletonMono<ControlMissionManager>.instance.mag.dicExplosive[idExplosive]--;
         }

@@ -89,7 +89,7 @@ namespace DG.Tweening
             catch (Exception e)
             {
                 killed = true;
-                Debug.LogWarning("DOTween: a tween's callback failed and the tween was killed: " + e.GetType().Name + " " + e.Message);
+                Debug.LogException(e);
             }
         }
         bool yoyoBack;

@@ -9,7 +9,7 @@ namespace UnityEngine
     public class Sprite : Object { }
     public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class AudioClip : Object { }
+    public class AudioClip : Object { public float length = 1; }
     public class Font : Object { }
     public class Material : Object
     {
@@ -47,16 +47,18 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        [SerializeField] AudioClip m_Clip;
         public float volume = 1, pitch = 1;
         public bool loop, ignoreListenerVolume, playOnAwake;
-        [NonSerialized] bool playing;
-        public bool isPlaying => playing;
-        public void Play() => playing = clip != null;
+        [NonSerialized] float playedAt = -1, pausedAfter = -1;
+        /// <summary>A clip plays for its length (loops play on); setting another clip stops it, as in Unity.</summary>
+        public AudioClip clip { get => m_Clip; set { if (value != m_Clip) Stop(); m_Clip = value; } }
+        public bool isPlaying => playedAt >= 0 && clip != null && (loop || Time.unscaledTime - playedAt < clip.length);
+        public void Play() { playedAt = m_Clip != null ? Time.unscaledTime : -1; pausedAfter = -1; }
         public void PlayOneShot(AudioClip c) { }
-        public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void UnPause() => playing = clip != null;
+        public void Stop() { playedAt = -1; pausedAfter = -1; }
+        public void Pause() { if (isPlaying) { pausedAfter = Time.unscaledTime - playedAt; playedAt = -1; } }
+        public void UnPause() { if (pausedAfter >= 0) { playedAt = Time.unscaledTime - pausedAfter; pausedAfter = -1; } }
     }
     public class AudioListener : Behaviour { public static float volume = 1; }
 

@@ -1,29 +1,152 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MissionTests : GameTest
 {
+    /// <summary>Taps the front-most enemy on screen until a dialog shows (or the time runs out).</summary>
+    static void FightUntilResult(float maxSeconds = 120f)
+    {
+        for (float t = 0; t < maxSeconds && DialogManager.CurrentDialog() == null; t += 0.3f)
+        {
+            var enemy = DataMissionManager.instance.lsEnemy.Where(e => e != null && !e.isDie && e.transform.position.x < 8.5f)
+                .OrderBy(e => e.transform.position.x).FirstOrDefault();
+            if (enemy != null)
+            {
+                var at = Camera.main.WorldToScreenPoint(enemy.targetBullet.position);
+                GameHost.Press("TapZone", at.x, at.y);
+            }
+            GameHost.Wait(0.3f);
+        }
+    }
+
     [Fact]
-    public void MissionOneIsPlayedToVictoryByTappingTheEnemies()
+    public void AWonMissionSpendsEnergyAddsTheGoldAndUnlocksTheNextMission()
     {
         Seed(ReturningPlayer(gold: 0));
         Boot();
         StartMission(1);
-        Assert.Equal("Ingame_001", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-        for (int i = 0; i < 60 && DialogManager.CurrentDialog() == null; i++)
-        {
-            var enemy = DataMissionManager.instance.lsEnemy.FirstOrDefault(e => e != null && !e.isDie && e.transform.position.x < 8);
-            if (enemy != null)
-            {
-                var screen = Camera.main.WorldToScreenPoint(enemy.targetBullet.position);
-                GameHost.Press("TapZone", screen.x, screen.y);
-            }
-            GameHost.Wait(0.5f);
-        }
+        Assert.Equal("Ingame_001", SceneManager.GetActiveScene().name);
+        Assert.Equal(4, (int)StartGameManager.instance.left.Energy);
+
+        FightUntilResult();
+
         Assert.IsType<ResultDialog>(DialogManager.CurrentDialog());
         Assert.Contains("VICTORY", Screen());
-        Assert.Equal(3, DataController.instance.PlayerDataInstance.progress.current_missionID);
+        var data = DataController.instance.PlayerDataInstance;
+        Assert.Equal(3, data.progress.current_missionID);
+        Assert.True(data.inventory.gold > 0);
+        Assert.Equal(data.inventory.gold, IngameUi.instance.scoreInGame);
+        Assert.Empty(EngineHost.Errors);
+
+        GameHost.Click("NextBtn");
+        GameHost.Wait(5f);
+        Assert.Equal(2, GameManager.instance.idMission);
+        Assert.Contains("Yolo", Screen());
+    }
+
+    [Fact]
+    public void AMissionInWhichThePlayerDoesNotShootIsLost()
+    {
+        Seed(ReturningPlayer(gold: 0));
+        Boot();
+        StartMission(1);
+        GameHost.Wait(60f);
+
+        Assert.IsType<ResultDialog>(DialogManager.CurrentDialog());
+        Assert.Contains("DEFEAT", Screen());
+        Assert.Equal(0f, PlayerControl.instance.health);
+        Assert.False(PlayerControl.instance.gameObject.activeSelf);
+        Assert.Equal(2, DataController.instance.PlayerDataInstance.progress.current_missionID);
+        Assert.Equal(0, DataController.instance.PlayerDataInstance.inventory.gold);
+    }
+
+    [Fact]
+    public void PauseStopsTheMissionAndResumeGoesOn()
+    {
+        Seed(ReturningPlayer());
+        Boot();
+        StartMission(1);
+        GameHost.Wait(3f);
+        var enemy = DataMissionManager.instance.lsEnemy[0];
+
+        GameHost.Click("PauseBtn");
+        Assert.IsType<PausingDialog>(DialogManager.CurrentDialog());
+        Assert.Equal(0f, Time.timeScale);
+        var x = enemy.transform.position.x;
+        GameHost.Wait(2f);
+        Assert.Equal(x, enemy.transform.position.x);
+
+        GameHost.Click("ResumeBtn");
+        GameHost.Wait(1f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Null(DialogManager.CurrentDialog());
+        Assert.True(enemy.transform.position.x < x);
+    }
+
+    [Fact]
+    public void AKilledEnemysGoldIsCollectedByATapOrAfterFiveSeconds()
+    {
+        Seed(ReturningPlayer(gold: 0));
+        Boot();
+        StartMission(1);
+        GoldItemControl drop = null;
+        for (int i = 0; i < 3 && drop == null; i++)
+        {
+            GameHost.Wait(4f);
+            var enemy = DataMissionManager.instance.lsEnemy.First(e => !e.isDie);
+            enemy.isEnterGameZone = true;
+            enemy.GetComponentInChildren<EnemyOnDamage>().ApplyDamage(1000);
+            GameHost.Wait(2f);
+            drop = EngineHost.FindAll<GoldItemControl>().FirstOrDefault();
+        }
+        Assert.NotNull(drop);
+        Assert.Equal(1, DataMissionManager.instance.numberOfItemDrop);
+        var score = IngameUi.instance.scoreInGame;
+
+        var at = Camera.main.WorldToScreenPoint(drop.transform.position);
+        GameHost.Press("TapZone", at.x, at.y);
+        Assert.True(drop.isCollect);
+        GameHost.Wait(1f);
+        Assert.Equal(0, DataMissionManager.instance.numberOfItemDrop);
+        Assert.Equal(score + ConfigManager.configDefault.goldDropIngameValue, IngameUi.instance.scoreInGame);
+    }
+
+    [Fact]
+    public void AParachuteBagDropsHealthWhenShot()
+    {
+        Seed(ReturningPlayer());
+        Boot();
+        StartMission(1);
+        PlayerControl.instance.health = 50;
+        var parachute = Object.Instantiate(Resources.Load("InGame/ParachuteItem", typeof(GameObject))) as GameObject;
+        parachute.GetComponent<ParachuteControl>().Setup(true);
+        GameHost.Wait(1f);
+
+        var bag = parachute.GetComponentInChildren<HealthBagControl>();
+        bag.GetComponentInChildren<EnemyOnDamage>().ApplyDamage(10);
+        GameHost.Wait(7f);
+
+        Assert.True(parachute == null);
+        Assert.Equal(80f, PlayerControl.instance.health);
+    }
+
+    [Fact]
+    public void TheDailyMissionRunsToVictoryAndSetsTheNextDailyTime()
+    {
+        Seed(ReturningPlayer(gold: 0));
+        Boot();
+        GameManager.instance.isDailyMission = true;
+        GameManager.instance.LoadScenceIngameByTempID(DataController.instance.PlayerDataInstance.progress.current_missionID);
+        GameHost.Wait(4f);
+        Assert.NotNull(ControlDailyMission.instance);
+
+        FightUntilResult(600f);
+
+        Assert.Contains("VICTORY", Screen());
+        Assert.True(System.DateTime.Parse(DataController.instance.PlayerDataInstance.info.timeActive) > System.DateTime.UtcNow);
         Assert.True(DataController.instance.PlayerDataInstance.inventory.gold > 0);
+        Assert.Empty(EngineHost.Errors);
     }
 }
