@@ -5,7 +5,7 @@ public class ClipNormalBulletControl : ClipBulletControl {
 	public override void Setup ()
 	{
 		fullBullet.sizeDelta = new Vector3 (xSize * weaponBehaviour.clipSize, fullBullet.sizeDelta.y);
-		currentBullet.sizeDelta = new Vector3 (xSize * weaponBehaviour.clipSize, currentBullet.sizeDelta.y);
+		currentBullet.sizeDelta = new Vector3 (xSize * weaponBehaviour.bulletsInMagazine, currentBullet.sizeDelta.y);
 		base.Setup ();
 	}
 	public override void UdateBullet ()
