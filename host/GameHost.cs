@@ -41,10 +41,14 @@ public static class GameHost
     /// <summary>Advances the given seconds of game time.</summary>
     public static void Wait(float seconds) => EngineHost.Run(seconds);
 
-    /// <summary>The active object with this name, or whose path ends with it; the top-most when several match.</summary>
+    /// <summary>The active object with this name, or whose path ends with it; the top-most when several match,
+    /// or the N-th of them (in hierarchy order, from 1) when the name ends with "#N".</summary>
     public static GameObject Find(string nameOrPath)
     {
-        return EngineHost.AllObjects().LastOrDefault(g => g.activeInHierarchy && (g.name == nameOrPath || PathOf(g).EndsWith("/" + nameOrPath)));
+        int hash = nameOrPath.LastIndexOf('#'), n = 0;
+        if (hash > 0 && int.TryParse(nameOrPath.Substring(hash + 1), out n)) nameOrPath = nameOrPath.Substring(0, hash);
+        var found = EngineHost.AllObjects().Where(g => g.activeInHierarchy && (g.name == nameOrPath || PathOf(g).EndsWith("/" + nameOrPath))).ToList();
+        return n > 0 ? found.ElementAtOrDefault(n - 1) : found.LastOrDefault();
     }
 
     public static string PathOf(GameObject g)
@@ -147,10 +151,15 @@ public static class GameHost
             var button = g.GetComponent<Button>();
             if (button != null && button.enabled) sb.AppendLine($"button {PathOf(g)}{(button.interactable ? "" : " (off)")}");
         }
+        string scene = SceneManager.GetActiveScene().name;
+        if ((scene == "BufferData" || scene.StartsWith("Ingame")) && StartGameManager.instance != null)
+            sb.AppendLine($"energy {StartGameManager.instance.left.Energy:0.##}/5 (the left panel's needles)");
         if (DataMissionManager.instance != null && PlayerControl.instance != null)
         {
             foreach (var e in DataMissionManager.instance.lsEnemy.Where(e => e != null && e.config != null))
                 sb.AppendLine($"enemy  {e.config.name} at ({e.transform.position.x:F1}, {e.transform.position.y:F1}) hp {e.currentHP:0.#}/{e.maxHP:0.#}");
+            foreach (var o in EngineHost.FindAll<ShootingObstacle>().Where(o => o.gameObject.activeInHierarchy))
+                sb.AppendLine($"target {o.name} at ({o.transform.position.x:F1}, {o.transform.position.y:F1}) (the tutorial's)");
             string wave = ControlMissionManager.instance != null ? $"wave {ControlMissionManager.instance.indexWave + 1}" : "";
             sb.AppendLine($"player hp {PlayerControl.instance.health:0.#}/{PlayerControl.instance.maxHealth:0.#} {wave}");
         }

@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's record in the online database, under users/&lt;uuid&gt;; the path "" is the whole record.
-/// On sign-in it loads that record, or the local copy kept on quit, or makes a new player; where the two copies
-/// differ the player chooses (ChooseDataPlayDialog).
+/// On sign-in it loads the newer of that record and the local copy kept on quit, or makes a new player; where the
+/// record online was saved after the local copy and holds another game, the player chooses (ChooseDataPlayDialog).
 /// </summary>
 public class DataBaseControl : SingletonMono<DataBaseControl>
 {
@@ -29,7 +29,7 @@ public class DataBaseControl : SingletonMono<DataBaseControl>
                 WriteNewPlayer(uuid);
             }
         }
-        else if (localData != null && !SameData(localData, serverData))
+        else if (localData != null && serverData.versionData > localData.versionData && !SameData(localData, serverData))
         {
             DialogManager.Show(DialogIndex.ChooseDataPlayDialog, new ChooseDataPlayDialogParams(uuid));
         }
@@ -42,7 +42,11 @@ public class DataBaseControl : SingletonMono<DataBaseControl>
     public void WriteNewPlayer(string _uuid)
     {
         userReference = UserReference(_uuid);
-        SingletonMono<DataController>.instance.SetData(new PlayerData());
+        // The tutorial has a new player throw a bomb (THROWBOMB): it starts with bombs owned and equipped.
+        PlayerData player = new PlayerData();
+        player.inventory.itemsInventory.lsItem.Add(new ItemData { id = 1, level_damage = 1, amount = 3 });
+        player.info.itemsInfo.lsItemCurrent.Add(new ItemData { id = 1, level_damage = 1, amount = 3 });
+        SingletonMono<DataController>.instance.SetData(player);
     }
 
     /// <summary>Plays on with the newer of the server's record and the local copy.</summary>

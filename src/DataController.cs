@@ -49,6 +49,7 @@ public class DataController : SingletonMono<DataController>
         long time_out = (long) timestamp;
 
         PlayerDataInstance.versionData = time_out;
+        PlayerDataInstance.dateTimeData.lastTimeOut = time_out;
 
         string serializedData = JsonUtility.ToJson(PlayerDataInstance);
 

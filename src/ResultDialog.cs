@@ -75,7 +75,12 @@ public class ResultDialog : BaseDialog
     {
         SingletonMono<SoundAudioManager>.instance.EffectSFXPlaySingle(SingletonMono<SoundAudioManager>.instance.listEffectAudio[0]);
         DialogManager.Hide();
-        if (!SingletonMono<GameManager>.instance.isDailyMission)
+        if (caseCondition == 4 && !SingletonMono<DataController>.instance.PlayerDataInstance.progress.isEndTutorial)
+        {
+            // In the tutorial, the next mission is its next step, in its own scene (TutorialManager: BUTTON, THROWBOMB).
+            SingletonMono<LoadScenceManager>.instance.LoadScence("Ingame_Tutorial", () => ViewManager.SwitchView(ViewIndex.EmptyView));
+        }
+        else if (!SingletonMono<GameManager>.instance.isDailyMission)
         {
             SingletonMono<ControlMissionManager>.instance.ActionClickEnter(caseCondition);
         }

@@ -28,6 +28,7 @@ public class TutorialManager : SingletonMono<TutorialManager>
     private GameObject scrollRectGO;
 
     public void Init() {
+        DontDestroyOnLoad(gameObject);
         skipButtonGO.SetActive(false);
         configTutorial = Resources.Load("Tutorial/ConfigTutorial", typeof(ScriptableObject)) as ConfigTutorial;
 
@@ -49,6 +50,7 @@ public class TutorialManager : SingletonMono<TutorialManager>
             });
 
             SingletonMono<DataController>.instance.PlayerDataInstance.progress.isEndTutorial = true;
+            SingletonMono<DataController>.instance.SaveEndTutorial();
             Destroy(this.gameObject);
         }
         else {

@@ -242,7 +242,7 @@ namespace UnityEngine
                 if (co.done) return;
                 if (!more) { co.stack.Pop(); if (co.stack.Count == 0) { Finish(co); return; } continue; }
                 var y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
+                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { co.stack.Push(nested); continue; }
                 co.wait = y; co.waitFrame = Time.frameCount;
                 switch (y)
                 {
