@@ -77,6 +77,7 @@ public class TutorialTests : GameTest
         Assert.Contains("Upgrade your gun", Screen());
         GameHost.Click("WeaponItem(Clone)0/Unlocked/UpgradeBtn");
         GameHost.Wait(1f);
+        Assert.Equal(2, DataController.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[0].level_damage);
         GameHost.Click("HomeBtn");
         GameHost.Wait(2f);
         GameHost.Click("InitView(Clone)001/AchievementBtn");
@@ -86,6 +87,7 @@ public class TutorialTests : GameTest
         GameHost.Wait(2f);
 
         AssertOnTheMainMenu();
+        Assert.Null(DialogManager.CurrentDialog());
         Assert.Empty(EngineHost.Errors);
         Restart();
         Assert.IsType<InitView>(ViewManager.instance.currentView);
