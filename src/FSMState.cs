@@ -6,10 +6,7 @@ public class FSMState
 {
     public virtual void OnEnter() { }
 
-    public virtual void OnEnter(object data)
-    {
-        OnEnter();
-    }
+    public virtual void OnEnter(object data) { }
 
     public virtual void OnUpdate() { }
 
