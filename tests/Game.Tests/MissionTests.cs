@@ -149,4 +149,36 @@ public class MissionTests : GameTest
         Assert.True(DataController.instance.PlayerDataInstance.inventory.gold > 0);
         Assert.Empty(EngineHost.Errors);
     }
+
+    [Fact]
+    public void TheDroneTakesTheAmmoForTheMissionItsDronesDropItemsAndTheAmmoIsBackAfterIt()
+    {
+        var player = ReturningPlayer();
+        player.info.gunsInfo.lsGunCurrent[0].level_damage = player.inventory.gunsInventory.lsGun[0].level_damage = 10;
+        var bumgun = new GunData { id = 2, level_damage = 1, level_numberOfBullets = 1, totalCurrentBullets = 20 };
+        player.inventory.gunsInventory.lsGun.Add(bumgun);
+        player.info.gunsInfo.lsGunCurrent.Add(new GunData { id = 2, level_damage = 1, level_numberOfBullets = 1, totalCurrentBullets = 20 });
+        Seed(player);
+        Boot();
+        StartMission(15, 8f);
+
+        var drone = ControlMissionManager.instance.mag;
+        Assert.NotNull(drone);
+        var gun = PlayerControl.instance.weaponController.lsWeapon.Single(w => w.weaponID == 2);
+        Assert.Equal(0, gun.totalBullets);
+        Assert.Equal(20, DataController.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[1].totalCurrentBullets);
+
+        for (int i = 0; i < 40 && !drone.listChildMagnet.Any(d => d != null && d.bodyMagnet.activeSelf); i++) GameHost.Wait(0.5f);
+        var child = drone.listChildMagnet.First(d => d != null && d.bodyMagnet.activeSelf);
+        child.GetComponentInChildren<EnemyOnDamage>().ApplyDamage(10);
+        GameHost.Wait(7f);
+        Assert.True(child == null);
+        Assert.Equal(ConfigManager.configWeapon.GetRecord(2).GetClipSizeRecords(), drone.dicGun[2]);
+
+        FightUntilResult(300f);
+        Assert.Contains("VICTORY", Screen());
+        Assert.True(drone.isEndMission);
+        Assert.Equal(20, DataController.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[1].totalCurrentBullets);
+        Assert.Empty(EngineHost.Errors);
+    }
 }
