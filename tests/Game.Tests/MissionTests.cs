@@ -85,6 +85,26 @@ public class MissionTests : GameTest
         Assert.True(enemy.transform.position.x < x);
     }
 
+    [Theory]
+    [InlineData("RestartBtn", "Ingame_001", 3)]
+    [InlineData("MapBtn", "BufferData", 4)]
+    public void ThePauseDialogRestartsTheMissionOrGoesBackToTheMap(string button, string scene, int energy)
+    {
+        Seed(ReturningPlayer());
+        Boot();
+        StartMission(1);
+        GameHost.Click("PauseBtn");
+        GameHost.Click(button);
+        GameHost.Wait(5f);
+
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(energy, (int)StartGameManager.instance.left.Energy);
+        if (button == "MapBtn") Assert.IsType<MapView>(ViewManager.instance.currentView);
+        else Assert.NotEmpty(DataMissionManager.instance.lsEnemy);
+        Assert.Empty(EngineHost.Errors);
+    }
+
     [Fact]
     public void AKilledEnemysGoldIsCollectedByATapOrAfterFiveSeconds()
     {
