@@ -3,7 +3,7 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// Runs the game in the console. Commands, one a line: wait S | click NAME | press NAME X Y |
+/// Runs the game in the console. Commands, one a line (NAME may end with #N, the N-th of that name): wait S | click NAME | press NAME X Y |
 /// drag NAME X1 Y1 X2 Y2 | set NAME VALUE | key Escape | screen | quit. The screen is printed after each.
 /// </summary>
 public static class Program
