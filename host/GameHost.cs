@@ -157,7 +157,10 @@ public static class GameHost
         if (DataMissionManager.instance != null && PlayerControl.instance != null)
         {
             foreach (var e in DataMissionManager.instance.lsEnemy.Where(e => e != null && e.config != null))
-                sb.AppendLine($"enemy  {e.config.name} at ({e.transform.position.x:F1}, {e.transform.position.y:F1}) hp {e.currentHP:0.#}/{e.maxHP:0.#}");
+            {
+                var tap = Camera.main.WorldToScreenPoint(e.targetBullet != null ? e.targetBullet.position : e.transform.position);
+                sb.AppendLine($"enemy  {e.config.name} at ({e.transform.position.x:F1}, {e.transform.position.y:F1}) hp {e.currentHP:0.#}/{e.maxHP:0.#} (tap {tap.x:F0} {tap.y:F0})");
+            }
             foreach (var o in EngineHost.FindAll<ShootingObstacle>().Where(o => o.gameObject.activeInHierarchy))
                 sb.AppendLine($"target {o.name} at ({o.transform.position.x:F1}, {o.transform.position.y:F1}) (the tutorial's)");
             string wave = ControlMissionManager.instance != null ? $"wave {ControlMissionManager.instance.indexWave + 1}" : "";
