@@ -108,16 +108,14 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        static Camera fallback;
+        static Camera fixedCamera;
+        /// <summary>The scenes hold no camera: every script sees the one fixed camera at (0, 0, -10).</summary>
         public static Camera main
         {
             get
             {
-                var c = EngineHost.FindAll<Camera>().FirstOrDefault();
-                if (c != null) return c;
-                foreach (var g in EngineHost.AllObjects()) { var cam = g.GetComponent<Camera>(); if (cam != null && g.activeInHierarchy) return cam; }
-                if (fallback == null) { fallback = new GameObject("Main Camera", true).AddComponent<Camera>(); fallback.transform.position = new Vector3(0, 0, -10); }
-                return fallback;
+                if (fixedCamera == null) { fixedCamera = new GameObject("Main Camera", true).AddComponent<Camera>(); fixedCamera.transform.position = new Vector3(0, 0, -10); }
+                return fixedCamera;
             }
         }
         float Aspect => (float)Screen.width / Screen.height;

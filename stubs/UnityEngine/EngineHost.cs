@@ -94,16 +94,11 @@ namespace UnityEngine
         internal static void RegisterRoot(GameObject g) { if (!roots.Contains(g)) roots.Add(g); }
         internal static void UnregisterRoot(GameObject g) => roots.Remove(g);
 
+        /// <summary>A component added at run time: registered, and awake at once when its object is active.</summary>
         internal static void OnComponentAdded(Component c)
         {
-            if (c is Rigidbody2D rb) bodies.Add(rb);
-            if (c is Collider2D col) colliders.Add(col);
-            if (c is MonoBehaviour mb)
-            {
-                mb.messages = MessagesOf(mb);
-                behaviours.Add(mb);
-                if (mb.gameObject.activeInHierarchy) Activate(mb);
-            }
+            Register(c);
+            if (c is MonoBehaviour mb && mb.gameObject.activeInHierarchy) Activate(mb);
         }
 
         static void Activate(MonoBehaviour mb)
@@ -127,12 +122,12 @@ namespace UnityEngine
             foreach (var g in all)
             {
                 g.isAsset = false;
-                foreach (var c in g.components) { c.isAsset = false; if (c != g.transform) OnComponentAdded0(c); }
+                foreach (var c in g.components) { c.isAsset = false; if (c != g.transform) Register(c); }
             }
             if (root.transform.parent == null) RegisterRoot(root);
             RefreshActivation(root);
         }
-        static void OnComponentAdded0(Component c)
+        static void Register(Component c)
         {
             if (c is Rigidbody2D rb) bodies.Add(rb);
             if (c is Collider2D col) colliders.Add(col);
