@@ -187,8 +187,8 @@ public class DefenseItem : Item
             });
             SingletonMono<DataController>.instance.UpgradeDefense(itemID, () =>
             {
-                CostToUpgrade = configDefence.GetCostRecords()[CurrentLevel];
                 CurrentLevel++;
+                if (CurrentLevel < configDefence.GetCostRecords().Count) CostToUpgrade = configDefence.GetCostRecords()[CurrentLevel];
                 if (itemID == 1)
                 {
                     SingletonMono<AchievementManager>.instance.AddProgressToAchievement("Advance Defence", 1);

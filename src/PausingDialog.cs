@@ -87,7 +87,7 @@ public class PausingDialog : BaseDialog
             }
 
             DialogManager.Hide();
-            SingletonMono<GameManager>.instance.LoadScenceIngameByTempID(SingletonMono<DataController>.instance.PlayerDataInstance.progress.current_missionID);
+            SingletonMono<GameManager>.instance.LoadScenceIngameByTempID(SingletonMono<DataController>.instance.PlayerDataInstance.progress.temp_missionID - 1);
         }
         else
         {

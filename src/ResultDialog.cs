@@ -74,8 +74,15 @@ public class ResultDialog : BaseDialog
     private void Click(int caseCondition)
     {
         SingletonMono<SoundAudioManager>.instance.EffectSFXPlaySingle(SingletonMono<SoundAudioManager>.instance.listEffectAudio[0]);
+        bool isTutorialNext = caseCondition == 4 && !SingletonMono<DataController>.instance.PlayerDataInstance.progress.isEndTutorial;
+        if (caseCondition >= 3 && !isTutorialNext && SingletonMono<StartGameManager>.instance.left.Energy < 1f)
+        {
+            // Replay and Next start a mission, which takes 1 energy: without it, the refill (as on the map and in the pause dialog).
+            DialogManager.Show(DialogIndex.RefillDialog, new BuyGoldDialogParam((caseCondition == 3 ? replayBtnGO : nextBtnGO).transform.position, null));
+            return;
+        }
         DialogManager.Hide();
-        if (caseCondition == 4 && !SingletonMono<DataController>.instance.PlayerDataInstance.progress.isEndTutorial)
+        if (isTutorialNext)
         {
             // In the tutorial, the next mission is its next step, in its own scene (TutorialManager: BUTTON, THROWBOMB).
             SingletonMono<LoadScenceManager>.instance.LoadScence("Ingame_Tutorial", () => ViewManager.SwitchView(ViewIndex.EmptyView));

@@ -54,8 +54,7 @@ public class StartGameManager : SingletonMono<StartGameManager>
         }
 
         bool inARow = DateTime.UtcNow <= lastDateReward.AddDays(1);
-        dateTimeData.numberOfDaysInARow = inARow ? dateTimeData.numberOfDaysInARow % 5 + 1 : 1;
-        SingletonMono<DataController>.instance.SaveNumberDay();
-        DialogManager.Show(DialogIndex.DailyGiftDialog, new DailyGiftDialogParams(dateTimeData.numberOfDaysInARow));
+        // The count is kept when a bag is tapped (BagClick), with the day marked as taken.
+        DialogManager.Show(DialogIndex.DailyGiftDialog, new DailyGiftDialogParams(inARow ? dateTimeData.numberOfDaysInARow % 5 + 1 : 1));
     }
 }

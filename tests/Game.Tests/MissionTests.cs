@@ -47,9 +47,11 @@ public class MissionTests : GameTest
     }
 
     [Fact]
-    public void AMissionInWhichThePlayerDoesNotShootIsLost()
+    public void AMissionInWhichThePlayerDoesNotShootIsLostAndItsReplayWithoutEnergyOpensTheRefill()
     {
-        Seed(ReturningPlayer(gold: 0));
+        var player = ReturningPlayer(gold: 0);
+        player.inventory.energy = 1f;
+        Seed(player);
         Boot();
         StartMission(1);
         GameHost.Wait(60f);
@@ -60,6 +62,12 @@ public class MissionTests : GameTest
         Assert.False(PlayerControl.instance.gameObject.activeSelf);
         Assert.Equal(2, DataController.instance.PlayerDataInstance.progress.current_missionID);
         Assert.Equal(0, DataController.instance.PlayerDataInstance.inventory.gold);
+
+        GameHost.Click("ReplayBtn");
+        GameHost.Wait(5f);
+        Assert.IsType<RefillDialog>(DialogManager.CurrentDialog());
+        Assert.Equal("Ingame_001", SceneManager.GetActiveScene().name);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]
@@ -90,7 +98,9 @@ public class MissionTests : GameTest
     [InlineData("MapBtn", "BufferData", 4)]
     public void ThePauseDialogRestartsTheMissionOrGoesBackToTheMap(string button, string scene, int energy)
     {
-        Seed(ReturningPlayer());
+        var player = ReturningPlayer();
+        player.progress.current_missionID = 22;
+        Seed(player);
         Boot();
         StartMission(1);
         GameHost.Click("PauseBtn");

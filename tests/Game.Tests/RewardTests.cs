@@ -34,11 +34,14 @@ public class RewardTests : GameTest
         Boot();
         Assert.Equal(DialogIndex.DailyGiftDialog, DialogManager.CurrentDialog().dialogID);
         Assert.Contains("DAY 2/5", Screen());
+        Restart();
+        Assert.Contains("DAY 2/5", Screen());
         Assert.DoesNotContain("WatchAdsBtn", Screen());
 
         Assert.Equal(1, TapBag("Bag1"));
         var data = DataController.instance.PlayerDataInstance;
         Assert.True(data.inventory.gold > 500 || data.inventory.itemsInventory.lsItem[0].amount == 1);
+        Assert.Contains("Left/Gold: " + data.inventory.gold.ToString("N0"), Screen());
         Assert.Equal(1, TapBag("Bag2"));
         GameHost.Click("WatchAdsBtn");
         Assert.Equal(2, TapBag("Bag2"));
