@@ -11,6 +11,7 @@ public class FSM_DroneDieState : FSMState
     {
         parent.dataBiding.Die = true;
         parent.bodyMagnet.SetActive(false);
+        parent.Dead();
         float timeCount = 0;
         DOTween.To(() => timeCount, x => timeCount = x, 2, 0.5f).OnComplete(()=> 
         {

@@ -27,7 +27,6 @@ public class DefenceTests : EquippedMissionTest
     [Theory]
     [InlineData(2, -1.7f, -2.6f, -1, 6, 3.5f)]      // BarbedFence: every second, the enemies at the fence
     [InlineData(4, 2, -2.6f, 2.3f, 6, 1.5f)]        // SensorBomb: the mine blows under the first enemy, then is gone
-    [InlineData(6, -5.3f, -3.3f, -3, 2, 3.5f)]      // SuperCat: scratches the enemy in front of it
     [InlineData(7, -5.3f, -3.3f, 1, 7, 3.5f)]       // AIGun: shoots the first ground enemy in range
     [InlineData(8, -5.3f, -1.6f, 0, 7, 4.5f)]       // AIBazoka: a rocket at the first ground enemy in range
     public void DefenceHurtsTheGroundEnemiesThatReachIt(int id, float atX, float atY, float nearX, float farX, float wait)
@@ -42,6 +41,20 @@ public class DefenceTests : EquippedMissionTest
         Assert.True(loss > 0 && loss % defence.value == 0, "near enemy lost " + loss);
         Assert.Equal(1000, far.currentHP);
         Assert.Equal(id == 4, defence == null);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void SuperCatScratchesTheEnemiesThatTheWaveBringsToTheLine()
+    {
+        StartWith(defenceId: 6);
+        var cat = Defence;
+        Assert.Equal(new Vector3(-5.3f, -3.3f, 0), cat.transform.position);
+        ControlMissionManager.instance.isFreeze = false;
+        GameHost.Wait(40);
+        Assert.Contains("VICTORY", Screen());
+        Assert.False(cat.isDie);
+        Assert.Equal(100, PlayerControl.instance.health);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -188,6 +188,8 @@ public class MissionTests : GameTest
         var bumgun = new GunData { id = 2, level_damage = 1, level_numberOfBullets = 1, totalCurrentBullets = 20 };
         player.inventory.gunsInventory.lsGun.Add(bumgun);
         player.info.gunsInfo.lsGunCurrent.Add(new GunData { id = 2, level_damage = 1, level_numberOfBullets = 1, totalCurrentBullets = 20 });
+        player.info.itemsInfo.lsItemCurrent.Add(new ItemData { id = 1, level_damage = 1, amount = 2 });
+        player.inventory.itemsInventory.lsItem.Add(new ItemData { id = 1, level_damage = 1, amount = 2 });
         Seed(player);
         Boot();
         StartMission(15, 8f);
@@ -199,10 +201,12 @@ public class MissionTests : GameTest
         Assert.Equal(20, DataController.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[1].totalCurrentBullets);
 
         for (int i = 0; i < 40 && !drone.listChildMagnet.Any(d => d != null && d.bodyMagnet.activeSelf); i++) GameHost.Wait(0.5f);
+        Assert.NotNull(GameHost.Find("DragButtonUseItem(Clone)"));
         var child = drone.listChildMagnet.First(d => d != null && d.bodyMagnet.activeSelf);
         child.GetComponentInChildren<EnemyOnDamage>().ApplyDamage(10);
         GameHost.Wait(7f);
         Assert.True(child == null);
+        Assert.Equal(1, DataController.instance.PlayerDataInstance.achievementData.listAchievementProgress.Find(a => a.id == 5)?.currentProgress);
         Assert.Equal(ConfigManager.configWeapon.GetRecord(2).GetClipSizeRecords(), drone.dicGun[2]);
 
         FightUntilResult(300f);
