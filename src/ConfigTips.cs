@@ -5,11 +5,6 @@ using System.Collections.Generic;
 public class ConfigTips
 {
     public List<ConfigTipsRecord> records;
-
-    public ConfigTipsRecord GetRecord(int id)
-    {
-        return records.Find(record => record.id == id);
-    }
 }
 
 [Serializable]

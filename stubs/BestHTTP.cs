@@ -13,8 +13,7 @@ namespace BestHTTP
     public class HTTPResponse
     {
         public int StatusCode { get; protected set; }
-        public string DataAsText { get; }
-        internal HTTPResponse(int code, string text) { StatusCode = code; DataAsText = text; }
+        internal HTTPResponse(int code) { StatusCode = code; }
     }
 
     public class HTTPRequest
@@ -39,7 +38,7 @@ namespace BestHTTP
             {
                 HTTPResponse res = null;
                 if (t.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
-                    res = new HTTPResponse((int)t.Result.StatusCode, t.Result.Content.ReadAsStringAsync().Result);
+                    res = new HTTPResponse((int)t.Result.StatusCode);
                 EngineHost.Post(() => callback?.Invoke(this, res));
             });
             return this;

@@ -19,7 +19,7 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        internal float duration, elapsed, delay;
+        internal float duration, elapsed;
         internal Ease ease = Ease.OutQuad;
         internal int loops = 1, completedLoops;
         internal LoopType loopType;
@@ -37,7 +37,6 @@ namespace DG.Tweening
         public Tween SetEase(Ease e) { ease = e; return this; }
         public Tween SetLoops(int n, LoopType t = LoopType.Restart) { loops = n; loopType = t; return this; }
         public Tween SetUpdate(bool isIndependentUpdate) { independent = isIndependentUpdate; return this; }
-        public Tween SetDelay(float d) { delay = d; return this; }
         public void Kill(bool complete = false)
         {
             if (killed) return;
@@ -46,8 +45,6 @@ namespace DG.Tweening
         }
         public Tween Pause() { playing = false; return this; }
         public Tween Play() { playing = true; return this; }
-        public bool IsActive() => !killed;
-        public bool IsPlaying() => !killed && playing && !completed;
 
         void Start() { started = true; Startup(); }
         void Finish()
@@ -62,7 +59,6 @@ namespace DG.Tweening
             if (killed || !playing) return;
             if (hasTarget && target == null) { killed = true; return; }
             float step = independent ? udt : dt;
-            if (delay > 0) { delay -= step; if (delay > 0) return; step = -delay; delay = 0; }
             try
             {
                 if (!started) Start();
@@ -107,9 +103,6 @@ namespace DG.Tweening
         public new Tweener SetEase(Ease e) { base.SetEase(e); return this; }
         public new Tweener SetLoops(int n, LoopType t = LoopType.Restart) { base.SetLoops(n, t); return this; }
         public new Tweener SetUpdate(bool b) { base.SetUpdate(b); return this; }
-        public new Tweener SetDelay(float d) { base.SetDelay(d); return this; }
-        public new Tweener Pause() { base.Pause(); return this; }
-        public new Tweener Play() { base.Play(); return this; }
     }
 
     /// <summary>Here a Sequence is what DOJump returns: a single timed tween of its own.</summary>
@@ -122,9 +115,6 @@ namespace DG.Tweening
         public new Sequence OnComplete(TweenCallback action) { base.OnComplete(action); return this; }
         public new Sequence OnUpdate(TweenCallback action) { base.OnUpdate(action); return this; }
         public new Sequence SetEase(Ease e) { base.SetEase(e); return this; }
-        public new Sequence SetLoops(int n, LoopType t = LoopType.Restart) { base.SetLoops(n, t); return this; }
-        public new Sequence SetUpdate(bool b) { base.SetUpdate(b); return this; }
-        public new Sequence SetDelay(float d) { base.SetDelay(d); return this; }
         public new Sequence Pause() { base.Pause(); return this; }
         public new Sequence Play() { base.Play(); return this; }
     }
@@ -142,8 +132,6 @@ namespace DG.Tweening
             EngineHost.resetHooks += () => tweens.Clear();
         }
         internal static void Add(Tween t) => tweens.Add(t);
-        /// <summary>Tweens alive now.</summary>
-        public static int TotalActiveTweens() => tweens.Count(t => !t.killed);
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
@@ -157,7 +145,6 @@ namespace DG.Tweening
         }
         public static int PauseAll() { int n = 0; foreach (var t in tweens) if (!t.killed && t.playing) { t.playing = false; n++; } return n; }
         public static int PlayAll() { int n = 0; foreach (var t in tweens) if (!t.killed && !t.playing) { t.playing = true; n++; } return n; }
-        public static int KillAll() { int n = tweens.Count; foreach (var t in tweens) t.killed = true; return n; }
 
         internal static float Evaluate(Ease e, float t)
         {

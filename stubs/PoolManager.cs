@@ -29,7 +29,6 @@ namespace PathologicalGames
         public int preloadAmount = 1, limitAmount = 100;
         public bool limitInstances, limitFIFO, cullDespawned;
         internal readonly List<Transform> spawned = new List<Transform>(), despawned = new List<Transform>();
-        public PrefabPool() { }
         public PrefabPool(Transform prefab) { this.prefab = prefab; }
     }
 
@@ -62,10 +61,6 @@ namespace PathologicalGames
         {
             if (!pools.TryGetValue(prefab.name, out var pp)) { pp = new PrefabPool(prefab); CreatePrefabPool(pp); }
             return Spawn(pp);
-        }
-        public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
-        {
-            var t = Spawn(prefab); t.position = pos; t.rotation = rot; return t;
         }
 
         Transform Spawn(PrefabPool pp)
@@ -110,6 +105,5 @@ namespace PathologicalGames
             yield return new WaitForSeconds(seconds);
             Despawn(instance);
         }
-        public bool IsSpawned(Transform instance) => pools.Values.Any(p => p.spawned.Contains(instance));
     }
 }

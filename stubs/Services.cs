@@ -1,6 +1,6 @@
 // Stand-ins for outside services that are not rebuilt or are a device's:
 // - Firebase.Database (a server): a small working replacement keeping the JSON tree in a file under persistentDataPath;
-//   set, update and read of a path.
+//   set and read of a path.
 // - Firebase.Auth (sign-in): signs in an anonymous user whose id is kept locally.
 // - ES2 (Easy Save 2): saves and loads a value under its key in a file under persistentDataPath.
 // - NPBinding (native plugins, a device's): the network is reported connected; SendEmail: the mail composer.
@@ -31,11 +31,9 @@ namespace Firebase.Database
             new DatabaseReference(db, path.Concat(pathString.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries)).ToArray());
 
         /// <summary>Replaces the value at this path.</summary>
-        public void SetRawJsonValue(string json) => db.Write(path, json == null ? null : JToken.Parse(json), false);
+        public void SetRawJsonValue(string json) => db.Write(path, json == null ? null : JToken.Parse(json));
         /// <summary>Replaces the value at this path with a plain value (number, bool, string).</summary>
-        public void SetValue(object value) => db.Write(path, value == null ? null : JToken.FromObject(value), false);
-        /// <summary>Merges the object's fields into the value at this path.</summary>
-        public void UpdateChildren(string json) => db.Write(path, JToken.Parse(json), true);
+        public void SetValue(object value) => db.Write(path, value == null ? null : JToken.FromObject(value));
         public DataSnapshot GetValue() => new DataSnapshot(Key, db.Read(path));
     }
 
@@ -53,7 +51,7 @@ namespace Firebase.Database
             foreach (var p in path) { t = (t as JObject)?[p]; if (t == null) return null; }
             return t.DeepClone();
         }
-        internal void Write(string[] path, JToken value, bool merge)
+        internal void Write(string[] path, JToken value)
         {
             var root = Load();
             JObject node = root;
@@ -62,13 +60,11 @@ namespace Firebase.Database
                 if (!(node[path[i]] is JObject next)) node[path[i]] = next = new JObject();
                 node = next;
             }
-            if (path.Length == 0) { root = merge && value is JObject v0 ? Merge(root, v0) : value as JObject ?? new JObject(); }
-            else if (merge && value is JObject v && node[path[^1]] is JObject old) Merge(old, v);
+            if (path.Length == 0) root = value as JObject ?? new JObject();
             else if (value == null) node.Remove(path[^1]);
             else node[path[^1]] = value;
             File.WriteAllText(file, root.ToString());
         }
-        static JObject Merge(JObject into, JObject from) { foreach (var p in from.Properties()) into[p.Name] = p.Value.DeepClone(); return into; }
     }
 }
 

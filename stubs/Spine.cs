@@ -52,7 +52,6 @@ namespace Spine
             tracks[trackIndex] = e;
             return e;
         }
-        public TrackEntry GetCurrent(int trackIndex) => tracks.TryGetValue(trackIndex, out var e) ? e : null;
         internal void Update(float dt) { foreach (var e in new List<TrackEntry>(tracks.Values)) e.Advance(dt); }
     }
 }

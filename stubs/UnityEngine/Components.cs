@@ -49,13 +49,12 @@ namespace UnityEngine
     {
         [SerializeField] AudioClip m_Clip;
         public float volume = 1, pitch = 1;
-        public bool loop, ignoreListenerVolume, playOnAwake;
+        public bool loop, ignoreListenerVolume;
         [NonSerialized] float playedAt = -1, pausedAfter = -1;
         /// <summary>A clip plays for its length (loops play on); setting another clip stops it, as in Unity.</summary>
         public AudioClip clip { get => m_Clip; set { if (value != m_Clip) Stop(); m_Clip = value; } }
         public bool isPlaying => playedAt >= 0 && clip != null && (loop || Time.unscaledTime - playedAt < clip.length);
         public void Play() { playedAt = m_Clip != null ? Time.unscaledTime : -1; pausedAfter = -1; }
-        public void PlayOneShot(AudioClip c) { }
         public void Stop() { playedAt = -1; pausedAfter = -1; }
         public void Pause() { if (isPlaying) { pausedAfter = Time.unscaledTime - playedAt; playedAt = -1; } }
         public void UnPause() { if (pausedAfter >= 0) { playedAt = Time.unscaledTime - pausedAfter; pausedAfter = -1; } }
@@ -67,19 +66,14 @@ namespace UnityEngine
         [NonSerialized] public readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         public static int StringToHash(string name) => name.GetHashCode();
         public void SetTrigger(int id) => parameters[id] = true;
-        public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetBool(int id, bool value) => parameters[id] = value;
-        public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
-        public bool GetBool(int id) => parameters.TryGetValue(id, out var v) && v is bool b && b;
     }
 
     public class ParticleSystem : Component
     {
-        [NonSerialized] bool playing;
-        public bool isPlaying => playing;
-        public void Play() => playing = true;
-        public void Stop() => playing = false;
-        public void Pause() => playing = false;
+        public void Play() { }
+        public void Stop() { }
+        public void Pause() { }
         public EmissionModule emission => new EmissionModule { ps = this };
         public MainModule main => new MainModule { ps = this };
         public bool emissionEnabled = true;

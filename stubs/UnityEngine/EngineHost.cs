@@ -20,7 +20,6 @@ namespace UnityEngine
         /// <summary>Errors logged by the game (exceptions and Debug.LogError), newest last.</summary>
         public static List<string> Errors = new List<string>();
         public static bool quitRequested;
-        internal static bool buildingAsset;
 
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -39,7 +38,7 @@ namespace UnityEngine
         /// <summary>Runs the action on the game's loop in the next frame (for answers that come from other threads).</summary>
         public static void Post(Action a) => posted.Enqueue(a);
 
-        class InvokeEntry { public MonoBehaviour mb; public string method; public float due, repeat; }
+        class InvokeEntry { public MonoBehaviour mb; public string method; public float due; }
 
         internal sealed class Messages
         {
@@ -276,15 +275,13 @@ namespace UnityEngine
         }
 
         // ---- Invoke ----
-        internal static void Invoke(MonoBehaviour mb, string method, float time, float repeat) =>
-            invokes.Add(new InvokeEntry { mb = mb, method = method, due = Time.time + time, repeat = repeat });
-        internal static void CancelInvoke(MonoBehaviour mb, string method) => invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Any(i => i.mb == mb && i.method == method);
+        internal static void Invoke(MonoBehaviour mb, string method, float time) =>
+            invokes.Add(new InvokeEntry { mb = mb, method = method, due = Time.time + time });
         static void RunInvokes()
         {
             foreach (var inv in invokes.Where(i => Time.time >= i.due - 1e-5f).ToList())
             {
-                if (inv.repeat > 0) inv.due += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 if (!inv.mb.destroyed) Call(inv.mb, FindMethod(inv.mb.GetType(), inv.method, 0));
             }
         }
@@ -395,7 +392,6 @@ namespace UnityEngine
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         public float waitTime; float until = -1;
@@ -407,11 +403,6 @@ namespace UnityEngine
         readonly Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; }
         public override bool keepWaiting => !p();
     }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; }
-        public override bool keepWaiting => p();
-    }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner; internal IEnumerator routine; internal string methodName;
@@ -422,7 +413,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public float progress => isDone ? 1 : 0;
     }
 
     public static class Time
@@ -470,7 +460,6 @@ namespace UnityEngine
             }
         }
         public static void Quit() => EngineHost.Quit();
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static class SystemInfo
@@ -498,7 +487,6 @@ namespace UnityEngine
         /// <summary>When false, Debug.Log lines are dropped (errors are still kept and printed).</summary>
         public static bool logToConsole = true;
         public static void Log(object message) { if (logToConsole) Console.WriteLine(message); }
-        public static void LogWarning(object message) { if (logToConsole) Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { EngineHost.Errors.Add(message?.ToString()); WriteError("Error: " + message); }
         public static void LogException(Exception e) => EngineHost.LogException(e);
         internal static void WriteError(string s) { if (logToConsole) Console.Error.WriteLine(s); }

@@ -22,7 +22,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object ob ? this == ob : (o == null && IsNull(this));
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().Name + ")";
@@ -30,13 +29,9 @@ namespace UnityEngine
         public static Object Instantiate(Object original) => Serializer.Instantiate(original, null, false, null);
         public static T Instantiate<T>(T original) where T : Object => (T)Serializer.Instantiate(original, null, false, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Serializer.Instantiate(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Serializer.Instantiate(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Serializer.Instantiate(original, null, true, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Serializer.Instantiate(original, parent, true, (position, rotation));
 
         public static void Destroy(Object obj) => EngineHost.Destroy(obj, 0);
         public static void Destroy(Object obj, float t) => EngineHost.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => EngineHost.DestroyNow(obj);
         [Obsolete] public static void DestroyObject(Object obj) => EngineHost.Destroy(obj, 0);
         public static void DontDestroyOnLoad(Object target)
         {
@@ -54,8 +49,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, EngineHost.buildingAsset) { }
         internal GameObject(string name, bool asset)
         {
             this.name = name; isAsset = asset;
@@ -65,7 +58,6 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => !destroyed && activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public UnityEngine.SceneManagement.Scene scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 
         public void SetActive(bool value)
         {
@@ -99,9 +91,7 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
 
-        public void SendMessage(string method, object arg = null) => EngineHost.SendMessage(this, method, arg);
         public void BroadcastMessage(string method, object arg = null)
         {
             EngineHost.SendMessage(this, method, arg);
@@ -138,14 +128,9 @@ namespace UnityEngine
         public GameObject gameObject { get => go; internal set => go = value; }
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
         public Transform transform => go?.transform;
-        public string tag => go.tag;
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => transform.GetComponentInParent<T>();
-        public void SendMessage(string method, object arg = null) => go.SendMessage(method, arg);
-        public void BroadcastMessage(string method, object arg = null) => go.BroadcastMessage(method, arg);
     }
 
     public class Behaviour : Component
@@ -180,20 +165,10 @@ namespace UnityEngine
         }
         public void StopCoroutine(IEnumerator routine) => EngineHost.StopCoroutines(this, c => c.routine == routine);
         public void StopCoroutine(string methodName) => EngineHost.StopCoroutines(this, c => c.methodName == methodName);
-        public void StopCoroutine(Coroutine routine) => EngineHost.StopCoroutines(this, c => c == routine);
-        public void StopAllCoroutines() => EngineHost.StopCoroutines(this, c => true);
-        public void Invoke(string methodName, float time) => EngineHost.Invoke(this, methodName, time, -1);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.Invoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => EngineHost.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => EngineHost.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => EngineHost.IsInvoking(this, methodName);
-        public static void print(object message) => Debug.Log(message);
+        public void Invoke(string methodName, float time) => EngineHost.Invoke(this, methodName, time);
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
-    }
+    public class ScriptableObject : Object { }
 
     public class Transform : Component, IEnumerable
     {
@@ -237,7 +212,6 @@ namespace UnityEngine
         static float Div(float a, float b) => Math.Abs(b) < 1e-6f ? a : a / b;
         public void SetAsLastSibling() { if (parentT == null) return; parentT.children.Remove(this); parentT.children.Add(this); }
         public void SetAsFirstSibling() { if (parentT == null) return; parentT.children.Remove(this); parentT.children.Insert(0, this); }
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
 
         public Transform Find(string n)
         {
@@ -267,14 +241,12 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var l = Quaternion.Inverse(rotation) * (p - position); var s = lossyScale;
             return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
         }
-        public void Translate(Vector3 v) => position += v;
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
@@ -306,7 +278,6 @@ namespace UnityEngine
         internal override void CopyFrom(Transform o) { base.CopyFrom(o); if (o is RectTransform r) { size = r.size; anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; } }
         public Vector2 anchoredPosition { get => localPos; set => localPos = new Vector3(value.x, value.y, localPos.z); }
         public Vector2 sizeDelta { get => size; set => size = value; }
-        public Rect rect => new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
         public Vector2 offsetMin
         {
             get => anchoredPosition - new Vector2(size.x * pivot.x, size.y * pivot.y);
@@ -320,22 +291,8 @@ namespace UnityEngine
         public void SetSizeWithCurrentAnchors(Axis axis, float s) { if (axis == Axis.Horizontal) size.x = s; else size.y = s; }
     }
 
-    [Serializable]
-    public struct Rect
-    {
-        public float x, y, width, height;
-        public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
-        public float xMin => x; public float yMin => y; public float xMax => x + width; public float yMax => y + height;
-        public bool Contains(Vector2 p) => p.x >= x && p.x <= xMax && p.y >= y && p.y <= yMax;
-    }
-
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { public string fileName, menuName; public int order; }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
 }

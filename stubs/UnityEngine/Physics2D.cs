@@ -15,14 +15,12 @@ namespace UnityEngine
         /// <summary>The project's layer table: 8 enemy bodies, 9 enemy heads, 10 item drops, 11 tappable bullets.</summary>
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "EnemyBody", "EnemyHead", "ItemDrop", "Bullet" };
         public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
         public static int GetMask(params string[] layerNames) => layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | (1 << l));
     }
 
     public abstract class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
         internal Vector2 Center => transform.TransformPoint(offset);
         internal abstract bool OverlapsCircle(Vector2 c, float r);
         internal abstract bool OverlapsBox(Vector2 min, Vector2 max);
@@ -89,8 +87,7 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity, gravityScale = 1;
-        public bool isKinematic;
+        public float angularVelocity;
         internal void Integrate(float dt)
         {
             if (velocity.x != 0 || velocity.y != 0) transform.position += (Vector3)(velocity * dt);
@@ -103,8 +100,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D h) => h.collider != null;
     }
 
     public static class Physics2D
@@ -118,8 +113,6 @@ namespace UnityEngine
             Live(layerMask).FirstOrDefault(c => c.OverlapsCircle(point, radius));
         public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers) =>
             Live(layerMask).Where(c => c.OverlapsBox(point - size / 2, point + size / 2)).ToArray();
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) =>
-            Live(layerMask).FirstOrDefault(c => c.Contains(point));
 
         static RaycastHit2D[] Cast(Vector2 a, Vector2 b, int mask)
         {
@@ -129,9 +122,6 @@ namespace UnityEngine
         }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = 1e6f, int layerMask = DefaultRaycastLayers) =>
             Cast(origin, origin + direction.normalized * distance, layerMask).FirstOrDefault();
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = 1e6f, int layerMask = DefaultRaycastLayers) =>
-            Cast(origin, origin + direction.normalized * distance, layerMask);
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) => Cast(start, end, layerMask).FirstOrDefault();
         public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) => Cast(start, end, layerMask);
     }
 }

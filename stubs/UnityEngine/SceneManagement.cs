@@ -30,8 +30,6 @@ namespace UnityEngine.SceneManagement
         public static bool SetActiveScene(Scene scene) => scene.IsValid();
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => EngineHost.RequestScene(sceneBuildIndex);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => EngineHost.RequestScene(IndexOf(sceneName));
-        public static void LoadScene(int sceneBuildIndex) => EngineHost.RequestScene(sceneBuildIndex);
-        public static void LoadScene(string sceneName) => EngineHost.RequestScene(IndexOf(sceneName));
         public static AsyncOperation UnloadSceneAsync(string sceneName) => new AsyncOperation { isDone = true };
     }
 }

@@ -39,7 +39,6 @@ namespace UnityEngine.Events
         public List<PersistentCall> calls = new List<PersistentCall>();
         internal void AddPersistent(PersistentCall c) => calls.Add(c);
         protected void InvokePersistent(object arg) { foreach (var c in calls.ToList()) c.Invoke(arg); }
-        public int GetPersistentEventCount() => calls.Count;
     }
     [Serializable]
     public class UnityEvent : UnityEventBase
@@ -47,7 +46,6 @@ namespace UnityEngine.Events
         [NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => (listeners ??= new List<UnityAction>()).Add(call);
         public void RemoveListener(UnityAction call) => listeners?.Remove(call);
-        public void RemoveAllListeners() => listeners?.Clear();
         public void Invoke()
         {
             InvokePersistent(null);
@@ -59,8 +57,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => (listeners ??= new List<UnityAction<T0>>()).Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners?.Remove(call);
-        public void RemoveAllListeners() => listeners?.Clear();
         public void Invoke(T0 arg)
         {
             InvokePersistent(arg);
@@ -174,8 +170,5 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
         public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
-    public class ScrollRect : UIBehaviour
-    {
-        public RectTransform content;
-    }
+    public class ScrollRect : UIBehaviour { }
 }

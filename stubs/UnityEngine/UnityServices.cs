@@ -49,7 +49,6 @@ namespace UnityEngine.Video
         /// <summary>The clip's length in seconds.</summary>
         public float length = 5;
         [NonSerialized] float time = -1;
-        public bool isPlaying => time >= 0;
         public void Play() => time = 0;
         public void Stop() => time = -1;
         void Update()

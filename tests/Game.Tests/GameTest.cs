@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -60,6 +61,22 @@ public abstract class GameTest : IDisposable
         GameManager.instance.isDailyMission = false;
         GameManager.instance.LoadScenceIngameByTempID(id + 1);
         GameHost.Wait(seconds);
+    }
+
+    /// <summary>Taps the front-most enemy on screen until a dialog shows (or the time runs out).</summary>
+    protected static void FightUntilResult(float maxSeconds = 120f)
+    {
+        for (float t = 0; t < maxSeconds && DialogManager.CurrentDialog() == null; t += 0.3f)
+        {
+            var enemy = DataMissionManager.instance.lsEnemy.Where(e => e != null && !e.isDie && e.transform.position.x < 8.5f)
+                .OrderBy(e => e.transform.position.x).FirstOrDefault();
+            if (enemy != null)
+            {
+                var at = Camera.main.WorldToScreenPoint(enemy.targetBullet.position);
+                GameHost.Press("TapZone", at.x, at.y);
+            }
+            GameHost.Wait(0.3f);
+        }
     }
 
     public void Dispose()

@@ -5,22 +5,6 @@ using Xunit;
 
 public class MissionTests : GameTest
 {
-    /// <summary>Taps the front-most enemy on screen until a dialog shows (or the time runs out).</summary>
-    static void FightUntilResult(float maxSeconds = 120f)
-    {
-        for (float t = 0; t < maxSeconds && DialogManager.CurrentDialog() == null; t += 0.3f)
-        {
-            var enemy = DataMissionManager.instance.lsEnemy.Where(e => e != null && !e.isDie && e.transform.position.x < 8.5f)
-                .OrderBy(e => e.transform.position.x).FirstOrDefault();
-            if (enemy != null)
-            {
-                var at = Camera.main.WorldToScreenPoint(enemy.targetBullet.position);
-                GameHost.Press("TapZone", at.x, at.y);
-            }
-            GameHost.Wait(0.3f);
-        }
-    }
-
     [Fact]
     public void AWonMissionSpendsEnergyAddsTheGoldAndUnlocksTheNextMission()
     {

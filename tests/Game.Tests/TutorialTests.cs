@@ -8,22 +8,6 @@ public class TutorialTests : GameTest
 {
     static Vector3 ScreenOf(Transform t) => Camera.main.WorldToScreenPoint(t.position);
 
-    /// <summary>Taps the front-most enemy until a dialog shows.</summary>
-    static void FightUntilResult(float maxSeconds = 120f)
-    {
-        for (float t = 0; t < maxSeconds && DialogManager.CurrentDialog() == null; t += 0.3f)
-        {
-            var enemy = DataMissionManager.instance.lsEnemy.Where(e => e != null && !e.isDie && e.transform.position.x < 8.5f)
-                .OrderBy(e => e.transform.position.x).FirstOrDefault();
-            if (enemy != null)
-            {
-                var at = ScreenOf(enemy.targetBullet);
-                GameHost.Press("TapZone", at.x, at.y);
-            }
-            GameHost.Wait(0.3f);
-        }
-    }
-
     /// <summary>On the main menu, with the tutorial marked done in the database.</summary>
     void AssertOnTheMainMenu()
     {
