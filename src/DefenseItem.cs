@@ -276,6 +276,7 @@ public class DefenseItem : Item
             SingletonMono<DataController>.instance.BuyBulletDefense(itemID, isEquip, () =>
             {
                 CurrentLevel        = SingletonMono<DataController>.instance.PlayerDataInstance.inventory.defendersInventory.lsDefence.Find(df => { return df.id == itemID; }).level_defense;
+                if (CurrentLevel < configDefence.GetCostRecords().Count) CostToUpgrade = configDefence.GetCostRecords()[CurrentLevel];
                 buyBulletBtn.interactable = false;
                 bulletCost.text     = string.Empty;
                 buyUpgradeBtn.interactable = true;

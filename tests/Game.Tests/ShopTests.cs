@@ -153,7 +153,7 @@ public class ShopTests : GameTest
         Assert.Equal(3, Player.info.defendersInfo.lsDefenceCurrent[0].level_defense);
         Assert.False(cat.buyUpgradeBtn.interactable);
         Assert.Equal("MAX", cat.upgradeCost.text);
-        Assert.Equal(100000 - 5000 - 1500 - 2000 - 3500, Player.inventory.gold);
+        Assert.Equal(100000 - 5000 - 1500 - 2500 - 3500, Player.inventory.gold);
 
         var bunker = Defence(1);
         Tap(bunker.lockButton);
