@@ -124,6 +124,7 @@ public class BadcarZombieControl : EnemyControl, IZombie {
 					enemy.GoToState (enemy.moveState);
 				});
 			}
+			lsEnemyControlSub.Clear ();
 			isActionJump = true;
 		}
 	}

@@ -25,6 +25,8 @@ public class FSM_BMMoveState : FSMState
 
         parent.moveSound = parent.moveSauSound;
         timeTruoc = 0.38f;
+        timeMove = 0;
+        timeSau = 0;
 
         base.OnEnter();
     }

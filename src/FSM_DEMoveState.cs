@@ -62,7 +62,7 @@ public class FSM_DEMoveState : FSMState {
 					tempPos.y += verSpeed * 2.4f * Time.deltaTime;
 					break;
 				}
-				if (tempPos.x < -3 || tempPos.x > 6.8f) {
+				if (tempPos.x < -3 || tempPos.x > 6) {
 					horSpeed = -horSpeed;
 				}
 					

@@ -39,7 +39,7 @@ public class FSM_DMoveState : FSMState {
 	public override void OnExit ()
 	{
 		// To prevent some problem.
-		parent.dataBiding.anim.timeScale += (parent.slow/100f) *3;
+		parent.dataBiding.anim.timeScale = parent.dataBiding.anim.timeScale * 3 + parent.slow/100f;
 		parent.isStart = false;
 		parent.dataBiding.Move = false;
 		base.OnExit ();

@@ -7,7 +7,7 @@ public class FSM_DrainerIdleState : FSMState {
 	[SerializeField]
 	public DrainerControl parent;
 	private Transform enemyTrans;
-	private int timeDelay;
+	private float timeDelay;
 	private float time;
 	private bool isClose;
 	public override void OnEnter ()
@@ -21,7 +21,7 @@ public class FSM_DrainerIdleState : FSMState {
 		enemyTrans = parent.transform;
 		// Change layer hide
 		parent.ChangeLayerEnemy (-9);
-		timeDelay = UnityEngine.Random.Range (3, 4);
+		timeDelay = UnityEngine.Random.Range (3f, 4f);
 		if (parent.speedMove > 0) {
 			parent.dataPositionHider.OnOpen ();
 			parent.PlaySound (parent.openHole);

@@ -20,7 +20,7 @@ public class FSM_HiderDownState : FSMState
 
        
         var timeCount = 0f;
-        var randDown = UnityEngine.Random.Range(3, 4);
+        var randDown = UnityEngine.Random.Range(3f, 4f);
         parent.tween = DOTween.To(() => timeCount, x => timeCount = x, 0, randDown).OnComplete(() =>
         {
             parent.GoToState(parent.moveState);

@@ -26,7 +26,7 @@ public class FSM_LKMoveState : FSMState
         if (!isJump)
         {
             float rota = enemyTrans.position.y - parent.playerTrans.position.y;
-            float toRota = 80 + enemyTrans.localRotation.z;
+            float toRota = 80 + enemyTrans.localEulerAngles.z;
             parent.sequence = enemyTrans.DOJump(parent.playerTrans.position, 3, 1, 9).SetEase(Ease.Linear);
             parent.tween = enemyTrans.DOLocalRotate(new Vector3(0, 0, toRota), 30 - rota);
             isJump = true;

@@ -77,7 +77,7 @@ public class FSM_MEMoveState : FSMState
                     break;
             }
 
-            if (tempPos.x < -3 || tempPos.x > 6.8f)
+            if (tempPos.x < -3 || tempPos.x > 6)
             {
                 horSpeed = -horSpeed;
             }

@@ -78,7 +78,7 @@ public class FSM_ZMoveState : FSMState
                     break;
             }
 
-            if (tempPos.x < -3 || tempPos.x > 6.8f)
+            if (tempPos.x < -3 || tempPos.x > 6)
             {
                 horSpeed = -horSpeed;
             }

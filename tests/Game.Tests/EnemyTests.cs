@@ -256,6 +256,9 @@ public class EnemyTests : GameTest
         Until(() => State(car) == "attackState");
         Until(() => riders.All(r => r.enabled && r.CurrentState != null), 3);
         Assert.All(riders, r => { Assert.Null(r.transform.parent); Assert.InRange(r.transform.position.y, -3.7f, -1f); });
+        car.OnFreeze(0.5f);
+        GameHost.Wait(1f);
+        Assert.All(riders, r => Assert.True(r.enabled, "a rider that left the car is frozen with it"));
         foreach (var r in riders) Kill(r, 20);
         Kill(car, 50);
         Assert.Empty(DataMissionManager.instance.lsEnemy);
