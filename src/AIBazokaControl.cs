@@ -99,7 +99,7 @@ public class AIBazokaControl : DefenceControl
                 {
                     damageTrans = x.targetBullet.position;
 
-                    if (Vector3.Distance(enemyTrans, damageTrans) <= radius + 1)
+                    if (Vector3.Distance(tr.position, damageTrans) <= radius + 1)
                     {
                         DamageEnemy(x);
                     }

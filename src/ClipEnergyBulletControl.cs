@@ -19,7 +19,7 @@ public class ClipEnergyBulletControl : ClipBulletControl {
 	public override void UdateBullet ()
 	{
 		float tmp = currentBullet.localPosition.x;
-		var posEnd = posStart - 385f * (weaponBehaviour.clipSize - weaponBehaviour.bulletsInMagazine) / weaponBehaviour.clipSize;
+		var posEnd = 0 - 385f * (weaponBehaviour.clipSize - weaponBehaviour.bulletsInMagazine) / weaponBehaviour.clipSize;
 		DOTween.To (delegate {
 			return tmp;	
 			}, delegate(float x) {

@@ -138,7 +138,7 @@ public class DefenceControl : MonoBehaviour
         if (enemy != null && enemy.slowed)
         {
             enemy.slow = 0f;
-            enemy.speedMove = enemy.speedMove + (enemy.speedMove * value / 100f);
+            enemy.speedMove = enemy.speedMove / (1 - value / 100f);
             enemy.slowed = false;
         }
     }

@@ -26,6 +26,7 @@ public class ExplosionBeeActionState : FSMState
         if (parent.timeLeft <= 0)
         {
             parent.GoToState(parent.leaveState);
+            return;
         }
         timeHit += Time.deltaTime;
         Vector3 pos = thisTrans.position;

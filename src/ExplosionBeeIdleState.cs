@@ -23,6 +23,7 @@ public class ExplosionBeeIdleState : FSMState
         if (parent.timeLeft <= 0)
         {
             parent.GoToState(parent.leaveState);
+            return;
         }
         timer += Time.deltaTime;
         if (timer >= 0.5f)

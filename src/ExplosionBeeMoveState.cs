@@ -41,6 +41,7 @@ public class ExplosionBeeMoveState : FSMState
         if (parent.timeLeft <= 0)
         {
             parent.GoToState(parent.leaveState);
+            return;
         }
         if (enemy == null || goToThis == null)
         {

@@ -14,6 +14,7 @@ public class ExplosionLightShockActionState : FSMState {
 
     public override void OnEnter(object userData) {
         pos = (Vector3)userData;
+        timer = 0;
 
         parent.lightShockItem.explosionSFX.Play();
 

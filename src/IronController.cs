@@ -43,6 +43,7 @@ public class ExplosionIronActionState : FSMState {
 
     public override void OnEnter(object userData) {
         pos = (Vector3)userData;
+        timer = 0;
         Vector3 posExplosion = new Vector3(pos.x, pos.y, 0);
         parent.transform.position = posExplosion;
 

@@ -56,17 +56,17 @@ public class ItemBagControl : EnemyControl
         {
             
             configExplosive = ConfigManager.configExplosive.GetRecord(lsItemCurrent[UnityEngine.Random.Range(0, lsItemCurrent.Count)].id);
-            for(int i=0; i< UnityEngine.Random.Range(1,5); i++)
+            for(int i=0, n = UnityEngine.Random.Range(1,5); i< n; i++)
             {
                 Vector3 pos = new Vector3(transform.position.x + UnityEngine.Random.Range(-0.5f, 0.5f), transform.position.y + UnityEngine.Random.Range(-0.5f, 0.5f), transform.position.z);
                 SingletonMono<ControlMissionManager>.instance.CreateItemExplosive(configExplosive, goItemDrop, pos, render.sortingOrder);
             }
         }
-        else if((value == 0 && lsItemCurrent.Count <= 0 && lsGunCurrent.Count > 0) || (value == 1 && lsGunCurrent.Count > 1))
+        else if((value == 0 && lsItemCurrent.Count <= 0 && lsGunCurrent.Count > 1) || (value == 1 && lsGunCurrent.Count > 1))
         {
             
             configWeapon = ConfigManager.configWeapon.GetRecord(lsGunCurrent[UnityEngine.Random.Range(1, lsGunCurrent.Count)].id);
-            for(int i=0; i< UnityEngine.Random.Range(1,5); i++)
+            for(int i=0, n = UnityEngine.Random.Range(1,5); i< n; i++)
             {
                 Vector3 pos = new Vector3(transform.position.x + UnityEngine.Random.Range(-0.5f, 0.5f), transform.position.y + UnityEngine.Random.Range(-0.5f, 0.5f), transform.position.z);
                 SingletonMono<ControlMissionManager>.instance.CreateItemWeapon(configWeapon, goItemDrop, pos, render.sortingOrder);

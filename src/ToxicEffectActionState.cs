@@ -39,6 +39,7 @@ public class ToxicEffectActionState : FSMState {
             parent.gameObject.SetActive(false);
             enemy.isOnFire = false;
             parent.toxicSfx.Stop();
+            return;
         }
 
         timeHit += Time.deltaTime;

@@ -174,7 +174,7 @@ public abstract class WeaponBehaviour : MonoBehaviour
 	{
 		if (isFire)
 		{
-			offset -= Time.time;
+			offset -= Time.deltaTime;
 			if (useLaser)
 			{
 				ShootLaser(offset);

@@ -28,13 +28,13 @@ public class WeaponBehaviourBow : WeaponBehaviour {
 		totalBullets--;
 		weaponButton.CurrentBullet = this.totalBullets;
 		SingletonMono<DataController>.instance.DecreaseWeaponBullet (weaponID);
+		ChangeToBowOnly ();
 		if (totalBullets <= 0) {
 			PlayerControl.instance.weaponController.ChangeToDefaultGun ();
 		}
 		var direction = _currentTargetPosition - posSpawnBullet;
 		hitTime = Vector3.Distance (_currentTargetPosition, posSpawnBullet) / bulletSpeed;
 		ialgorithm.FireBullet (direction, _currentTargetPosition);
-		ChangeToBowOnly ();
 		base.FireBulletHandle (_currentTargetPosition);
 	}
 	public override void ReloadHandle ()

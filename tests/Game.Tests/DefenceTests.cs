@@ -87,6 +87,10 @@ public class DefenceTests : EquippedMissionTest
         Assert.True(near.slowed);
         Assert.Equal(0.9f * 0.7f, near.speedMove, 3);
         Assert.Equal(0.9f, far.speedMove, 3);
+        near.transform.position = new Vector3(3, 0, 0);
+        GameHost.Wait(0.1f);
+        Assert.False(near.slowed);
+        Assert.Equal(0.9f, near.speedMove, 3);
         Assert.Empty(EngineHost.Errors);
     }
 

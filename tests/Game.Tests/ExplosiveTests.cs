@@ -94,6 +94,24 @@ public class ExplosiveTests : EquippedMissionTest
     }
 
     [Fact]
+    public void ALightShockTakenAgainFromItsPoolStrikesAfterItsDelay()
+    {
+        StartWith(9, 6);
+        var near = Yolo(1, -2.6f);
+        for (int i = 0; i < 5; i++)
+        {
+            ThrowAt(near);
+            GameHost.Wait(1.5f);
+        }
+        float hp = near.currentHP;
+        ThrowAt(near);
+        GameHost.Wait(0.56f);
+        Assert.Equal(hp, near.currentHP);
+        GameHost.Wait(0.2f);
+        Assert.Equal(hp - 30, near.currentHP);
+    }
+
+    [Fact]
     public void TimeFreezeStopsEveryEnemyAndTheSpawningForAWhile()
     {
         StartWith(10);

@@ -161,4 +161,24 @@ public class GunTests : GameTest
         GameHost.Wait(0.5f);
         Assert.Equal(10, Taken(other));
     }
+
+    [Fact]
+    public void TheBowsLastArrowLeavesTheDefaultGunInThePlayersHands()
+    {
+        Play(3, 1);
+        Tap(new Vector3(2, -1, 0));
+        GameHost.Wait(0.5f);
+        Assert.Equal(1, Current.weaponID);
+        Assert.Equal(Current.nameImagegun, PlayerControl.instance.currentGunImage);
+    }
+
+    [Fact]
+    public void TheEQGunsBarShowsThePartOfTheClipLeftInTheMagazine()
+    {
+        Play(5, 3);
+        Tap(new Vector3(2, -1, 0));
+        GameHost.Wait(0.5f);
+        Assert.Equal(2, Current.bulletsInMagazine);
+        Assert.Equal(-385f * (Current.clipSize - 2) / Current.clipSize, Current.clipBullet.currentBullet.localPosition.x, 2);
+    }
 }

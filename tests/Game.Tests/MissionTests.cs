@@ -147,6 +147,24 @@ public class MissionTests : GameTest
     }
 
     [Fact]
+    public void AnItemBagShotByAPlayerWithNoExplosivesAndOnlyTheDefaultGunDropsNothing()
+    {
+        Seed(ReturningPlayer());
+        Boot();
+        StartMission(1);
+        for (int i = 0; i < 8; i++)
+        {
+            var parachute = Object.Instantiate(Resources.Load("InGame/ParachuteItem", typeof(GameObject))) as GameObject;
+            parachute.GetComponent<ParachuteControl>().Setup(false);
+            GameHost.Wait(0.1f);
+            parachute.GetComponentInChildren<ItemBagControl>().GetComponentInChildren<EnemyOnDamage>().ApplyDamage(10);
+        }
+        GameHost.Wait(1f);
+        Assert.Equal(0, DataMissionManager.instance.numberOfItemDrop);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void TheDailyMissionRunsToVictoryAndSetsTheNextDailyTime()
     {
         Seed(ReturningPlayer(gold: 0));
