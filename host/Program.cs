@@ -32,13 +32,13 @@ public static class Program
                     case "quit": GameHost.Quit(); break;
                     default: Console.WriteLine("unknown command: " + p[0]); continue;
                 }
+                if (!ok) Console.WriteLine("nothing named " + p[1] + " on screen");
             }
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
                 Console.WriteLine("bad command: " + line);
                 continue;
             }
-            if (!ok) Console.WriteLine("nothing named " + p[1] + " on screen");
             Console.Write(GameHost.Screen());
         }
         if (!EngineHost.quitRequested) GameHost.Quit();

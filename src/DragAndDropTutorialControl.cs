@@ -57,7 +57,7 @@ public class DragAndDropTutorialControl : MonoBehaviour
     {
         listEnemy.Remove(enemy);
 
-        if(listEnemy.Count <= 0)
+        if(listEnemy.Count <= 0 && itemDrag != null)
         {
             EndDragTut();
             SingletonMono<DataMissionManager>.instance.EnemyDie -= SubtracEnemy;

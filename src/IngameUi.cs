@@ -188,10 +188,10 @@ public class IngameUi : SingletonMono<IngameUi>
     {
         Transform headshot = PoolManager.Pools["SpawnTextIngame"].Spawn("Headshot");
         headshot.GetComponent<Image>().color = Color.white;
-        headshot.position = new Vector2(posX, 375f);
+        headshot.position = new Vector2(posX, 375f * Screen.width / 1334);
         headshot.DOScale(new Vector3(1.2f, 1.2f), 0.75f);
         headshot.GetComponent<Image>().DOFade(0f, 0.75f);
-        headshot.DOMove(new Vector3(posX, 475f), 0.75f).SetEase(Ease.OutBack)
+        headshot.DOMove(new Vector3(posX, 475f * Screen.width / 1334), 0.75f).SetEase(Ease.OutBack)
             .OnComplete(() => PoolManager.Pools["SpawnTextIngame"].Despawn(headshot));
     }
 

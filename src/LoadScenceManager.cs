@@ -7,25 +7,25 @@ public class LoadScenceManager : SingletonMono<LoadScenceManager>
 {
     public void LoadScence(int indexScence)
     {
-        StopCoroutine(loadNextSceneByIndex(indexScence));
+        StopAllCoroutines();
         StartCoroutine(loadNextSceneByIndex(indexScence));
     }
 
     public void LoadScence(int indexScence, System.Action callback)
     {
-        StopCoroutine(loadNextSceneByIndex(indexScence, callback));
+        StopAllCoroutines();
         StartCoroutine(loadNextSceneByIndex(indexScence, callback));
     }
 
     public void LoadScence(string nameScence)
     {
-        StopCoroutine(loadNextSceneByName(nameScence));
+        StopAllCoroutines();
         StartCoroutine(loadNextSceneByName(nameScence));
     }
 
     public void LoadScence(string nameScence, System.Action callback)
     {
-        StopCoroutine(loadNextSceneByName(nameScence, callback));
+        StopAllCoroutines();
         StartCoroutine(loadNextSceneByName(nameScence, callback));
     }
 

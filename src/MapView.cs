@@ -54,14 +54,14 @@ public class MapView : View
     {
         SingletonMono<SoundAudioManager>.instance.EffectSFXPlaySingle(SingletonMono<SoundAudioManager>.instance.listEffectAudio[0]);
         SingletonMono<SoundAudioManager>.instance.BackgroundOut(3f);
-        if (SingletonMono<StartGameManager>.instance.left.Energy >= 1 && (input.text != string.Empty))
+        if (SingletonMono<StartGameManager>.instance.left.Energy >= 1 && int.TryParse(input.text, out int missionID))
         {
-            SingletonMono<DataController>.instance.PlayerDataInstance.progress.temp_missionID = int.Parse(input.text) + 2;
-            SingletonMono<GameManager>.instance.idMission = int.Parse(input.text);
+            SingletonMono<DataController>.instance.PlayerDataInstance.progress.temp_missionID = missionID + 2;
+            SingletonMono<GameManager>.instance.idMission = missionID;
             SingletonMono<GameManager>.instance.isDailyMission = false;
             SingletonMono<GameManager>.instance.LoadScenceIngameByTempID(SingletonMono<DataController>.instance.PlayerDataInstance.progress.temp_missionID-1);
         }
-        else
+        else if (SingletonMono<StartGameManager>.instance.left.Energy < 1)
         {
             BuyGoldDialogParam param = new BuyGoldDialogParam(EventSystem.current.currentSelectedGameObject.transform.position, null);
             DialogManager.Show(DialogIndex.RefillDialog, param);

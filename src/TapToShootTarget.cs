@@ -68,12 +68,12 @@ public class TapToShootTarget : MonoBehaviour
     {
         listArrowRect[index].GetComponent<Image>().DOFade(0, 0.3f).OnComplete(() =>
         {
+            Destroy(listArrowRect[index].gameObject);
+            listArrowRect.Remove(listArrowRect[index]);
             if (listArrowRect.Count <= 0)
             {
                 gameObject.SetActive(false);
             }
-            Destroy(listArrowRect[index].gameObject);
-            listArrowRect.Remove(listArrowRect[index]);
         });
     }
 

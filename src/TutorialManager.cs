@@ -35,6 +35,10 @@ public class TutorialManager : SingletonMono<TutorialManager>
         SceneManager.sceneLoaded += OnScenceLoaded;
     }
 
+    private void OnDestroy() {
+        SceneManager.sceneLoaded -= OnScenceLoaded;
+    }
+
     private void OnScenceLoaded(Scene scence, LoadSceneMode mode) {
         if (scence.buildIndex == 4) {
             CreateNewStep();

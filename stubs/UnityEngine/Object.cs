@@ -165,6 +165,7 @@ namespace UnityEngine
         }
         public void StopCoroutine(IEnumerator routine) => EngineHost.StopCoroutines(this, c => c.routine == routine);
         public void StopCoroutine(string methodName) => EngineHost.StopCoroutines(this, c => c.methodName == methodName);
+        public void StopAllCoroutines() => EngineHost.StopCoroutines(this, c => true);
         public void Invoke(string methodName, float time) => EngineHost.Invoke(this, methodName, time);
     }
 

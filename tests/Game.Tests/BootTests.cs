@@ -17,4 +17,17 @@ public class BootTests : GameTest
         Assert.Contains("IntroVideo", Screen());
         Assert.Empty(EngineHost.Errors);
     }
+
+    [Fact]
+    public void TheHostSaysACommandWithoutItsObjectIsBadAndGoesOn()
+    {
+        var output = new StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetIn(new StringReader("click\nscreen\nquit\n"));
+        System.Console.SetOut(output);
+        try { Assert.Equal(0, Program.Main(new string[0])); }
+        finally { System.Console.SetOut(console); }
+        Assert.Contains("bad command: click", output.ToString());
+        Assert.Contains("== time", output.ToString());
+    }
 }

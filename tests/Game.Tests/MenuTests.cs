@@ -172,6 +172,21 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void ClosingTheTopDialogBringsBackTheOneBeneathIt()
+    {
+        Seed(Player());
+        Boot();
+        Click("Left/Energy");
+        Click("Left/BuyGoldBtn");
+        Click("Left/BuyPotionBtn");
+        Click("BuyNeedleDialog(Clone)001/Main/CloseBtn");
+        Assert.Equal(DialogIndex.BuyGoldStoreDialog, DialogManager.CurrentDialog().dialogID);
+        Click("BuyGoldDialog(Clone)001/Main/CloseBtn");
+        Assert.IsType<RefillDialog>(DialogManager.CurrentDialog());
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
     public void RefillWithoutAPotionAsksForThePotionStore()
     {
         Seed(Player(energy: 0, potion: 0));
