@@ -80,7 +80,7 @@ namespace UnityEngine
             var disc = B * B - 4 * A * C;
             if (A < 1e-9f || disc < 0) return null;
             var t = (-B - (float)Math.Sqrt(disc)) / (2 * A);
-            return t >= 0 && t <= 1 ? t : (float?)null;
+            return t >= 0 && t <= 1 ? t : null;
         }
     }
 

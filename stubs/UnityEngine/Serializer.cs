@@ -271,7 +271,7 @@ namespace UnityEngine
             if (type == typeof(Vector3) || type == typeof(Vector2))
             {
                 var a = (JArray)v; var r = new Vector3((float)a[0], (float)a[1], a.Count > 2 ? (float)a[2] : 0);
-                return type == typeof(Vector2) ? (object)(Vector2)r : r;
+                return type == typeof(Vector2) ? (Vector2)r : r;
             }
             if (type == typeof(Color)) { var a = (JArray)v; return new Color((float)a[0], (float)a[1], (float)a[2], a.Count > 3 ? (float)a[3] : 1); }
             if (type == typeof(Quaternion)) return v is JArray e ? Quaternion.Euler((float)e[0], (float)e[1], (float)e[2]) : Quaternion.Euler(0, 0, (float)v);
