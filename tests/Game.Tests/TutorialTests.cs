@@ -46,9 +46,9 @@ public class TutorialTests : GameTest
         var drag = TutorialManager.instance.dragAndDropControl;
         for (int i = 0; i < 60 && !drag.foreFingerRect.gameObject.activeSelf; i++) GameHost.Wait(0.5f);
         Assert.Contains("Drag the bomb", Screen());
-        var button = GameHost.Find("DragButtonUseItem(Clone)").transform.position;
+        var buttonAt = GameHost.Find("DragButtonUseItem(Clone)").transform.position;
         var enemyAt = ScreenOf(DataMissionManager.instance.lsEnemy.OrderBy(e => e.transform.position.x).First().transform);
-        GameHost.Drag("DragButtonUseItem(Clone)", button.x, button.y, enemyAt.x, enemyAt.y);
+        GameHost.Drag("DragButtonUseItem(Clone)", buttonAt.x, buttonAt.y, enemyAt.x, enemyAt.y);
         GameHost.Wait(1f);
         Assert.False(drag.gameObject.activeSelf);
         FightUntilResult();
