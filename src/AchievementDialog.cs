@@ -27,10 +27,10 @@ public class AchievementDialog : BaseDialog {
     private void CreateAchievementItems() {
         itemsHold.sizeDelta = new Vector2(itemsHold.sizeDelta.x, 120 * ConfigManager.configAchievement.records.Count);
         for(int i = 0; i < ConfigManager.configAchievement.records.Count; i++) {
-            GameObject gameObject = GameObject.Instantiate(achievementItem);
-            gameObject.name = gameObject.name + i;
-            gameObject.transform.SetParent(itemsHold.transform, false);
-            listGO.Add(gameObject);
+            GameObject itemGO = GameObject.Instantiate(achievementItem);
+            itemGO.name = itemGO.name + i;
+            itemGO.transform.SetParent(itemsHold.transform, false);
+            listGO.Add(itemGO);
         }
     }
 

@@ -13,12 +13,12 @@ public class DetailsDialog : BaseDialog
 
     public override void Setup(DialogParams dialogParams)
     {
-        DetailsDialogParam configWeapon = (DetailsDialogParam)dialogParams;
-        nameText.text = configWeapon.detailsName;
-        descritption.text = configWeapon.description;
-        itemImage.sprite = configWeapon.sprite;
-        itemImage.color = configWeapon.colorValue;
-        positionClicked = configWeapon.positionClicked;
+        DetailsDialogParam param = (DetailsDialogParam)dialogParams;
+        nameText.text = param.detailsName;
+        descritption.text = param.description;
+        itemImage.sprite = param.sprite;
+        itemImage.color = param.colorValue;
+        positionClicked = param.positionClicked;
         base.Setup(dialogParams);
     }
 

@@ -13,11 +13,11 @@ public class EnemyDetailDialog : BaseDialog
 	
     public override void Setup(DialogParams dialogParams)
     {
-        DetailsDialogParam configWeapon = (DetailsDialogParam)dialogParams;
-        nameText.text = configWeapon.detailsName;
-        descritption.text = configWeapon.description;
-        itemImage.sprite = configWeapon.sprite;
-        positionClicked = configWeapon.positionClicked;
+        DetailsDialogParam param = (DetailsDialogParam)dialogParams;
+        nameText.text = param.detailsName;
+        descritption.text = param.description;
+        itemImage.sprite = param.sprite;
+        positionClicked = param.positionClicked;
         Time.timeScale = 0f;
         base.Setup(dialogParams);
     }

@@ -18,9 +18,9 @@ public class PausingDialog : BaseDialog
         musicVolumeBar.value = SingletonMono<SoundAudioManager>.instance.BGSoundVolume * 100f;
         soundVolumeBar.value = SingletonMono<SoundAudioManager>.instance.ExfSoundVolume * 100f;
         Time.timeScale = 0f;
-        foreach (var item in SingletonMono<DataMissionManager>.instance.lsEnemy)
+        foreach (var enemy in SingletonMono<DataMissionManager>.instance.lsEnemy)
         {
-            item.audioSource.Pause();
+            enemy.audioSource.Pause();
         }
         if (SingletonMono<GameManager>.instance.isDailyMission)
         {
@@ -104,9 +104,9 @@ public class PausingDialog : BaseDialog
         SingletonMono<SoundAudioManager>.instance.EffectSFXPlaySingle(SingletonMono<SoundAudioManager>.instance.listEffectAudio[0]);
         Time.timeScale = 1f;
         DOTween.PlayAll();
-        foreach (var item in SingletonMono<DataMissionManager>.instance.lsEnemy)
+        foreach (var enemy in SingletonMono<DataMissionManager>.instance.lsEnemy)
         {
-            item.audioSource.UnPause();
+            enemy.audioSource.UnPause();
         }
         DialogManager.Hide();
     }
@@ -114,17 +114,17 @@ public class PausingDialog : BaseDialog
     public void ControlMusicVolume()
     {
         PlayerSetting playerSetting = SingletonMono<DataController>.instance.PlayerDataInstance.setting;
-        float temp = musicVolumeBar.value / 100;
-        SingletonMono<SoundAudioManager>.instance.BGSoundVolume = temp;
-        playerSetting.musicVolume = temp;
+        float musicVolume = musicVolumeBar.value / 100;
+        SingletonMono<SoundAudioManager>.instance.BGSoundVolume = musicVolume;
+        playerSetting.musicVolume = musicVolume;
     }
 
     public void ControlSoundVolume()
     {
         PlayerSetting playerSetting = SingletonMono<DataController>.instance.PlayerDataInstance.setting;
-        float temp = soundVolumeBar.value / 100;
-        SingletonMono<SoundAudioManager>.instance.ExfSoundVolume = temp;
-        playerSetting.soundVolume = temp;
+        float soundVolume = soundVolumeBar.value / 100;
+        SingletonMono<SoundAudioManager>.instance.ExfSoundVolume = soundVolume;
+        playerSetting.soundVolume = soundVolume;
     }
 
     public override void WalkOut()

@@ -37,8 +37,8 @@ public class RefillDialog : BaseDialog
 
             if (value < 5)
             {
-                float temp = value - Mathf.Floor(value);
-                listNeedle[(int)Mathf.Floor(value)].fillAmount = temp;
+                float partOfNeedle = value - Mathf.Floor(value);
+                listNeedle[(int)Mathf.Floor(value)].fillAmount = partOfNeedle;
                 watchAdSBtnGO.SetActive(true);
             }
 

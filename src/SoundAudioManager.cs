@@ -69,9 +69,9 @@ public class SoundAudioManager : SingletonMono<SoundAudioManager>
         bkgSource.volume = 0;
 
         bgInputSound = volume;
-        float temp = bgInputSound * BGSoundVolume;
+        float targetVolume = bgInputSound * BGSoundVolume;
 
-        bkgSource.DOFade(temp, timeFade);
+        bkgSource.DOFade(targetVolume, timeFade);
     }
 
     public void BackgroundOut(float timeFade)
