@@ -22,10 +22,10 @@ public class GameManager : SingletonMono<GameManager>
     private void Start()
     {
         transparentPanelGO.SetActive(false);
-        SceneManager.sceneLoaded += MyMethod;
+        SceneManager.sceneLoaded += OnSceneLoaded;
     }
 
-    void MyMethod(Scene scene, LoadSceneMode mode)
+    void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
         float timeCount = 0;
 

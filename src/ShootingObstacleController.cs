@@ -14,9 +14,9 @@ public class ShootingObstacleController : MonoBehaviour
 
     void ShowObstacle()
     {
-        foreach (ShootingObstacle gO in listObstacle)
+        foreach (ShootingObstacle obstacle in listObstacle)
         {
-            gO.gameObject.SetActive(true);
+            obstacle.gameObject.SetActive(true);
         }
     }
 

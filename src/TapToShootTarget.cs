@@ -56,8 +56,8 @@ public class TapToShootTarget : MonoBehaviour
         for (int i = 0; i < shootingObstacleControl.listObstacle.Count; i++)
         {
             Vector3 target = Camera.main.WorldToScreenPoint(shootingObstacleControl.listObstacle[i].transform.position);
-            Vector3 tempPos = listArrowRect[i].position;
-            listArrowRect[i].position = new Vector3(target.x, target.y + 200f * Screen.width / 1334f, tempPos.z);
+            Vector3 arrowPos = listArrowRect[i].position;
+            listArrowRect[i].position = new Vector3(target.x, target.y + 200f * Screen.width / 1334f, arrowPos.z);
 
             Tweener twr = listArrowRect[i].DOMoveY(target.y + 120f * Screen.width / 1334f, 0.5f).SetLoops(-1, LoopType.Yoyo);
             listTween.Add(twr);

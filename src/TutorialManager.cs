@@ -24,7 +24,7 @@ public class TutorialManager : SingletonMono<TutorialManager>
     private DataTutorial dataTutorial;
     private Button button;
     private UnityEngine.Events.UnityAction buttonAction;
-    private GameObject upgradeButtonGO;
+    private GameObject stepButtonGO;
     private GameObject scrollRectGO;
 
     public void Init() {
@@ -178,19 +178,19 @@ public class TutorialManager : SingletonMono<TutorialManager>
 
     IEnumerator ActiveMaskHoleDelay(Vector3 scaleMulti, System.Action callback, System.Action extraActionCallback = null, float waitTimeBeforeFind = 0) {
         yield return new WaitForSeconds(waitTimeBeforeFind);
-        while (upgradeButtonGO == null) {
-            upgradeButtonGO = GameObject.Find(dataTutorial.pathObject);
-            if (upgradeButtonGO != null) {
+        while (stepButtonGO == null) {
+            stepButtonGO = GameObject.Find(dataTutorial.pathObject);
+            if (stepButtonGO != null) {
                 if (extraActionCallback != null) {
                     extraActionCallback();
                 }
-                button = upgradeButtonGO.GetComponent<Button>();
+                button = stepButtonGO.GetComponent<Button>();
                 buttonAction = () => {
                     callback();
                 };
                 button.onClick.AddListener(buttonAction);
                 tutorialUI.blockMaskGO.SetActive(true);
-                StartCoroutine(ActiveMaskHoleAnim(scaleMulti, upgradeButtonGO.GetComponent<RectTransform>().position, 0));
+                StartCoroutine(ActiveMaskHoleAnim(scaleMulti, stepButtonGO.GetComponent<RectTransform>().position, 0));
             }
             yield return new WaitForSeconds(0.5f);
         }
@@ -224,7 +224,7 @@ public class TutorialManager : SingletonMono<TutorialManager>
         tutorialUI.maskCircleHoleAnimGO.SetActive(false);
         tutorialUI.detailsText.gameObject.SetActive(false);
 
-        upgradeButtonGO = null;
+        stepButtonGO = null;
         if (buttonAction != null) {
             button.onClick.RemoveListener(buttonAction);
             buttonAction = null;
