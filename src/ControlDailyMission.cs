@@ -95,7 +95,7 @@ public class ControlDailyMission : SingletonMono<ControlDailyMission>
 
     private List<WaveDailyData> CreateMissionDailyData()
     {
-        List<WaveDailyData> list = new List<WaveDailyData>();
+        List<WaveDailyData> waves = new List<WaveDailyData>();
 
         List<int> idEnemies = ConfigManager.configEnemy.GetAllEnemiesByIdMission(SingletonMono<DataController>.instance.PlayerDataInstance.progress.current_missionID - 2);
         int waveLong = UnityEngine.Random.Range(5, 8);
@@ -106,18 +106,18 @@ public class ControlDailyMission : SingletonMono<ControlDailyMission>
 
             ConfigEnemyRecord config = ConfigManager.configEnemy.GetRecord(idEnemies[UnityEngine.Random.Range(0, idEnemies.Count)]);
             data.enemyId = config.id;
-            int random = 0;
+            int enemyAmount = 0;
 
             if (!config.isBullet && !config.fly) //Giant
             {
                 if (config.size > 3.5f)
                 {
-                    random = UnityEngine.Random.Range(5, 31);
-                    if (random <= 10)
+                    enemyAmount = UnityEngine.Random.Range(5, 31);
+                    if (enemyAmount <= 10)
                     {
                         data.waveTime = UnityEngine.Random.Range(.5f, 1f);
                     }
-                    else if (random > 10 && random <= 15)
+                    else if (enemyAmount > 10 && enemyAmount <= 15)
                     {
                         data.waveTime = UnityEngine.Random.Range(.5f, .75f);
                     }
@@ -128,8 +128,8 @@ public class ControlDailyMission : SingletonMono<ControlDailyMission>
                 }
                 else //Saturn
                 {
-                    random = UnityEngine.Random.Range(2, 11);
-                    if (random <= 5)
+                    enemyAmount = UnityEngine.Random.Range(2, 11);
+                    if (enemyAmount <= 5)
                     {
                         data.waveTime = UnityEngine.Random.Range(.75f, 1.5f);
                     }
@@ -141,17 +141,17 @@ public class ControlDailyMission : SingletonMono<ControlDailyMission>
             }
             else if (config.isBullet && !config.fly) //Space Dog
             {
-                random = UnityEngine.Random.Range(2, 6);
+                enemyAmount = UnityEngine.Random.Range(2, 6);
                 data.waveTime = UnityEngine.Random.Range(.5f, 1f);
             }
             else if (config.fly) //FLY
             {
-                random = UnityEngine.Random.Range(3, 21);
-                if (random <= 6)
+                enemyAmount = UnityEngine.Random.Range(3, 21);
+                if (enemyAmount <= 6)
                 {
                     data.waveTime = UnityEngine.Random.Range(.75f, 1.5f);
                 }
-                else if (random > 6 && random <= 13)
+                else if (enemyAmount > 6 && enemyAmount <= 13)
                 {
                     data.waveTime = UnityEngine.Random.Range(.5f, 1.25f);
                 }
@@ -160,12 +160,12 @@ public class ControlDailyMission : SingletonMono<ControlDailyMission>
                     data.waveTime = UnityEngine.Random.Range(.25f, .75f);
                 }
             }
-            data.enemyAmount = random;
+            data.enemyAmount = enemyAmount;
 
-            list.Add(data);
+            waves.Add(data);
         }
 
-        return list;
+        return waves;
     }
 
     private int GetTotalEnemyInMission()
@@ -238,10 +238,10 @@ public class ControlDailyMission : SingletonMono<ControlDailyMission>
             currentWaveData = listWaveData[indexWave];
             if (CheckEnemiesInWaveEvent != null)
             {
-                List<int> list = new List<int>();
-                list.Add(currentWaveData.enemyId);
+                List<int> enemyIds = new List<int>();
+                enemyIds.Add(currentWaveData.enemyId);
 
-                CheckEnemiesInWaveEvent(list);
+                CheckEnemiesInWaveEvent(enemyIds);
             }
             numberOfEnemiesInAWave = currentWaveData.enemyAmount;
 

@@ -33,16 +33,16 @@ public class ScenceConfig : SingletonMono<ScenceConfig>
     }
     DataPositionHider Get(List<DataPositionHider> lsPos)
     {
-        List<DataPositionHider> lis = new List<DataPositionHider>();
+        List<DataPositionHider> freePositions = new List<DataPositionHider>();
         foreach(var item in lsPos)
         {
             if(!item.isHolded)
             {
-                lis.Add(item);
+                freePositions.Add(item);
             }
         }
-        if(lis.Count > 0)
-            return lis[Random.Range(0, lis.Count)];
+        if(freePositions.Count > 0)
+            return freePositions[Random.Range(0, freePositions.Count)];
         return null;
     }
 

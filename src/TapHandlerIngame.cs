@@ -81,9 +81,9 @@ public class TapHandlerIngame : MonoBehaviour
             Collider2D[] collides = Physics2D.OverlapCircleAll(new Vector2 (pos.x, pos.y), 0.15f, layerMaskBullet);
             if(collides.Length > 0)
             {
-                foreach(var item in collides)
+                foreach(var bullet in collides)
                 {
-                    item.transform.GetComponent<BulletBoss>().OnTap();
+                    bullet.transform.GetComponent<BulletBoss>().OnTap();
                 }
             }
         }
