@@ -307,11 +307,11 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void UnlockExplosive(int idExplosive, Action callback)
     {
-        ItemData wpData = new ItemData();
-        wpData.id = idExplosive;
-        wpData.level_damage = 1;
-        wpData.amount = 0;
-        PlayerDataInstance.inventory.itemsInventory.lsItem.Add(wpData);
+        ItemData explosiveData = new ItemData();
+        explosiveData.id = idExplosive;
+        explosiveData.level_damage = 1;
+        explosiveData.amount = 0;
+        PlayerDataInstance.inventory.itemsInventory.lsItem.Add(explosiveData);
         if (callback != null)
             callback();
 
@@ -323,10 +323,10 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void UnlockDefense(int idDefense, Action callback)
     {
-        DefenceData wpData = new DefenceData();
-        wpData.id = idDefense;
-        wpData.level_defense = 0;
-        PlayerDataInstance.inventory.defendersInventory.lsDefence.Add(wpData);
+        DefenceData defenseData = new DefenceData();
+        defenseData.id = idDefense;
+        defenseData.level_defense = 0;
+        PlayerDataInstance.inventory.defendersInventory.lsDefence.Add(defenseData);
         if (callback != null)
             callback();
 
@@ -343,27 +343,27 @@ public class DataController : SingletonMono<DataController>
         GunData gunData = PlayerDataInstance.inventory.gunsInventory.lsGun.Find(gun => gun.id == idWeapon);
         
         //  BK
-        GunData dataTemp = new GunData();
-        dataTemp.id = gunData.id;
-        dataTemp.level_damage = gunData.level_damage;
-        dataTemp.level_numberOfBullets = gunData.level_numberOfBullets;
-        dataTemp.totalCurrentBullets = gunData.totalCurrentBullets;
+        GunData equippedData = new GunData();
+        equippedData.id = gunData.id;
+        equippedData.level_damage = gunData.level_damage;
+        equippedData.level_numberOfBullets = gunData.level_numberOfBullets;
+        equippedData.totalCurrentBullets = gunData.totalCurrentBullets;
 
         if (itemPriority == 0)
         {
             PlayerDataInstance.info.gunsInfo.lsGunCurrent.RemoveAt(0);
-            PlayerDataInstance.info.gunsInfo.lsGunCurrent.Insert(0, dataTemp);
+            PlayerDataInstance.info.gunsInfo.lsGunCurrent.Insert(0, equippedData);
         }
         else if (itemPriority == 1)
         {
             if (PlayerDataInstance.info.gunsInfo.lsGunCurrent.Count < 3)
             {
-                PlayerDataInstance.info.gunsInfo.lsGunCurrent.Add(dataTemp);
+                PlayerDataInstance.info.gunsInfo.lsGunCurrent.Add(equippedData);
             }
             else if (PlayerDataInstance.info.gunsInfo.lsGunCurrent.Count == 3)
             {
                 PlayerDataInstance.info.gunsInfo.lsGunCurrent.RemoveAt(2);
-                PlayerDataInstance.info.gunsInfo.lsGunCurrent.Insert(2, dataTemp);
+                PlayerDataInstance.info.gunsInfo.lsGunCurrent.Insert(2, equippedData);
             }
         }
 
@@ -378,22 +378,22 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void EquipExplosive(int idExplosive, Action callback)
     {
-        ItemData explosiveData = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(gun => gun.id == idExplosive);
+        ItemData explosiveData = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(item => item.id == idExplosive);
 
         //  BK
-        ItemData dataTemp = new ItemData();
-        dataTemp.id = explosiveData.id;
-        dataTemp.level_damage = explosiveData.level_damage;
-        dataTemp.amount = explosiveData.amount;
+        ItemData equippedData = new ItemData();
+        equippedData.id = explosiveData.id;
+        equippedData.level_damage = explosiveData.level_damage;
+        equippedData.amount = explosiveData.amount;
 
         if (PlayerDataInstance.info.itemsInfo.lsItemCurrent.Count < 4)
         {
-            PlayerDataInstance.info.itemsInfo.lsItemCurrent.Add(dataTemp);
+            PlayerDataInstance.info.itemsInfo.lsItemCurrent.Add(equippedData);
         }
         else if (PlayerDataInstance.info.itemsInfo.lsItemCurrent.Count == 4)
         {
             PlayerDataInstance.info.itemsInfo.lsItemCurrent.RemoveAt(3);
-            PlayerDataInstance.info.itemsInfo.lsItemCurrent.Insert(3, dataTemp);
+            PlayerDataInstance.info.itemsInfo.lsItemCurrent.Insert(3, equippedData);
         }
 
         if (callback != null)
@@ -407,12 +407,12 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void EquipDefense(int idDefense, Action callback)
     {
-        DefenceData defenseData = PlayerDataInstance.inventory.defendersInventory.lsDefence.Find(gun => gun.id == idDefense);
+        DefenceData defenseData = PlayerDataInstance.inventory.defendersInventory.lsDefence.Find(defence => defence.id == idDefense);
 
         //  BK
-        DefenceData dataTemp = new DefenceData();
-        dataTemp.id = defenseData.id;
-        dataTemp.level_defense = defenseData.level_defense;
+        DefenceData equippedData = new DefenceData();
+        equippedData.id = defenseData.id;
+        equippedData.level_defense = defenseData.level_defense;
 
         List<DefenceData> itemEquiped = new List<DefenceData>();
         for (int i = 0; i < PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Count; i++)
@@ -426,12 +426,12 @@ public class DataController : SingletonMono<DataController>
 
         if (itemEquiped.Count < 2)
         {
-            PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Add(dataTemp);
+            PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Add(equippedData);
         }
         else if (itemEquiped.Count >= 2)
         {
             PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Remove(itemEquiped[1]);
-            PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Add(dataTemp);
+            PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Add(equippedData);
         }
 
         if (callback != null)
@@ -462,7 +462,7 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void UnEquipExplosive(int idExplosive, Action callback)
     {
-        PlayerDataInstance.info.itemsInfo.lsItemCurrent.RemoveAll(wp => wp.id == idExplosive);
+        PlayerDataInstance.info.itemsInfo.lsItemCurrent.RemoveAll(item => item.id == idExplosive);
 
         if (callback != null)
             callback();
@@ -475,7 +475,7 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void UnEquipDefense(int idDefense, Action callback)
     {
-        PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.RemoveAll(wp => wp.id == idDefense);
+        PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.RemoveAll(defence => defence.id == idDefense);
 
         callback();
         
@@ -497,8 +497,8 @@ public class DataController : SingletonMono<DataController>
 
         if (PlayerDataInstance.info.gunsInfo.lsGunCurrent.FindIndex(gun => gun.id == idWeapon) >= 0)
         {
-            GunData gunDataTemp = PlayerDataInstance.info.gunsInfo.lsGunCurrent.Find(gun => gun.id == idWeapon);
-            gunDataTemp.level_damage = gunData.level_damage;
+            GunData equippedGun = PlayerDataInstance.info.gunsInfo.lsGunCurrent.Find(gun => gun.id == idWeapon);
+            equippedGun.level_damage = gunData.level_damage;
         }
 
         callback();
@@ -510,14 +510,14 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void UpgradeExplosive(int idExplosive, Action callback)
     {
-        ItemData explosiveData = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(gun => gun.id == idExplosive);
+        ItemData explosiveData = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(item => item.id == idExplosive);
 
         explosiveData.level_damage++;
 
-        if (PlayerDataInstance.info.itemsInfo.lsItemCurrent.FindIndex(gun => gun.id == idExplosive) >= 0)
+        if (PlayerDataInstance.info.itemsInfo.lsItemCurrent.FindIndex(item => item.id == idExplosive) >= 0)
         {
-            ItemData explosiveDataTemp = PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(gun => gun.id == idExplosive);
-            explosiveDataTemp.level_damage = explosiveData.level_damage;
+            ItemData equippedExplosive = PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(item => item.id == idExplosive);
+            equippedExplosive.level_damage = explosiveData.level_damage;
         }
 
         callback();
@@ -529,14 +529,14 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void UpgradeDefense(int idDefense, Action callback)
     {
-        DefenceData defenseData = PlayerDataInstance.inventory.defendersInventory.lsDefence.Find(gun => gun.id == idDefense);
+        DefenceData defenseData = PlayerDataInstance.inventory.defendersInventory.lsDefence.Find(defence => defence.id == idDefense);
 
         defenseData.level_defense++;
 
-        if (PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.FindIndex(gun => gun.id == idDefense) >= 0)
+        if (PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.FindIndex(defence => defence.id == idDefense) >= 0)
         {
-            DefenceData defenseDataTemp = PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Find(gun => gun.id == idDefense);
-            defenseDataTemp.level_defense = defenseData.level_defense;
+            DefenceData equippedDefense = PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Find(defence => defence.id == idDefense);
+            equippedDefense.level_defense = defenseData.level_defense;
         }
 
         callback();
@@ -569,9 +569,9 @@ public class DataController : SingletonMono<DataController>
 
         if (PlayerDataInstance.info.gunsInfo.lsGunCurrent.FindIndex(gun => gun.id == idWeapon) >= 0)
         {
-            GunData gunDataTemp = PlayerDataInstance.info.gunsInfo.lsGunCurrent.Find(gun => gun.id == idWeapon);
-            gunDataTemp.totalCurrentBullets = gunData.totalCurrentBullets;
-            gunDataTemp.level_numberOfBullets = gunData.level_numberOfBullets;
+            GunData equippedGun = PlayerDataInstance.info.gunsInfo.lsGunCurrent.Find(gun => gun.id == idWeapon);
+            equippedGun.totalCurrentBullets = gunData.totalCurrentBullets;
+            equippedGun.level_numberOfBullets = gunData.level_numberOfBullets;
         }
 
         if (callback != null)
@@ -585,15 +585,15 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void BuyBulletExplosive(int idExplosive, Action callback)
     {
-        ItemData explosiveData = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(gun => gun.id == idExplosive);
+        ItemData explosiveData = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(item => item.id == idExplosive);
 
         ////  bomb wil increase 1
         explosiveData.amount++;
 
-        if (PlayerDataInstance.info.itemsInfo.lsItemCurrent.FindIndex(gun => gun.id == idExplosive) >= 0)
+        if (PlayerDataInstance.info.itemsInfo.lsItemCurrent.FindIndex(item => item.id == idExplosive) >= 0)
         {
-            ItemData explosiveDataTemp = PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(gun => gun.id == idExplosive);
-            explosiveDataTemp.amount = explosiveData.amount;
+            ItemData equippedExplosive = PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(item => item.id == idExplosive);
+            equippedExplosive.amount = explosiveData.amount;
         }
 
         if (callback != null)
@@ -607,17 +607,17 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void BuyBulletDefense(int idDefense, bool equipItem, Action callback)
     {
-        DefenceData defenseData = PlayerDataInstance.inventory.defendersInventory.lsDefence.Find(gun => gun.id == idDefense);
+        DefenceData defenseData = PlayerDataInstance.inventory.defendersInventory.lsDefence.Find(defence => defence.id == idDefense);
 
         defenseData.level_defense = 1;
         defenseData.purchased = true;
 
         if (equipItem)
         {
-            DefenceData defenseDataTemp = new DefenceData();
-            defenseDataTemp.id = idDefense;
-            defenseDataTemp.level_defense = 1;
-            PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Add(defenseDataTemp);
+            DefenceData equippedDefense = new DefenceData();
+            equippedDefense.id = idDefense;
+            equippedDefense.level_defense = 1;
+            PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Add(equippedDefense);
         }
 
         if (callback != null)
@@ -658,8 +658,8 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void DecreaseExplosive(int idExplosive)
     {
-        int bulletSetting = PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(gun => gun.id == idExplosive).amount;
-        int bulletInventory = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(gun => gun.id == idExplosive).amount;
+        int bulletSetting = PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(item => item.id == idExplosive).amount;
+        int bulletInventory = PlayerDataInstance.inventory.itemsInventory.lsItem.Find(item => item.id == idExplosive).amount;
 
         if (SingletonMono<ControlMissionManager>.instance != null && SingletonMono<ControlMissionManager>.instance.mag != null)
         {
@@ -670,8 +670,8 @@ public class DataController : SingletonMono<DataController>
             if (bulletSetting < 1 || bulletInventory < 1)
                 return;
 
-            PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(gun => gun.id == idExplosive).amount--;
-            PlayerDataInstance.inventory.itemsInventory.lsItem.Find(gun => gun.id == idExplosive).amount--;
+            PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(item => item.id == idExplosive).amount--;
+            PlayerDataInstance.inventory.itemsInventory.lsItem.Find(item => item.id == idExplosive).amount--;
         }
     }
     #endregion
@@ -692,8 +692,8 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void UpdateExplosive(int id, int value)
     {
-        PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(gun => gun.id == id).amount += value;
-        PlayerDataInstance.inventory.itemsInventory.lsItem.Find(gun => gun.id == id).amount += value;
+        PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(item => item.id == id).amount += value;
+        PlayerDataInstance.inventory.itemsInventory.lsItem.Find(item => item.id == id).amount += value;
     }
 
     /// <summary>
@@ -710,8 +710,8 @@ public class DataController : SingletonMono<DataController>
     /// </summary>
     public void SetExplosiveAmount(int id, int value)
     {
-        PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(gun => gun.id == id).amount = value;
-        PlayerDataInstance.inventory.itemsInventory.lsItem.Find(gun => gun.id == id).amount = value;
+        PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(item => item.id == id).amount = value;
+        PlayerDataInstance.inventory.itemsInventory.lsItem.Find(item => item.id == id).amount = value;
     }
     #endregion
 
