@@ -49,11 +49,11 @@ public class DailyGiftItemController : MonoBehaviour
     {
         rectTrans.localScale = Vector3.zero;
         rectTrans.DOScale(Vector3.one, 1f);
-        float randomX = 0f;
+        float targetX = 0f;
         if (isEnoughDay)
-            randomX = 250f;
+            targetX = 250f;
 
-        rectTrans.DOLocalMove(new Vector3(randomX, rectTrans.localPosition.y + 200), 1f).OnComplete(() =>
+        rectTrans.DOLocalMove(new Vector3(targetX, rectTrans.localPosition.y + 200), 1f).OnComplete(() =>
         {
             float count = 0f;
             DOTween.To(() => count, x => count = x, 2f, 1f).OnComplete(() =>
