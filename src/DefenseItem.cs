@@ -41,7 +41,7 @@ public class DefenseItem : Item
     }
     public override void SetupItem(int _idItem)
     {
-        shopControl = (EquipView)SingletonMono<ViewManager>.instance.currentView as EquipView;
+        shopControl = (EquipView)SingletonMono<ViewManager>.instance.currentView;
         itemID = _idItem;
         configDefence = ConfigManager.configDefence.GetRecord(itemID);
         itemImage.sprite = sprite = Resources.Load<Sprite>("image/Defence/" + configDefence.name);

@@ -43,7 +43,7 @@ public class TabWeapon : MonoBehaviour
         if (listGO.Count <= 0)
             for (int i = 0; i < ConfigManager.configWeapon.records.Count; i++)
             {
-                GameObject item = Instantiate(itemPrefab) as GameObject;
+                GameObject item = Instantiate(itemPrefab);
                 {
                     item.transform.SetParent(itemsHold.transform, false);
                     item.name = item.name + i;

@@ -167,7 +167,7 @@ public abstract class WeaponBehaviour : MonoBehaviour
 		configLayer = ConfigManager.configLayer.GetRecord(1);
 		maxIndex = configLayer.numberLine - 1;
 		minY = configLayer.minY;
-		maxY = configLayer.minY + configLayer.distanceLine * (float)maxIndex;
+		maxY = configLayer.minY + configLayer.distanceLine * maxIndex;
 	}
 
 	private void Update()
