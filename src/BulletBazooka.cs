@@ -12,22 +12,22 @@ public class BulletBazooka : MonoBehaviour {
 	private Rigidbody2D rigidBody;
 	private LayerMask mask = 768;
 
-	private int random;
+	private int flightPath;
 	public void Setup(Vector3 _target, WeaponBehaviourBazooka _weapon)
 	{
 		SetParent (_weapon);
 		target = _target;
 		rigidBody = GetComponent<Rigidbody2D> ();
 		timer = 0;
-		random = Random.Range (1, 4);
+		flightPath = Random.Range (1, 4);
 	}
 	private void FixedUpdate()
 	{
 		timer += Time.deltaTime;
-		var tmp = (Vector2)transform.position - (Vector2)target;
-		tmp.Normalize ();
-		var value = Vector3.Cross (tmp, transform.right).z;
-		switch (random) {
+		var fromTarget = (Vector2)transform.position - (Vector2)target;
+		fromTarget.Normalize ();
+		var value = Vector3.Cross (fromTarget, transform.right).z;
+		switch (flightPath) {
 		case 1:
 			Line1 (value);
 			break;
@@ -91,14 +91,14 @@ public class BulletBazooka : MonoBehaviour {
 	}
 
 	private void Line1(float value){
-		float num1 = Random.Range (0.1f, 0.5f);
-		if (timer < num1) {
+		float spinStart = Random.Range (0.1f, 0.5f);
+		if (timer < spinStart) {
 			rigidBody.angularVelocity = 100 * value;
 		}
-		float num2 = Random.Range (0.75f, 1.15f);
-		float num3 = Random.Range (500f, 600f);
-		if (num1 <= timer && timer <= num2) {
-			rigidBody.angularVelocity = num3;
+		float spinEnd = Random.Range (0.75f, 1.15f);
+		float spinSpeed = Random.Range (500f, 600f);
+		if (spinStart <= timer && timer <= spinEnd) {
+			rigidBody.angularVelocity = spinSpeed;
 		}
 		if (timer > 0.85f) {
 			rigidBody.angularVelocity = 300 * value;
@@ -109,14 +109,14 @@ public class BulletBazooka : MonoBehaviour {
 		{
 			rigidBody.angularVelocity = 0+1000;
 		}
-		float num1 = Random.Range (0.3f, 0.6f);
-		if (0.1f <= timer && timer <= num1) {
+		float turnBackStart = Random.Range (0.3f, 0.6f);
+		if (0.1f <= timer && timer <= turnBackStart) {
 			rigidBody.angularVelocity = 0f;
 		}
-		if (num1 <= timer && timer <= num1+0.1f) {
+		if (turnBackStart <= timer && timer <= turnBackStart+0.1f) {
 			rigidBody.angularVelocity = 0-1000;
 		}
-		if ( num1+0.1f < timer) {
+		if ( turnBackStart+0.1f < timer) {
 			rigidBody.angularVelocity = 300*value;
 		}
 	}

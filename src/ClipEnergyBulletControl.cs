@@ -18,15 +18,15 @@ public class ClipEnergyBulletControl : ClipBulletControl {
 	}
 	public override void UdateBullet ()
 	{
-		float tmp = currentBullet.localPosition.x;
+		float barX = currentBullet.localPosition.x;
 		var posEnd = 0 - 385f * (weaponBehaviour.clipSize - weaponBehaviour.bulletsInMagazine) / weaponBehaviour.clipSize;
 		DOTween.To (delegate {
-			return tmp;	
+			return barX;	
 			}, delegate(float x) {
-				tmp = x;
+				barX = x;
 			}, posEnd, 0.2f)
 			.OnUpdate(delegate{
-				currentBullet.localPosition = new Vector2(tmp, currentBullet.localPosition.y);
+				currentBullet.localPosition = new Vector2(barX, currentBullet.localPosition.y);
 				});
 		base.UdateBullet ();
 	}

@@ -16,42 +16,41 @@ public class IAlgorithmAK47 : IAlgorithmWeapon
 	{
 		weaponAK47.lsObjectOnDamageInBigArea.Clear();
 		weaponAK47.lsObjectOnDamageInSmallArea.Clear();
-		Collider2D[] array = Physics2D.OverlapCircleAll(new Vector2(posTarget.x, posTarget.y), weaponAK47.radiusEffect, mask);
-		int num = array.Length;
-		if (num > 0)
+		Collider2D[] hits = Physics2D.OverlapCircleAll(new Vector2(posTarget.x, posTarget.y), weaponAK47.radiusEffect, mask);
+		int hitCount = hits.Length;
+		if (hitCount > 0)
 		{
-			Collider2D collider2D = array[0];
-			Collider2D[] array2 = array;
-			foreach (Collider2D collider2D2 in array2)
+			Collider2D frontmost = hits[0];
+			foreach (Collider2D hit in hits)
 			{
-				if (collider2D2.transform.parent.GetComponent<EnemyControl>().render.sortingOrder > collider2D.transform.parent.GetComponent<EnemyControl>().render.sortingOrder)
+				if (hit.transform.parent.GetComponent<EnemyControl>().render.sortingOrder > frontmost.transform.parent.GetComponent<EnemyControl>().render.sortingOrder)
 				{
-					collider2D = collider2D2;
+					frontmost = hit;
 				}
 			}
-			weaponAK47.lsObjectOnDamageInSmallArea.Add(collider2D);
+			weaponAK47.lsObjectOnDamageInSmallArea.Add(frontmost);
 		}
 	}
 
 	public void FireBullet(Vector3 direction, Vector3 posTarget)
 	{
-		Transform transform = weaponAK47.poolBullet.Spawn(weaponAK47.prefabProjectile);
-		transform.position = weaponAK47.posSpawnBullet;
+		Transform bullet = weaponAK47.poolBullet.Spawn(weaponAK47.prefabProjectile);
+		bullet.position = weaponAK47.posSpawnBullet;
 		direction.Normalize();
-		transform.right = direction;
-		transform.DOMove(posTarget, weaponAK47.hitTime).OnComplete(delegate
+		bullet.right = direction;
+		bullet.DOMove(posTarget, weaponAK47.hitTime).OnComplete(delegate
 		{
 			DetectEnemies(posTarget);
-			foreach (Collider2D item in weaponAK47.lsObjectOnDamageInSmallArea)
+			foreach (Collider2D enemyCollider in weaponAK47.lsObjectOnDamageInSmallArea)
 			{
-				item.GetComponent<EnemyOnDamage>().ApplyDamage(weaponAK47.currentDamage, true, DamageType.Normal);
+				enemyCollider.GetComponent<EnemyOnDamage>().ApplyDamage(weaponAK47.currentDamage, true, DamageType.Normal);
 			}
 			SingletonMono<AchievementManager>.instance.AddProgressToAchievement("AK 47 Expert", SingletonMono<IngameUi>.instance.multiKill);
 			SingletonMono<IngameUi>.instance.CheckMultiKill();
-			Transform transform2 = weaponAK47.poolBullet.Spawn(weaponAK47.gunImpactPrefab);
-			transform2.position = posTarget;
-			weaponAK47.poolBullet.Despawn(transform2, 0.5f);
-			weaponAK47.poolBullet.Despawn(transform);
+			Transform impact = weaponAK47.poolBullet.Spawn(weaponAK47.gunImpactPrefab);
+			impact.position = posTarget;
+			weaponAK47.poolBullet.Despawn(impact, 0.5f);
+			weaponAK47.poolBullet.Despawn(bullet);
 		});
 	}
 }

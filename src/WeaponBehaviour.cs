@@ -312,20 +312,20 @@ public abstract class WeaponBehaviour : MonoBehaviour
 		lineRenderer.SetPosition(0, posSpawnBullet);
 		lineRenderer.SetPosition(1, new Vector3(posTarget.x, posTarget.y));
 		gunImpactPrefab.position = posTarget;
-		Vector3 vct = posTarget - posSpawnBullet;
-		vct.Normalize();
-		gunImpactPrefab.GetComponent<EffectParticlePlay>().Setup(vct);
-		float num = posTarget.y - minY;
-		float num2 = num / configLayer.distanceLine;
+		Vector3 direction = posTarget - posSpawnBullet;
+		direction.Normalize();
+		gunImpactPrefab.GetComponent<EffectParticlePlay>().Setup(direction);
+		float heightAboveMin = posTarget.y - minY;
+		float lineIndex = heightAboveMin / configLayer.distanceLine;
 		if (posTarget.y > maxY)
 		{
-			num2 = 5f;
+			lineIndex = 5f;
 		}
 		if (posTarget.y < minY)
 		{
-			num2 = 0f;
+			lineIndex = 0f;
 		}
-		lineRenderer.sortingOrder = maxIndex * 2 - (int)num2 + 1;
+		lineRenderer.sortingOrder = maxIndex * 2 - (int)lineIndex + 1;
 		render.material.SetTextureOffset("_MainTex", new Vector2(offset, 0f));
 	}
 
@@ -338,24 +338,24 @@ public abstract class WeaponBehaviour : MonoBehaviour
 			ParticleSystem.EmissionModule emission = particleShoot.emission;
 			emission.enabled = true;
 		}
-		float z = 57.29578f * Mathf.Atan2(posTarget.y - posSpawnBullet.y, posTarget.x - posSpawnBullet.x);
-		base.transform.rotation = Quaternion.Euler(new Vector3(base.transform.rotation.x, base.transform.rotation.y, z));
+		float angle = 57.29578f * Mathf.Atan2(posTarget.y - posSpawnBullet.y, posTarget.x - posSpawnBullet.x);
+		base.transform.rotation = Quaternion.Euler(new Vector3(base.transform.rotation.x, base.transform.rotation.y, angle));
 		base.transform.position = posSpawnBullet;
-		float num = Vector2.Distance(posTarget, posSpawnBullet);
-		float num2 = num / particleShoot.main.startSpeedMultiplier;
+		float distance = Vector2.Distance(posTarget, posSpawnBullet);
+		float lifetime = distance / particleShoot.main.startSpeedMultiplier;
 		ParticleSystem.MainModule main = particleShoot.main;
-		main.startLifetime = num2;
-		float num3 = posTarget.y - minY;
-		float num4 = num3 / configLayer.distanceLine;
+		main.startLifetime = lifetime;
+		float heightAboveMin = posTarget.y - minY;
+		float lineIndex = heightAboveMin / configLayer.distanceLine;
 		if (posTarget.y > maxY)
 		{
-			num4 = 5f;
+			lineIndex = 5f;
 		}
 		if (posTarget.y < minY)
 		{
-			num4 = 0f;
+			lineIndex = 0f;
 		}
-		render.sortingOrder = maxIndex * 2 - (int)num4 + 1;
+		render.sortingOrder = maxIndex * 2 - (int)lineIndex + 1;
 	}
 
 	public virtual void UpdateBulletDrop(int value)

@@ -34,13 +34,13 @@ public class WeaponBehaviourAK47 : WeaponBehaviour
 	public override void FireBulletHandle(Vector3 _currentTargetPosition)
 	{
 		shootSource.Play();
-		float num = Vector2.Distance(_currentTargetPosition, posSpawnBullet);
-		float num2 = (100f - currentAccuracy) * accuracyViewportDrop / 20f * num;
-		float num3 = 0f;
-		float num4 = 0f;
-		num3 += Random.Range(0f - num2, num2);
-		num4 += Random.Range(0f - num2, num2);
-		Vector3 vector = new Vector2(_currentTargetPosition.x + num3, _currentTargetPosition.y + num4 / 2f);
+		float distance = Vector2.Distance(_currentTargetPosition, posSpawnBullet);
+		float spread = (100f - currentAccuracy) * accuracyViewportDrop / 20f * distance;
+		float offsetX = 0f;
+		float offsetY = 0f;
+		offsetX += Random.Range(0f - spread, spread);
+		offsetY += Random.Range(0f - spread, spread);
+		Vector3 aimPoint = new Vector2(_currentTargetPosition.x + offsetX, _currentTargetPosition.y + offsetY / 2f);
 		totalBullets--;
 		weaponButton.CurrentBullet = totalBullets;
 		SingletonMono<DataController>.instance.DecreaseWeaponBullet(weaponID);
@@ -48,9 +48,9 @@ public class WeaponBehaviourAK47 : WeaponBehaviour
 		{
 			PlayerControl.instance.weaponController.ChangeToDefaultGun();
 		}
-		Vector3 direction = vector - posSpawnBullet;
-		hitTime = Vector3.Distance(vector, posSpawnBullet) / bulletSpeed;
-		ialgorithm.FireBullet(direction, vector);
+		Vector3 direction = aimPoint - posSpawnBullet;
+		hitTime = Vector3.Distance(aimPoint, posSpawnBullet) / bulletSpeed;
+		ialgorithm.FireBullet(direction, aimPoint);
 		base.FireBulletHandle(_currentTargetPosition);
 	}
 

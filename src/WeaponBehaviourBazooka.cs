@@ -41,14 +41,14 @@ public class WeaponBehaviourBazooka : WeaponBehaviour {
 
 		uncertainX = uncertainX + UnityEngine.Random.Range (-disOffset, disOffset);
 		uncertainY = uncertainY + UnityEngine.Random.Range (-disOffset, disOffset);
-		var tup = (Vector3)new Vector2 (_currentTargetPosition.x + uncertainX, _currentTargetPosition.y + uncertainY);
+		var aimPoint = (Vector3)new Vector2 (_currentTargetPosition.x + uncertainX, _currentTargetPosition.y + uncertainY);
 		totalBullets--;
 		weaponButton.CurrentBullet = this.totalBullets;
 		SingletonMono<DataController>.instance.DecreaseWeaponBullet (weaponID);
 		if (totalBullets <= 0) {
 			PlayerControl.instance.weaponController.ChangeToDefaultGun ();
 		}
-		var direction = tup - posSpawnBullet;
+		var direction = aimPoint - posSpawnBullet;
 		hitTime = Vector3.Distance (_currentTargetPosition, posSpawnBullet) / bulletSpeed;
 		ialgorithm.FireBullet (direction, _currentTargetPosition);
 		base.FireBulletHandle (_currentTargetPosition);
