@@ -18,47 +18,47 @@ public class WeaponController : MonoBehaviour
 		{
 			int id = SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].id;
 			ConfigWeaponRecord record = ConfigManager.configWeapon.GetRecord(id);
-			GameObject gameObject = Object.Instantiate(Resources.Load("Ingame/Weapons/" + record.name)) as GameObject;
-			gameObject.transform.SetParent(PlayerControl.instance.weaponHold, false);
-			WeaponBehaviour component = gameObject.transform.Find("Gun").GetComponent<WeaponBehaviour>();
-			lsWeapon.Add(component);
-			GameObject bullet = Object.Instantiate(component.clipBullet.gameObject);
-			bullet.GetComponent<ClipBulletControl>().weaponBehaviour = component;
-			component.clipBullet = bullet.GetComponent<ClipBulletControl>();
-			bullet.SetActive(false);
-			component.weaponID = id;
-			component.critRate = record.critRate;
-			component.fillRate = record.fillRate;
-			component.timeReload = record.timeReload;
-			component.bulletSpeed = record.bulletSpeed;
-			component.radiusEffect = record.radiusEffect;
-			component.timeEffect = record.GetCostToUpdateDamage()[SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].level_damage].timeEffect;
-			component.currentDamage = record.GetCostToUpdateDamage()[SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].level_damage].damage;
-			component.currentDamageEffect = record.GetCostToUpdateDamage()[SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].level_damage].damageEffect;
-			component.totalBullets = SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].totalCurrentBullets;
+			GameObject weaponObject = Object.Instantiate(Resources.Load("Ingame/Weapons/" + record.name)) as GameObject;
+			weaponObject.transform.SetParent(PlayerControl.instance.weaponHold, false);
+			WeaponBehaviour weapon = weaponObject.transform.Find("Gun").GetComponent<WeaponBehaviour>();
+			lsWeapon.Add(weapon);
+			GameObject clip = Object.Instantiate(weapon.clipBullet.gameObject);
+			clip.GetComponent<ClipBulletControl>().weaponBehaviour = weapon;
+			weapon.clipBullet = clip.GetComponent<ClipBulletControl>();
+			clip.SetActive(false);
+			weapon.weaponID = id;
+			weapon.critRate = record.critRate;
+			weapon.fillRate = record.fillRate;
+			weapon.timeReload = record.timeReload;
+			weapon.bulletSpeed = record.bulletSpeed;
+			weapon.radiusEffect = record.radiusEffect;
+			weapon.timeEffect = record.GetCostToUpdateDamage()[SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].level_damage].timeEffect;
+			weapon.currentDamage = record.GetCostToUpdateDamage()[SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].level_damage].damage;
+			weapon.currentDamageEffect = record.GetCostToUpdateDamage()[SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].level_damage].damageEffect;
+			weapon.totalBullets = SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].totalCurrentBullets;
 			for (int j = 1; j <= SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent[i].level_numberOfBullets; j++)
 			{
-				component.clipSize += record.GetCostToUpgradeClipSize()[j].clipSize;
+				weapon.clipSize += record.GetCostToUpgradeClipSize()[j].clipSize;
 			}
-			component.weaponName = record.name;
-			if (component.totalBullets < component.clipSize)
+			weapon.weaponName = record.name;
+			if (weapon.totalBullets < weapon.clipSize)
 			{
-				component.bulletsInMagazine = component.totalBullets;
+				weapon.bulletsInMagazine = weapon.totalBullets;
 			}
 			else
 			{
-				component.bulletsInMagazine = component.clipSize;
-				component.canReload = true;
+				weapon.bulletsInMagazine = weapon.clipSize;
+				weapon.canReload = true;
 			}
-			bullet.GetComponent<ClipBulletControl>().Setup();
-			GameObject gameObject2 = Object.Instantiate(Resources.Load("InGame/ButtonChangeGun", typeof(GameObject))) as GameObject;
-			gameObject2.transform.SetParent(SingletonMono<IngameUi>.instance.groupChangeGunTrans, false);
-			ButtonChangeGun buttonChangeGun = gameObject2.GetComponent<ButtonChangeGun>();
-			buttonChangeGun.SetWeapon(component);
+			clip.GetComponent<ClipBulletControl>().Setup();
+			GameObject buttonObject = Object.Instantiate(Resources.Load("InGame/ButtonChangeGun", typeof(GameObject))) as GameObject;
+			buttonObject.transform.SetParent(SingletonMono<IngameUi>.instance.groupChangeGunTrans, false);
+			ButtonChangeGun buttonChangeGun = buttonObject.GetComponent<ButtonChangeGun>();
+			buttonChangeGun.SetWeapon(weapon);
 			buttonChangeGun.Setup();
 			listButtonChangeGun.Add(buttonChangeGun);
-			component.weaponButton = buttonChangeGun;
-			component.gameObject.SetActive(false);
+			weapon.weaponButton = buttonChangeGun;
+			weapon.gameObject.SetActive(false);
 		}
 		ChangeGun(listButtonChangeGun[0], false);
 	}

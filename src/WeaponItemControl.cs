@@ -23,23 +23,23 @@ public class WeaponItemControl : ItemController
     }
     public override void AddValue()
     {
-        int value_ = 0;
+        int total = 0;
 
         if (SingletonMono<ControlMissionManager>.instance.mag != null)
         {
-            value_ = value + SingletonMono<ControlMissionManager>.instance.mag.dicGun[id];
+            total = value + SingletonMono<ControlMissionManager>.instance.mag.dicGun[id];
         }
         else
         {
-            value_ = value + SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent.Find((GunData gun) =>
+            total = value + SingletonMono<DataController>.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent.Find((GunData gun) =>
             {
                 return gun.id == id;
             }).totalCurrentBullets;
         }
 
-        if (value_ > ConfigManager.configWeapon.GetRecord(id).maxBullets)
+        if (total > ConfigManager.configWeapon.GetRecord(id).maxBullets)
         {
-            value = value - (value_ - ConfigManager.configWeapon.GetRecord(id).maxBullets);
+            value = value - (total - ConfigManager.configWeapon.GetRecord(id).maxBullets);
         }
 
         if (SingletonMono<ControlMissionManager>.instance.mag != null)
