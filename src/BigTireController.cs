@@ -25,24 +25,24 @@ public class BigTireController : FSMSystem
     public void Setup(Vector3 _posTarget)
     {
         speed = 8;
-        ConfigLayerRecord temp = ConfigManager.configLayer.GetRecord(1);
-        int numLine = temp.numberLine;
-        float minY = temp.minY;
-        float maxY = temp.minY + temp.distanceLine * (numLine - 2);
+        ConfigLayerRecord configLayer = ConfigManager.configLayer.GetRecord(1);
+        int numLine = configLayer.numberLine;
+        float minY = configLayer.minY;
+        float maxY = configLayer.minY + configLayer.distanceLine * (numLine - 2);
         float height = _posTarget.y - minY;
-        float d = height / temp.distanceLine;
-        posTarget = new Vector2(-2.2f, minY + Mathf.Floor(d) * temp.distanceLine);
+        float lineIndex = height / configLayer.distanceLine;
+        posTarget = new Vector2(-2.2f, minY + Mathf.Floor(lineIndex) * configLayer.distanceLine);
         if (_posTarget.y > maxY)
         {
-            d = 12;
+            lineIndex = 12;
             posTarget = new Vector2(posTarget.x, maxY);
         }
         if (_posTarget.y < minY)
         {
-            d = 0;
-            posTarget = new Vector2(posTarget.x, minY + temp.distanceLine);
+            lineIndex = 0;
+            posTarget = new Vector2(posTarget.x, minY + configLayer.distanceLine);
         }
-        layerOrder = numLine * 2 - (int)d + 1;
+        layerOrder = numLine * 2 - (int)lineIndex + 1;
         imageRender.sortingOrder = layerOrder + 1;
         GoToState(fallState, posTarget);
     }

@@ -7,7 +7,7 @@ public class ExplosionLightShockActionState : FSMState {
     [System.NonSerialized]
     public LightShockController parent;
 
-    private Tweener tw2;
+    private Tweener lifeTween;
     private float timer;
     private Vector3 pos;
     private LayerMask mask = 1 << 8;
@@ -24,7 +24,7 @@ public class ExplosionLightShockActionState : FSMState {
         float value = 0;
 
         parent.isStart = true;
-        tw2 = DOTween.To(() => value, x => value = x, 1, 0.8f).OnComplete(() => {
+        lifeTween = DOTween.To(() => value, x => value = x, 1, 0.8f).OnComplete(() => {
             parent.gameObject.SetActive(false);
         });
 
@@ -55,8 +55,8 @@ public class ExplosionLightShockActionState : FSMState {
     }
 
     public override void OnExit() {
-        if (tw2 != null) {
-            tw2.Kill();
+        if (lifeTween != null) {
+            lifeTween.Kill();
         }
 
         parent.isStart = false;

@@ -36,7 +36,7 @@ public class ExplosionIronActionState : FSMState {
     public IronController parent;
 
     private float timer;
-    private Tweener tw2;
+    private Tweener lifeTween;
 
     private Vector3 pos;
     private LayerMask mask = 1 << 8;
@@ -50,7 +50,7 @@ public class ExplosionIronActionState : FSMState {
         float value = 0;
 
         parent.isStart = true;
-        tw2 = DOTween.To(() => value, x => value = x, 1, 1.2f).OnComplete(() => {
+        lifeTween = DOTween.To(() => value, x => value = x, 1, 1.2f).OnComplete(() => {
             parent.gameObject.SetActive(false);
         });
 
@@ -82,8 +82,8 @@ public class ExplosionIronActionState : FSMState {
     }
 
     public override void OnExit() {
-        if (tw2 != null) {
-            tw2.Kill();
+        if (lifeTween != null) {
+            lifeTween.Kill();
         }
 
         parent.isStart = false;
