@@ -87,9 +87,9 @@ public class ExplosiveItem : Item
 
     public override void SetupItemProcess()
     {
-        isEquipped = DataController.instance.PlayerDataInstance.info.itemsInfo.lsItemCurrent.Exists(gunData => gunData.id == itemID);
+        isEquipped = DataController.instance.PlayerDataInstance.info.itemsInfo.lsItemCurrent.Exists(item => item.id == itemID);
 
-        if (DataController.instance.PlayerDataInstance.inventory.itemsInventory.lsItem.Exists(gunData => gunData.id == itemID))
+        if (DataController.instance.PlayerDataInstance.inventory.itemsInventory.lsItem.Exists(item => item.id == itemID))
         {
             isLocked = false;
 
@@ -241,15 +241,15 @@ public class ExplosiveItem : Item
             });
             DataController.instance.BuyBulletExplosive(itemID, () =>
             {
-                CurrentTotalBullet = DataController.instance.PlayerDataInstance.inventory.itemsInventory.lsItem.Find(wp => wp.id == itemID).amount; ;
+                CurrentTotalBullet = DataController.instance.PlayerDataInstance.inventory.itemsInventory.lsItem.Find(item => item.id == itemID).amount; ;
                 if (CurrentTotalBullet >= configExplosive.maxAmount)
                 {
                     CostToBuyBullet = 0;
                 }
                 for (int i = 0; i < DataController.instance.PlayerDataInstance.info.itemsInfo.lsItemCurrent.Count; i++)
                 {
-                    int index1 = DataController.instance.PlayerDataInstance.inventory.itemsInventory.lsItem.FindIndex(item => item.id == shopControl.center.explosiveTab.explosiveInven.listInventorySlot[i].itemId);
-                    int amountBullet = DataController.instance.PlayerDataInstance.inventory.itemsInventory.lsItem[index1].amount;
+                    int inventoryIndex = DataController.instance.PlayerDataInstance.inventory.itemsInventory.lsItem.FindIndex(item => item.id == shopControl.center.explosiveTab.explosiveInven.listInventorySlot[i].itemId);
+                    int amountBullet = DataController.instance.PlayerDataInstance.inventory.itemsInventory.lsItem[inventoryIndex].amount;
                     shopControl.center.explosiveTab.explosiveInven.listInventorySlot[i].UpdateTotalBullet(amountBullet);
                 }
             });

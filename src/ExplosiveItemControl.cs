@@ -28,7 +28,7 @@ public class ExplosiveItemControl : ItemController
         }
         else
         {
-            amount = value + SingletonMono<DataController>.instance.PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(gun => gun.id == id).amount;
+            amount = value + SingletonMono<DataController>.instance.PlayerDataInstance.info.itemsInfo.lsItemCurrent.Find(item => item.id == id).amount;
         }
         if(amount > ConfigManager.configExplosive.GetRecord(id).maxAmount)
         {

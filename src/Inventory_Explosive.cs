@@ -26,12 +26,12 @@ public class Inventory_Explosive : MonoBehaviour
                 listSlotGameObject.Add(item);
             }
 
-            foreach (var wp in listSlotGameObject)
+            foreach (var slotObject in listSlotGameObject)
             {
-                var weaponSlot = wp.GetComponent<ExlosiveSlot>();
+                var slot = slotObject.GetComponent<ExlosiveSlot>();
                 if (listInventorySlot.Count < 4)
                 {
-                    listInventorySlot.Add(weaponSlot);
+                    listInventorySlot.Add(slot);
                 }
             }
         }

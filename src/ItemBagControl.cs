@@ -50,9 +50,9 @@ public class ItemBagControl : EnemyControl
     }
     void DropItem()
     {
-        int value = Random.Range(0,2);
+        int dropKind = Random.Range(0,2);
 
-        if((value == 0 && lsItemCurrent.Count > 0) || (value == 1 && lsGunCurrent.Count <= 1 && lsItemCurrent.Count > 0))
+        if((dropKind == 0 && lsItemCurrent.Count > 0) || (dropKind == 1 && lsGunCurrent.Count <= 1 && lsItemCurrent.Count > 0))
         {
             
             configExplosive = ConfigManager.configExplosive.GetRecord(lsItemCurrent[UnityEngine.Random.Range(0, lsItemCurrent.Count)].id);
@@ -62,7 +62,7 @@ public class ItemBagControl : EnemyControl
                 SingletonMono<ControlMissionManager>.instance.CreateItemExplosive(configExplosive, goItemDrop, pos, render.sortingOrder);
             }
         }
-        else if((value == 0 && lsItemCurrent.Count <= 0 && lsGunCurrent.Count > 1) || (value == 1 && lsGunCurrent.Count > 1))
+        else if((dropKind == 0 && lsItemCurrent.Count <= 0 && lsGunCurrent.Count > 1) || (dropKind == 1 && lsGunCurrent.Count > 1))
         {
             
             configWeapon = ConfigManager.configWeapon.GetRecord(lsGunCurrent[UnityEngine.Random.Range(1, lsGunCurrent.Count)].id);

@@ -44,10 +44,10 @@ public class TabExplosive : MonoBehaviour
                 var item = Instantiate(itemPrefab);
                 item.transform.SetParent(itemsHold.transform, false);
                 listGO.Add(item);
-                var wpItem = listGO[i].GetComponent<ExplosiveItem>();
+                var explosiveItem = listGO[i].GetComponent<ExplosiveItem>();
                 configExplosive = ConfigManager.configExplosive.records[i];
-                wpItem.SetupItem(configExplosive.id);
-                listExplosive.Add(wpItem);
+                explosiveItem.SetupItem(configExplosive.id);
+                listExplosive.Add(explosiveItem);
             }
         }
 
@@ -64,21 +64,21 @@ public class TabExplosive : MonoBehaviour
     
     public void CheckExplosive()
     {
-        foreach (var wp in listExplosive)
+        foreach (var item in listExplosive)
         {
             if (SingletonMono<DataController>.instance.PlayerDataInstance.info.itemsInfo.lsItemCurrent.Exists(
-                explosive => explosive.id == wp.itemID))
+                explosive => explosive.id == item.itemID))
             {
-                wp.equippedStatus.SetActive(true);
-                wp.equipButton.gameObject.SetActive(false);
+                item.equippedStatus.SetActive(true);
+                item.equipButton.gameObject.SetActive(false);
             }
             else
             {
-                wp.equippedStatus.SetActive(false);
+                item.equippedStatus.SetActive(false);
                 if (SingletonMono<DataController>.instance.PlayerDataInstance.inventory.itemsInventory.lsItem.Exists(
-                    explosive => explosive.id == wp.itemID))
+                    explosive => explosive.id == item.itemID))
                 {
-                    wp.equipButton.gameObject.SetActive(true);
+                    item.equipButton.gameObject.SetActive(true);
                 }
             }
         }
