@@ -59,9 +59,9 @@ public class DefenseItem : Item
     public override void SetupItemProcess()
     {
         isEquipped = SingletonMono<DataController>.instance.PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.
-                        Exists(gunData =>
+                        Exists(def =>
                         {
-                            return gunData.id == itemID;
+                            return def.id == itemID;
                         });
         bool isPurchased = false;
         if (SingletonMono<DataController>.instance.PlayerDataInstance.inventory.defendersInventory.lsDefence.

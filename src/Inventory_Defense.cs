@@ -28,12 +28,12 @@ public class Inventory_Defense : MonoBehaviour
                 listSlotGameObject.Add(item);
             }
 
-            foreach (var wp in listSlotGameObject)
+            foreach (var slotObject in listSlotGameObject)
             {
-                var weaponSlot = wp.GetComponent<DefenseSlot>();
+                var slot = slotObject.GetComponent<DefenseSlot>();
                 if (listInventorySlot.Count < 4)
                 {
-                    listInventorySlot.Add(weaponSlot);
+                    listInventorySlot.Add(slot);
                 }
             }
         }

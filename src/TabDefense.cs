@@ -44,11 +44,11 @@ public class TabDefense : MonoBehaviour
                 var item = Instantiate(itemPrefab);
                 item.transform.SetParent(itemsHold.transform, false);
                 listGO.Add(item);
-                var wpItem = listGO[i].GetComponent<DefenseItem>();
+                var defenseItem = listGO[i].GetComponent<DefenseItem>();
                 configDefence = ConfigManager.configDefence.records[i];
-                wpItem = item.GetComponent<DefenseItem>();
-                wpItem.SetupItem(configDefence.id);
-                listDefense.Add(wpItem);
+                defenseItem = item.GetComponent<DefenseItem>();
+                defenseItem.SetupItem(configDefence.id);
+                listDefense.Add(defenseItem);
             }
         }
 
@@ -65,23 +65,23 @@ public class TabDefense : MonoBehaviour
 
     public void CheckDefence()
     {
-        foreach (var wp in listDefense)
+        foreach (var item in listDefense)
         {
-            if (!wp.isEquip)
+            if (!item.isEquip)
             {
                 if (SingletonMono<DataController>.instance.PlayerDataInstance.info.defendersInfo.lsDefenceCurrent.Exists(
-                    explosive => explosive.id == wp.itemID))
+                    df => df.id == item.itemID))
                 {
-                    wp.equippedStatus.SetActive(true);
-                    wp.equipButton.gameObject.SetActive(false);
+                    item.equippedStatus.SetActive(true);
+                    item.equipButton.gameObject.SetActive(false);
                 }
                 else
                 {
-                    wp.equippedStatus.SetActive(false);
+                    item.equippedStatus.SetActive(false);
                     if (SingletonMono<DataController>.instance.PlayerDataInstance.inventory.defendersInventory.lsDefence.Exists(
-                        weapon => weapon.id == wp.itemID))
+                        df => df.id == item.itemID))
                     {
-                        wp.equipButton.gameObject.SetActive(true);
+                        item.equipButton.gameObject.SetActive(true);
                     }
                 }
             }

@@ -257,8 +257,8 @@ public class WeaponItem : Item
                 CostToBuyBullet = CurrentTotalBullet < configWeapon.maxBullets ? configWeapon.GetCostToUpgradeClipSize()[DataController.instance.PlayerDataInstance.inventory.gunsInventory.lsGun.Find(wp => wp.id == itemID).level_numberOfBullets].cost + configWeapon.costToBuyBullets : 0;
                 for (int i = 0; i < DataController.instance.PlayerDataInstance.info.gunsInfo.lsGunCurrent.Count; i++)
                 {
-                    int index1 = DataController.instance.PlayerDataInstance.inventory.gunsInventory.lsGun.FindIndex(wp => wp.id == shopControl.center.weaponTab.weaponInven.listInventorySlot[i].itemId);
-                    int amountBullet = DataController.instance.PlayerDataInstance.inventory.gunsInventory.lsGun[index1].totalCurrentBullets;
+                    int inventoryIndex = DataController.instance.PlayerDataInstance.inventory.gunsInventory.lsGun.FindIndex(wp => wp.id == shopControl.center.weaponTab.weaponInven.listInventorySlot[i].itemId);
+                    int amountBullet = DataController.instance.PlayerDataInstance.inventory.gunsInventory.lsGun[inventoryIndex].totalCurrentBullets;
                     shopControl.center.weaponTab.weaponInven.listInventorySlot[i].UpdateTotalBullet(amountBullet);
                 }
             });
