@@ -122,8 +122,8 @@ public class InventoryLeft : MonoBehaviour
 
     void CheckEnergy()
     {
-        float s = 5 - Energy;
-        if (s > 0)
+        float missing = 5 - Energy;
+        if (missing > 0)
         {
             StopCoroutine("IncreaseEnergy");
             StartCoroutine("IncreaseEnergy");
@@ -137,7 +137,7 @@ public class InventoryLeft : MonoBehaviour
 
     public void SetupEnergy()
     {
-        TimeSpan ts = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         long timeQuit = SingletonMono<DataController>.instance.PlayerDataInstance.dateTimeData.lastTimeOut;
         if (timeQuit <= 0)
         {
@@ -145,7 +145,7 @@ public class InventoryLeft : MonoBehaviour
         }
         else
         {
-            timeOut = (int)(-timeQuit + (long)ts.TotalSeconds);
+            timeOut = (int)(-timeQuit + (long)sinceEpoch.TotalSeconds);
         }
 
         float energy = SingletonMono<DataController>.instance.PlayerDataInstance.inventory.energy;
@@ -157,10 +157,10 @@ public class InventoryLeft : MonoBehaviour
         timeOut = 0;
         if (Energy < 5)
         {
-            float s = 5f- Energy;
-            float timeRemaining = s *  ConfigManager.configDefault.timeRecoveryNeedle;
-            TimeSpan m = TimeSpan.FromSeconds((double)timeRemaining);
-            timeToRefillFull = DateTime.UtcNow + m;
+            float missing = 5f- Energy;
+            float timeRemaining = missing *  ConfigManager.configDefault.timeRecoveryNeedle;
+            TimeSpan refillDuration = TimeSpan.FromSeconds((double)timeRemaining);
+            timeToRefillFull = DateTime.UtcNow + refillDuration;
         }
         isSetup = true;
     }
@@ -176,8 +176,8 @@ public class InventoryLeft : MonoBehaviour
         {
             TimeSpan timeRemaining = timeToRefillFull - DateTime.UtcNow;
             float seconds = (float)timeRemaining.TotalSeconds;
-            float s = seconds / ConfigManager.configDefault.timeRecoveryNeedle;
-            Energy = 5 - s;
+            float missing = seconds / ConfigManager.configDefault.timeRecoveryNeedle;
+            Energy = 5 - missing;
         }
         else
         {
