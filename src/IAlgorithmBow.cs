@@ -20,13 +20,13 @@ public class IAlgorithmBow : IAlgorithmWeapon {
 		float pos8y = weaponBow.posSpawnBullet.y + (posTarget.y - weaponBow.posSpawnBullet.y) * (8 - weaponBow.posSpawnBullet.x) / (posTarget.x - weaponBow.posSpawnBullet.x);
 		// 8 is the x-axis position of the back of the enemy's body. Make sure the arrow isn't too close to the enemy.
 		var pos8 = new Vector2 (8f, pos8y);
-		int index = 0;
+		int sortingOrder = 0;
 		if (posTarget.y >= -2.55f) {
-			index = 6;
+			sortingOrder = 6;
 		} else if (posTarget.y < -2.55f) {
-			index = 12;
+			sortingOrder = 12;
 		}
-		tr.GetComponent<BulletBow> ().render.sortingOrder = index;
+		tr.GetComponent<BulletBow> ().render.sortingOrder = sortingOrder;
 		tr.GetComponent<BulletBow>().Setup (weaponBow,pos8);
 	}
 }

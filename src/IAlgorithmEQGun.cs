@@ -17,10 +17,10 @@ public class IAlgorithmEQGun : IAlgorithmWeapon {
 		weaponEQGun.lsObjectOnDamageInBigArea.Clear ();
 		weaponEQGun.lsObjectOnDamageInSmallArea.Clear ();
 		var arrCol = Physics2D.OverlapCircleAll (new Vector2 (posTarget.x, posTarget.y), weaponEQGun.radiusEffect, mask);
-		var arrCol2 = Physics2D.OverlapCircleAll (new Vector2 (posTarget.x, posTarget.y), weaponEQGun.radiusEffect / 3, mask);
-		var arrColSub = Enumerable.Except (arrCol, arrCol2).ToArray ();
-		weaponEQGun.lsObjectOnDamageInBigArea.AddRange (arrColSub);
-		weaponEQGun.lsObjectOnDamageInSmallArea.AddRange (arrCol2);
+		var arrColInner = Physics2D.OverlapCircleAll (new Vector2 (posTarget.x, posTarget.y), weaponEQGun.radiusEffect / 3, mask);
+		var arrColRing = Enumerable.Except (arrCol, arrColInner).ToArray ();
+		weaponEQGun.lsObjectOnDamageInBigArea.AddRange (arrColRing);
+		weaponEQGun.lsObjectOnDamageInSmallArea.AddRange (arrColInner);
 	}
 	public void FireBullet(Vector3 direction, Vector3 posTarget)
 	{
