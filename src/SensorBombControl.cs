@@ -7,12 +7,12 @@ public class SensorBombControl : DefenceControl
     public List<Transform> lsBombTrans;
     private List<Vector2> lsBombVector2;
     private Vector2 enemyTrans;
-    private List<bool> lsBomb;
+    private List<bool> lsBombSpent;
 
     private void Awake()
     {
         lsBombVector2 = new List<Vector2>();
-        lsBomb = new List<bool>();
+        lsBombSpent = new List<bool>();
 
         foreach (var item in lsDataBiding)
         {
@@ -27,7 +27,7 @@ public class SensorBombControl : DefenceControl
         for (int i = 0; i < lsBombTrans.Count; i++)
         {
             lsBombVector2.Add(new Vector2(lsBombTrans[i].position.x, lsBombTrans[i].position.y));
-            lsBomb.Add(false);
+            lsBombSpent.Add(false);
         }
 
         base.Settup(config_, level_);
@@ -38,15 +38,15 @@ public class SensorBombControl : DefenceControl
         if (level == 0)
         {
             lsBombTrans[1].gameObject.SetActive(false);
-            lsBomb[1] = true;
+            lsBombSpent[1] = true;
 
             lsBombTrans[2].gameObject.SetActive(false);
-            lsBomb[2] = true;
+            lsBombSpent[2] = true;
         }
         else if (level == 1)
         {
             lsBombTrans[2].gameObject.SetActive(false);
-            lsBomb[2] = true;
+            lsBombSpent[2] = true;
         }
     }
 
@@ -84,13 +84,13 @@ public class SensorBombControl : DefenceControl
 
                 for (int i = 0; i < lsDataBiding.Count; i++)
                 {
-                    if (!lsBomb[i])
+                    if (!lsBombSpent[i])
                     {
                         if (lsBombVector2[i].x + 0.4f >= enemyTrans.x)
                         {
                             if (lsBombVector2[i].x - 0.4f <= enemyTrans.x)
                             {
-                                lsBomb[i] = true;
+                                lsBombSpent[i] = true;
 
                                 lsDataBiding[i].Attack = true;
 
