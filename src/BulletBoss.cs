@@ -25,8 +25,8 @@ public class BulletBoss : BulletControl
 		goExplosion.SetActive(false);
 		base.Settup(ref right, _hitPosition, _damage);
 		posTarget = new Vector3(Random.Range(-6.2f, -3.8f), Random.Range(-2.8f, 0.2f));
-		float num = base.transform.position.x - posTarget.x;
-		seq = base.transform.DOJump(posTarget, num / 3f, 1, num / 6f).SetEase(Ease.Linear);
+		float distanceX = base.transform.position.x - posTarget.x;
+		seq = base.transform.DOJump(posTarget, distanceX / 3f, 1, distanceX / 6f).SetEase(Ease.Linear);
 	}
 
 	public override void Update()

@@ -23,8 +23,8 @@ public class BulletDrone : BulletControl
 		trans = base.transform;
 		base.Settup(ref right, _hitPosition, _damage);
 		posTargert = new Vector3(trans.position.x - (2f + trans.position.y), hitPosition.y - 1f, 0f);
-		float num = trans.position.x - posTargert.x;
-		seq = trans.DOJump(posTargert, num / 2f, 1, num / 3f).SetEase(Ease.Linear);
+		float distanceX = trans.position.x - posTargert.x;
+		seq = trans.DOJump(posTargert, distanceX / 2f, 1, distanceX / 3f).SetEase(Ease.Linear);
 	}
 
 	public override void Update()
