@@ -35,8 +35,8 @@ public class FSM_BBMoveState : FSMState
 
     public override void OnFixedUpdate()
     {
-        Vector3 playerPos = parent.transform.position;
-        enemyTrans.position = Vector3.Lerp(playerPos, new Vector3(playerPos.x - parent.speedMove, playerPos.y, playerPos.z), UnityEngine.Time.fixedDeltaTime);
+        Vector3 enemyPos = parent.transform.position;
+        enemyTrans.position = Vector3.Lerp(enemyPos, new Vector3(enemyPos.x - parent.speedMove, enemyPos.y, enemyPos.z), UnityEngine.Time.fixedDeltaTime);
         if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow / 100) parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow / 100;
         parent.CheckEnterGameZone();
         if (enemyTrans.position.x >= 6.5f)

@@ -27,8 +27,8 @@ public class FSM_BCMoveState : FSMState
 
     public override void OnFixedUpdate()
     {
-        Vector3 playerPos = enemyTrans.position;
-        enemyTrans.position = Vector3.Lerp(playerPos, new Vector3(playerPos.x - parent.speedMove, playerPos.y, playerPos.z), Time.fixedDeltaTime);
+        Vector3 enemyPos = enemyTrans.position;
+        enemyTrans.position = Vector3.Lerp(enemyPos, new Vector3(enemyPos.x - parent.speedMove, enemyPos.y, enemyPos.z), Time.fixedDeltaTime);
         if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow / 100) parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow / 100;
         if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
         {

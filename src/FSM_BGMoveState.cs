@@ -32,8 +32,8 @@ public class FSM_BGMoveState : FSMState
 
     public override void OnFixedUpdate()
     {
-        Vector3 playerPos = enemyTrans.position;
-        enemyTrans.position = Vector3.Lerp(playerPos, new Vector3(playerPos.x - parent.speedMove, playerPos.y, playerPos.z), Time.fixedDeltaTime);
+        Vector3 enemyPos = enemyTrans.position;
+        enemyTrans.position = Vector3.Lerp(enemyPos, new Vector3(enemyPos.x - parent.speedMove, enemyPos.y, enemyPos.z), Time.fixedDeltaTime);
         if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow / 100) parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow / 100;
         parent.CheckEnterGameZone();
         if (enemyTrans.position.x >= 5.5f)

@@ -33,8 +33,8 @@ public class FSM_BikerHeadupState : FSMState
     }
     public override void OnFixedUpdate()
     {
-        Vector3 _enemyTrans = enemyTrans.position;
-        enemyTrans.position = Vector3.Lerp(_enemyTrans, new Vector3(_enemyTrans.x - parent.speedMove, _enemyTrans.y, _enemyTrans.z), Time.fixedDeltaTime);
+        Vector3 enemyPos = enemyTrans.position;
+        enemyTrans.position = Vector3.Lerp(enemyPos, new Vector3(enemyPos.x - parent.speedMove, enemyPos.y, enemyPos.z), Time.fixedDeltaTime);
 
         if (parent.dataBiding.anim.timeScale != (tempTimeScale - parent.slow / 100.0f))
         {

@@ -42,8 +42,8 @@ public class FSM_DEMoveState : FSMState {
 	public override void OnUpdate ()
 	{
 		if (!isRanger) {
-			Vector3 temPos = enemyTrans.position;
-			enemyTrans.position = Vector3.Lerp (temPos,new Vector3 (temPos.x - parent.speedMove*2, temPos.y, temPos.z), Time.deltaTime);
+			Vector3 enemyPos = enemyTrans.position;
+			enemyTrans.position = Vector3.Lerp (enemyPos,new Vector3 (enemyPos.x - parent.speedMove*2, enemyPos.y, enemyPos.z), Time.deltaTime);
 			tempPosChange = tempPos = enemyTrans.position;
 		}
 		if (enemyTrans.position.x >= SingletonMono<ScenceConfig>.instance.posEnterZone.position.x) {
