@@ -6,8 +6,8 @@ using DG.Tweening;
 public class FSM_DEMoveState : FSMState {
 	public DroneEControl parent;
 	private Transform enemyTrans;
-	private Vector3 tempPos;
-	private Vector3 tempPosChange;
+	private Vector3 flightPos;
+	private Vector3 swingCenter;
 	private float timeAttack;
 	private float timeSin;
 	private float delayTime;
@@ -27,7 +27,7 @@ public class FSM_DEMoveState : FSMState {
 		}
 		enemyTrans = parent.transform;
 		horSpeed = verSpeed = parent.speedMove;
-		tempPosChange = tempPos=	enemyTrans.position;
+		swingCenter = flightPos=	enemyTrans.position;
 		camplitude = .4f;
 		changeMove = UnityEngine.Random.Range(0,2);
 		delayTime =  UnityEngine.Random.Range(.5f,1.5f);
@@ -44,7 +44,7 @@ public class FSM_DEMoveState : FSMState {
 		if (!isRanger) {
 			Vector3 enemyPos = enemyTrans.position;
 			enemyTrans.position = Vector3.Lerp (enemyPos,new Vector3 (enemyPos.x - parent.speedMove*2, enemyPos.y, enemyPos.z), Time.deltaTime);
-			tempPosChange = tempPos = enemyTrans.position;
+			swingCenter = flightPos = enemyTrans.position;
 		}
 		if (enemyTrans.position.x >= SingletonMono<ScenceConfig>.instance.posEnterZone.position.x) {
 			isRanger = false;
@@ -54,23 +54,23 @@ public class FSM_DEMoveState : FSMState {
 				timeSin += Time.deltaTime;
 				switch (changeMove) {
 				case 0:
-					tempPos.x += horSpeed * 2.4f * Time.deltaTime;
-					tempPos.y = tempPosChange.y + Mathf.Sin (timeSin * Mathf.Abs (verSpeed) * 8) *camplitude;
+					flightPos.x += horSpeed * 2.4f * Time.deltaTime;
+					flightPos.y = swingCenter.y + Mathf.Sin (timeSin * Mathf.Abs (verSpeed) * 8) *camplitude;
 					break;
 				case 1:
-					tempPos.x =tempPosChange.x+ Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
-					tempPos.y += verSpeed * 2.4f * Time.deltaTime;
+					flightPos.x =swingCenter.x+ Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
+					flightPos.y += verSpeed * 2.4f * Time.deltaTime;
 					break;
 				}
-				if (tempPos.x < -3 || tempPos.x > 6) {
+				if (flightPos.x < -3 || flightPos.x > 6) {
 					horSpeed = -horSpeed;
 				}
 					
-				if (tempPos.y < -2 || tempPos.y > 2) {
+				if (flightPos.y < -2 || flightPos.y > 2) {
 					verSpeed = -verSpeed;
 				}
-				tempPos = new Vector3 (Mathf.Clamp (tempPos.x, -3, 6), Mathf.Clamp (tempPos.y, -2, 2), 0);
-				enemyTrans.position = tempPos;
+				flightPos = new Vector3 (Mathf.Clamp (flightPos.x, -3, 6), Mathf.Clamp (flightPos.y, -2, 2), 0);
+				enemyTrans.position = flightPos;
 				if (timeSin >= delayTime) {
 					parent.GoToState (parent.moveState);
 					timeSin = 0;
