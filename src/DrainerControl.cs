@@ -40,28 +40,28 @@ public class DrainerControl : EnemyControl
 
     public override void Settup(ConfigEnemyRecord config_)
     {
-        Vector3 transEnemy = GetPosition();
+        Vector3 posEnemy = GetPosition();
         int order = -9;
-        SettupTransSorting(config_, transEnemy, order);
+        SettupTransSorting(config_, posEnemy, order);
         GoToState(idleState);
     }
 
     public Vector3 GetPosition()
     {
-        DataPositionHider datatmp = SingletonMono<ScenceConfig>.instance.GetPosDrainer();
-        if (datatmp != null)
+        DataPositionHider freeSpot = SingletonMono<ScenceConfig>.instance.GetPosDrainer();
+        if (freeSpot != null)
         {
-            dataPositionHider = datatmp;
+            dataPositionHider = freeSpot;
             dataPositionHider.isHolded = true;
         }
-        Vector3 TransRespon = dataPositionHider.pos.position;
-        posY = TransRespon.y;
-        return TransRespon;
+        Vector3 hiderPosition = dataPositionHider.pos.position;
+        posY = hiderPosition.y;
+        return hiderPosition;
     }
 
-    public override void SettupTransSorting(ConfigEnemyRecord config_, Vector3 transEnemy, int order)
+    public override void SettupTransSorting(ConfigEnemyRecord config_, Vector3 posEnemy, int order)
     {
-        base.SettupTransSorting(config_, transEnemy, order);
+        base.SettupTransSorting(config_, posEnemy, order);
     }
 
     public override void SortingOrder(int order)

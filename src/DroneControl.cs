@@ -191,7 +191,7 @@ public class DroneControl : EnemyControl
     {
     }
 
-    public override void SettupTransSorting(ConfigEnemyRecord config_, Vector3 transEnemy, int order)
+    public override void SettupTransSorting(ConfigEnemyRecord config_, Vector3 posEnemy, int order)
     {
     }
 }

@@ -37,11 +37,11 @@ public class DrumControl : EnemyControl
     {
         while (true)
         {
-            int tempPosY = UnityEngine.Random.Range(0, maxIndex_ - 1);
-            if (tempPosY != SingletonMono<DataMissionManager>.instance.tempYPos)
+            int yRandom = UnityEngine.Random.Range(0, maxIndex_ - 1);
+            if (yRandom != SingletonMono<DataMissionManager>.instance.tempYPos)
             {
-                SingletonMono<DataMissionManager>.instance.tempYPos = tempPosY;
-                return tempPosY;
+                SingletonMono<DataMissionManager>.instance.tempYPos = yRandom;
+                return yRandom;
             }
         }
     }
