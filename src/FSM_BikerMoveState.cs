@@ -9,7 +9,7 @@ public class FSM_BikerMoveState : FSMState
     private Transform playerTrans;
     private Transform enemyTrans;
 
-    private float rand;
+    private float headupDistance;
     private float tempTimeScale;
 
     public override void OnEnter()
@@ -21,7 +21,7 @@ public class FSM_BikerMoveState : FSMState
             parent.dataBiding.anim.timeScale = 1;
         playerTrans = parent.playerTrans;
         enemyTrans = parent.transform;
-        rand = UnityEngine.Random.Range(2f, 4f);
+        headupDistance = UnityEngine.Random.Range(2f, 4f);
 
         parent.PlaySound(parent.moveSound);
         parent.audioSource.loop = true;
@@ -41,7 +41,7 @@ public class FSM_BikerMoveState : FSMState
             parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow / 100.0f;
         }
 
-        if (playerTrans.position.x + parent.rangerAttack + rand >= parent.targetBullet.position.x)
+        if (playerTrans.position.x + parent.rangerAttack + headupDistance >= parent.targetBullet.position.x)
         {
             parent.GoToState(parent.headupState);
         }

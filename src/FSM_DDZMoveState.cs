@@ -10,7 +10,7 @@ public class FSM_DDZMoveState : FSMState
 
     Transform playerTrans;
     Transform enemyTrans;
-    float rand;
+    float jumpDistance;
     float tempTimeScale;
 
     public override void OnEnter()
@@ -23,7 +23,7 @@ public class FSM_DDZMoveState : FSMState
             parent.dataBiding.anim.timeScale = 1;
         playerTrans = parent.playerTrans;
         enemyTrans = parent.transform;
-        rand = UnityEngine.Random.Range(3f, 5f);
+        jumpDistance = UnityEngine.Random.Range(3f, 5f);
         tempTimeScale = parent.dataBiding.anim.timeScale;
 
         base.OnEnter();
@@ -36,8 +36,8 @@ public class FSM_DDZMoveState : FSMState
         if (parent.dataBiding.anim.timeScale != (tempTimeScale - parent.slow / 100))
             parent.dataBiding.anim.timeScale = (tempTimeScale - parent.slow / 100);
 
-        if (playerTrans.position.x + parent.rangerAttack + rand >= parent.targetBullet.position.x &&
-            playerTrans.position.x + parent.rangerAttack + rand - 1 < parent.targetBullet.position.x)
+        if (playerTrans.position.x + parent.rangerAttack + jumpDistance >= parent.targetBullet.position.x &&
+            playerTrans.position.x + parent.rangerAttack + jumpDistance - 1 < parent.targetBullet.position.x)
         {
             parent.GoToState(parent.jumpState);
         }
