@@ -25,9 +25,9 @@ public class FSM_YSMoveState : FSMState
     {
         var tempPos = enemyTrans.position;
         enemyTrans.position = Vector3.Lerp(tempPos, new Vector3(tempPos.x - parent.speedMove, tempPos.y, tempPos.z), Time.fixedDeltaTime);
-        if (parent.dataBiding.anim.timeScale != tempTimeScale - ((float)parent.slow / 100f))
+        if (parent.dataBiding.anim.timeScale != tempTimeScale - (parent.slow / 100f))
         {
-            parent.dataBiding.anim.timeScale = tempTimeScale - ((float)parent.slow / 100f);
+            parent.dataBiding.anim.timeScale = tempTimeScale - (parent.slow / 100f);
         }
         if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
         {
@@ -38,7 +38,7 @@ public class FSM_YSMoveState : FSMState
     }
     public override void OnExit()
     {
-        parent.dataBiding.anim.timeScale += ((float)parent.slow / 100f);
+        parent.dataBiding.anim.timeScale += (parent.slow / 100f);
         parent.isStart = false;
         parent.dataBiding.Move = false;
         base.OnExit();
