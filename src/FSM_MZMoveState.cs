@@ -28,8 +28,8 @@ public class FSM_MZMoveState : FSMState {
 	}
 
 	public override void OnFixedUpdate () {
-		Vector3 tempPos = enemyTrans.position;
-		enemyTrans.position = Vector3.Lerp(tempPos, new Vector3(tempPos.x - parent.speedMove, tempPos.y, tempPos.z), Time.fixedDeltaTime);
+		Vector3 posEnemy = enemyTrans.position;
+		enemyTrans.position = Vector3.Lerp(posEnemy, new Vector3(posEnemy.x - parent.speedMove, posEnemy.y, posEnemy.z), Time.fixedDeltaTime);
 		if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow / 100) {
 				parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow / 100;
 			}

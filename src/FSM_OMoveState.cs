@@ -37,8 +37,8 @@ public class FSM_OMoveState : FSMState
     }
     public override void OnFixedUpdate()
     {
-        Vector3 p = parent.transform.position;
-        enemyTrans.position = Vector3.Lerp(p, new Vector3(p.x - parent.speedMove, p.y, p.z), Time.fixedDeltaTime);
+        Vector3 posEnemy = parent.transform.position;
+        enemyTrans.position = Vector3.Lerp(posEnemy, new Vector3(posEnemy.x - parent.speedMove, posEnemy.y, posEnemy.z), Time.fixedDeltaTime);
         if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow/100f)
         {
             parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow/100f;

@@ -22,8 +22,8 @@ public class FSM_YZMoveState : FSMState
     }
     public override void OnFixedUpdate()
     {
-        var tempPos = enemyTrans.position;
-        enemyTrans.position = Vector3.Lerp(tempPos, new Vector3(tempPos.x - parent.speedMove, tempPos.y, tempPos.z), Time.fixedDeltaTime);
+        var posEnemy = enemyTrans.position;
+        enemyTrans.position = Vector3.Lerp(posEnemy, new Vector3(posEnemy.x - parent.speedMove, posEnemy.y, posEnemy.z), Time.fixedDeltaTime);
         if (parent.dataBiding.anim.timeScale != tempTimeScale - (parent.slow / 100f))
         {
             parent.dataBiding.anim.timeScale = tempTimeScale - (parent.slow / 100f);

@@ -53,16 +53,16 @@ public class ParachutistControl : EnemyControl
     private IEnumerator ParaDown()
         {
         float timeDelta = 0.02f;
-        float pos = enemyTrans.position.y - distanceDown;
-        float range = UnityEngine.Random.Range(0.1f, 0.3f);
+        float landingY = enemyTrans.position.y - distanceDown;
+        float drift = UnityEngine.Random.Range(0.1f, 0.3f);
 
         while (!isChange)
         {
             yield return new WaitForSeconds(timeDelta);
             yield return new WaitForSeconds(timeFreeze);
-            Vector3 p= enemyTrans.position;
-            enemyTrans.position = Vector3.Lerp(p, new Vector3(p.x + range, p.y - speedMove, p.z), timeDelta);
-            if (enemyTrans.position.y <= pos)
+            Vector3 posEnemy= enemyTrans.position;
+            enemyTrans.position = Vector3.Lerp(posEnemy, new Vector3(posEnemy.x + drift, posEnemy.y - speedMove, posEnemy.z), timeDelta);
+            if (enemyTrans.position.y <= landingY)
             {
                 GoToState(changeState);
                 isChange = true;
