@@ -23,10 +23,9 @@ public class FSM_MEAttackState : FSMState {
 		.OnComplete(() =>
 		{
 			parent.dataBiding.anim.timeScale = 0.5f;
-			Transform tempTransStart = parent.transStartLine1;
 			Vector3 startPosition = enemyTrans.TransformPoint(new Vector3(parent.gunBone1.WorldX, parent.gunBone1.WorldY, 0f));
 			parent.transEndLine1.position = startPosition;
-			tempTransStart.position = startPosition;
+			parent.transStartLine1.position = startPosition;
 			parent.lineRender1.SetPosition(0, parent.transStartLine1.position);
 			parent.lineRender1.SetPosition(1, parent.transEndLine1.position);
 			float distance = Vector3.Distance (posTarget, parent.transStartLine1.position);
@@ -53,10 +52,9 @@ public class FSM_MEAttackState : FSMState {
 						parent.tween = DOTween.To(()=> timeCount, x=> timeCount = x, 1f , 0.15f).OnComplete (() =>
 							{
 											parent.dataBiding.anim.timeScale = 0.5f;
-											Transform tempTransStart2 = parent.transStartLine2;
 											Vector3 startPosition2 = enemyTrans.TransformPoint(new Vector3(parent.gunBone2.WorldX, parent.gunBone2.WorldY, 0f));
 											parent.transEndLine2.position = startPosition2;
-											tempTransStart2.position = startPosition2;
+											parent.transStartLine2.position = startPosition2;
 											parent.lineRender2.SetPosition(0, parent.transStartLine2.position);
 											parent.lineRender2.SetPosition(1, parent.transEndLine2.position);
 											distance = Vector3.Distance (posTarget, parent.transStartLine2.position);

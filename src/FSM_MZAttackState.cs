@@ -23,10 +23,9 @@ public class FSM_MZAttackState : FSMState {
 		.OnComplete(() =>
 	    {
 			parent.dataBiding.anim.timeScale = 0.5f;
-			Transform tempTransStart = parent.transStartLine;
 			Vector3 startPosition = enemyTrans.TransformPoint(new Vector3(parent.gunBone.WorldX, parent.gunBone.WorldY, 0f));
 			parent.transEndLine.position = startPosition;
-			tempTransStart.position = startPosition;
+			parent.transStartLine.position = startPosition;
 			parent.lineRender.SetPosition(0, parent.transStartLine.position);
 			parent.lineRender.SetPosition(1, parent.transEndLine.position);
 			float distance = Vector3.Distance (posTarget, parent.transStartLine.position);

@@ -32,11 +32,10 @@ public class FSM_SDAttackState : FSMState
         {
             parent.dataBiding.anim.timeScale = 0.5f;
             
-            Transform s = parent.transStartLine;
-            Vector3 newPos = enemyTrans.TransformPoint(new Vector3(parent.gunBone.WorldX, parent.gunBone.WorldY, 0));
-            parent.transEndLine.position = newPos;
+            Vector3 startPosition = enemyTrans.TransformPoint(new Vector3(parent.gunBone.WorldX, parent.gunBone.WorldY, 0));
+            parent.transEndLine.position = startPosition;
 
-            s.position = newPos;
+            parent.transStartLine.position = startPosition;
             parent.lineRender.SetPosition(0, parent.transStartLine.position);
             parent.lineRender.SetPosition(1, parent.transEndLine.position);
 
