@@ -7,8 +7,8 @@ public class FSM_MEMoveState : FSMState
     public MovingEyeControl parent;
 
     private Transform enemyTrans;
-    private Vector3 tempPos;
-    private Vector3 tempPosChange;
+    private Vector3 wavePos;
+    private Vector3 waveCenter;
     private float timeAttack = 0;
     private float timeSin = 0;
     private float delayTime;
@@ -29,7 +29,7 @@ public class FSM_MEMoveState : FSMState
         }
         enemyTrans = parent.transform;
         horSpeed = verSpeed = parent.speedMove;
-        tempPosChange = tempPos = enemyTrans.position;
+        waveCenter = wavePos = enemyTrans.position;
         camplitude = 0.4f;
         changeMove = UnityEngine.Random.Range(0, 2);
         delayTime = UnityEngine.Random.Range(0.5f, 1.5f);
@@ -49,12 +49,12 @@ public class FSM_MEMoveState : FSMState
 
         if (!isRanger)
         {
-            Vector3 p = enemyTrans.position;
-            enemyTrans.position = Vector3.Lerp(p, new Vector3(p.x - parent.speedMove * 2, p.y, p.z), Time.deltaTime);
-            tempPosChange = tempPos = enemyTrans.position;
+            Vector3 posEnemy = enemyTrans.position;
+            enemyTrans.position = Vector3.Lerp(posEnemy, new Vector3(posEnemy.x - parent.speedMove * 2, posEnemy.y, posEnemy.z), Time.deltaTime);
+            waveCenter = wavePos = enemyTrans.position;
         }
-        Vector3 pos1 = parent.targetBullet.position;
-        if (pos1.x >= SingletonMono<ScenceConfig>.instance.posEnterZone.position.x)
+        Vector3 targetBulletPos = parent.targetBullet.position;
+        if (targetBulletPos.x >= SingletonMono<ScenceConfig>.instance.posEnterZone.position.x)
         {
             isRanger = false;
         }
@@ -68,25 +68,25 @@ public class FSM_MEMoveState : FSMState
             switch (changeMove)
             {
                 case 0:
-                    tempPos.x += horSpeed * 2.4f * Time.deltaTime;
-                    tempPos.y = tempPosChange.y + Mathf.Sin(timeSin * Mathf.Abs(verSpeed) * 8) * camplitude;
+                    wavePos.x += horSpeed * 2.4f * Time.deltaTime;
+                    wavePos.y = waveCenter.y + Mathf.Sin(timeSin * Mathf.Abs(verSpeed) * 8) * camplitude;
                     break;
                 case 1:
-                    tempPos.x = tempPosChange.x + Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
-                    tempPos.y += verSpeed * 2.4f * Time.deltaTime;
+                    wavePos.x = waveCenter.x + Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
+                    wavePos.y += verSpeed * 2.4f * Time.deltaTime;
                     break;
             }
 
-            if (tempPos.x < -3 || tempPos.x > 6)
+            if (wavePos.x < -3 || wavePos.x > 6)
             {
                 horSpeed = -horSpeed;
             }
-            if (tempPos.y < -2 || tempPos.y > 2)
+            if (wavePos.y < -2 || wavePos.y > 2)
             {
                 verSpeed = -verSpeed;
             }
-            tempPos = new Vector3(Mathf.Clamp(tempPos.x, -3, 6), Mathf.Clamp(tempPos.y, -2, 2), 0);
-            enemyTrans.position = tempPos;
+            wavePos = new Vector3(Mathf.Clamp(wavePos.x, -3, 6), Mathf.Clamp(wavePos.y, -2, 2), 0);
+            enemyTrans.position = wavePos;
 
             if (timeSin >= delayTime)
             {

@@ -6,8 +6,8 @@ public class FSM_ZMoveState : FSMState
 {
     public ZizikaControl parent;
     Transform enemyTrans = null;
-    Vector3 tempPos;
-    Vector3 tempPosChange;
+    Vector3 wavePos;
+    Vector3 waveCenter;
     float timeAttack;
     float timeSin;
     float delayTime;
@@ -27,7 +27,7 @@ public class FSM_ZMoveState : FSMState
 
         enemyTrans = parent.transform;
         horSpeed = verSpeed = parent.speedMove;
-        tempPosChange = tempPos = enemyTrans.position;
+        waveCenter = wavePos = enemyTrans.position;
         camplitude = 0.4f;
         changeMove = UnityEngine.Random.Range(0, 2);
 
@@ -53,7 +53,7 @@ public class FSM_ZMoveState : FSMState
             Vector3 posOrigin = enemyTrans.position;
             enemyTrans.position = Vector3.Lerp(posOrigin, new Vector3(posOrigin.x - parent.speedMove * 2, posOrigin.y, posOrigin.z),
                 Time.deltaTime);
-            tempPos = tempPosChange = enemyTrans.position;
+            wavePos = waveCenter = enemyTrans.position;
         }
 
         Vector3 currentPos = enemyTrans.position;
@@ -69,28 +69,28 @@ public class FSM_ZMoveState : FSMState
             switch (changeMove)
             {
                 case 0:
-                    tempPos.x += horSpeed * 2.4f * Time.deltaTime;
-                    tempPos.y = tempPosChange.y + Mathf.Sin(timeSin * Mathf.Abs(verSpeed) * 8) * camplitude;
+                    wavePos.x += horSpeed * 2.4f * Time.deltaTime;
+                    wavePos.y = waveCenter.y + Mathf.Sin(timeSin * Mathf.Abs(verSpeed) * 8) * camplitude;
                     break;
                 case 1:
-                    tempPos.x = tempPosChange.x + Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
-                    tempPos.y += verSpeed * 2.4f * Time.deltaTime;
+                    wavePos.x = waveCenter.x + Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
+                    wavePos.y += verSpeed * 2.4f * Time.deltaTime;
                     break;
             }
 
-            if (tempPos.x < -3 || tempPos.x > 6)
+            if (wavePos.x < -3 || wavePos.x > 6)
             {
                 horSpeed = -horSpeed;
             }
 
-            if (tempPos.y < -2 || tempPos.y > 2)
+            if (wavePos.y < -2 || wavePos.y > 2)
             {
                 verSpeed = -verSpeed;
             }
 
-            tempPos = new Vector3(Mathf.Clamp(tempPos.x, -3, 6), Mathf.Clamp(tempPos.y, -2, 2), 0);
+            wavePos = new Vector3(Mathf.Clamp(wavePos.x, -3, 6), Mathf.Clamp(wavePos.y, -2, 2), 0);
 
-            enemyTrans.position = tempPos;
+            enemyTrans.position = wavePos;
             if (timeSin >= delayTime)
             {
                 parent.GoToState(parent.moveState);
