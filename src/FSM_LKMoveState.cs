@@ -25,10 +25,10 @@ public class FSM_LKMoveState : FSMState
             parent.tween.Play();
         if (!isJump)
         {
-            float rota = enemyTrans.position.y - parent.playerTrans.position.y;
+            float heightAbovePlayer = enemyTrans.position.y - parent.playerTrans.position.y;
             float toRota = 80 + enemyTrans.localEulerAngles.z;
             parent.sequence = enemyTrans.DOJump(parent.playerTrans.position, 3, 1, 9).SetEase(Ease.Linear);
-            parent.tween = enemyTrans.DOLocalRotate(new Vector3(0, 0, toRota), 30 - rota);
+            parent.tween = enemyTrans.DOLocalRotate(new Vector3(0, 0, toRota), 30 - heightAbovePlayer);
             isJump = true;
         }
 

@@ -30,10 +30,10 @@ public class FSM_RZMoveState : FSMState
         }
         if(!isJump)
         {
-            float temp = enemyTrans.position.y - parent.playerTrans.position.y;
-            float x = 80 + enemyTrans.localEulerAngles.z;
+            float heightAbovePlayer = enemyTrans.position.y - parent.playerTrans.position.y;
+            float toRota = 80 + enemyTrans.localEulerAngles.z;
             parent.sequence = enemyTrans.DOJump(parent.playerTrans.position, 3, 1, 9.0f).SetEase(Ease.Linear);
-            parent.tween = enemyTrans.DOLocalRotate(new Vector3(0, 0, x), 30 - temp);
+            parent.tween = enemyTrans.DOLocalRotate(new Vector3(0, 0, toRota), 30 - heightAbovePlayer);
             isJump = true;
         }
         base.OnEnter();

@@ -35,8 +35,8 @@ public class LittleKidControl : EnemyControl
     }
     public override Vector3 SetRandom(int y_, ConfigLayerRecord configLayer_)
     {
-        Vector3 returnVal = new Vector3(5, y_ * configLayer_.distanceLine * 1.2f + 3.6f, 0);
-        return returnVal;
+        Vector3 posRandom = new Vector3(5, y_ * configLayer_.distanceLine * 1.2f + 3.6f, 0);
+        return posRandom;
     }
     public override void SettupTransSorting(ConfigEnemyRecord config_, Vector3 transEnemy, int order)
     {

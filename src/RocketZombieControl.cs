@@ -30,8 +30,8 @@ public class RocketZombieControl : EnemyControl, IZombie
     }
     public override Vector3 SetRandom(int y_, ConfigLayerRecord configLayer_)
     {
-        Vector3 a = new Vector3(5, (y_ * configLayer_.distanceLine) * 1.2f + 3.6f, 0);
-        return a;
+        Vector3 posRandom = new Vector3(5, (y_ * configLayer_.distanceLine) * 1.2f + 3.6f, 0);
+        return posRandom;
     }
     public override void SettupTransSorting(ConfigEnemyRecord config_, Vector3 transEnemy, int order)
     {
