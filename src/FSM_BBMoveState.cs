@@ -35,8 +35,8 @@ public class FSM_BBMoveState : FSMState
 
     public override void OnFixedUpdate()
     {
-        Vector3 enemyPos = parent.transform.position;
-        enemyTrans.position = Vector3.Lerp(enemyPos, new Vector3(enemyPos.x - parent.speedMove, enemyPos.y, enemyPos.z), UnityEngine.Time.fixedDeltaTime);
+        Vector3 posEnemy = parent.transform.position;
+        enemyTrans.position = Vector3.Lerp(posEnemy, new Vector3(posEnemy.x - parent.speedMove, posEnemy.y, posEnemy.z), UnityEngine.Time.fixedDeltaTime);
         if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow / 100) parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow / 100;
         parent.CheckEnterGameZone();
         if (enemyTrans.position.x >= 6.5f)

@@ -27,8 +27,8 @@ public class FSM_BCMoveState : FSMState
 
     public override void OnFixedUpdate()
     {
-        Vector3 enemyPos = enemyTrans.position;
-        enemyTrans.position = Vector3.Lerp(enemyPos, new Vector3(enemyPos.x - parent.speedMove, enemyPos.y, enemyPos.z), Time.fixedDeltaTime);
+        Vector3 posEnemy = enemyTrans.position;
+        enemyTrans.position = Vector3.Lerp(posEnemy, new Vector3(posEnemy.x - parent.speedMove, posEnemy.y, posEnemy.z), Time.fixedDeltaTime);
         if (parent.dataBiding.anim.timeScale != tempTimeScale - parent.slow / 100) parent.dataBiding.anim.timeScale = tempTimeScale - parent.slow / 100;
         if (parent.playerTrans.position.x + parent.rangerAttack >= parent.targetBullet.position.x)
         {

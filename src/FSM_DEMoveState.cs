@@ -6,8 +6,8 @@ using DG.Tweening;
 public class FSM_DEMoveState : FSMState {
 	public DroneEControl parent;
 	private Transform enemyTrans;
-	private Vector3 flightPos;
-	private Vector3 swingCenter;
+	private Vector3 wavePos;
+	private Vector3 waveCenter;
 	private float timeAttack;
 	private float timeSin;
 	private float delayTime;
@@ -27,7 +27,7 @@ public class FSM_DEMoveState : FSMState {
 		}
 		enemyTrans = parent.transform;
 		horSpeed = verSpeed = parent.speedMove;
-		swingCenter = flightPos=	enemyTrans.position;
+		waveCenter = wavePos=	enemyTrans.position;
 		camplitude = .4f;
 		changeMove = UnityEngine.Random.Range(0,2);
 		delayTime =  UnityEngine.Random.Range(.5f,1.5f);
@@ -42,9 +42,9 @@ public class FSM_DEMoveState : FSMState {
 	public override void OnUpdate ()
 	{
 		if (!isRanger) {
-			Vector3 enemyPos = enemyTrans.position;
-			enemyTrans.position = Vector3.Lerp (enemyPos,new Vector3 (enemyPos.x - parent.speedMove*2, enemyPos.y, enemyPos.z), Time.deltaTime);
-			swingCenter = flightPos = enemyTrans.position;
+			Vector3 posEnemy = enemyTrans.position;
+			enemyTrans.position = Vector3.Lerp (posEnemy,new Vector3 (posEnemy.x - parent.speedMove*2, posEnemy.y, posEnemy.z), Time.deltaTime);
+			waveCenter = wavePos = enemyTrans.position;
 		}
 		if (enemyTrans.position.x >= SingletonMono<ScenceConfig>.instance.posEnterZone.position.x) {
 			isRanger = false;
@@ -54,23 +54,23 @@ public class FSM_DEMoveState : FSMState {
 				timeSin += Time.deltaTime;
 				switch (changeMove) {
 				case 0:
-					flightPos.x += horSpeed * 2.4f * Time.deltaTime;
-					flightPos.y = swingCenter.y + Mathf.Sin (timeSin * Mathf.Abs (verSpeed) * 8) *camplitude;
+					wavePos.x += horSpeed * 2.4f * Time.deltaTime;
+					wavePos.y = waveCenter.y + Mathf.Sin (timeSin * Mathf.Abs (verSpeed) * 8) *camplitude;
 					break;
 				case 1:
-					flightPos.x =swingCenter.x+ Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
-					flightPos.y += verSpeed * 2.4f * Time.deltaTime;
+					wavePos.x =waveCenter.x+ Mathf.Sin(timeSin * Mathf.Abs(horSpeed) * 8) * camplitude;
+					wavePos.y += verSpeed * 2.4f * Time.deltaTime;
 					break;
 				}
-				if (flightPos.x < -3 || flightPos.x > 6) {
+				if (wavePos.x < -3 || wavePos.x > 6) {
 					horSpeed = -horSpeed;
 				}
 					
-				if (flightPos.y < -2 || flightPos.y > 2) {
+				if (wavePos.y < -2 || wavePos.y > 2) {
 					verSpeed = -verSpeed;
 				}
-				flightPos = new Vector3 (Mathf.Clamp (flightPos.x, -3, 6), Mathf.Clamp (flightPos.y, -2, 2), 0);
-				enemyTrans.position = flightPos;
+				wavePos = new Vector3 (Mathf.Clamp (wavePos.x, -3, 6), Mathf.Clamp (wavePos.y, -2, 2), 0);
+				enemyTrans.position = wavePos;
 				if (timeSin >= delayTime) {
 					parent.GoToState (parent.moveState);
 					timeSin = 0;

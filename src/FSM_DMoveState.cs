@@ -23,9 +23,9 @@ public class FSM_DMoveState : FSMState {
 	public override void OnFixedUpdate ()
 	{
 		// Process data when enemy still alive
-		Vector3 enemyPos = enemyTrans.position;
+		Vector3 posEnemy = enemyTrans.position;
 		// Move Enemy
-		enemyTrans.position = Vector3.Lerp (enemyPos, new Vector3 (enemyPos.x - parent.speedMove, enemyPos.y, enemyPos.z), Time.fixedDeltaTime);
+		enemyTrans.position = Vector3.Lerp (posEnemy, new Vector3 (posEnemy.x - parent.speedMove, posEnemy.y, posEnemy.z), Time.fixedDeltaTime);
 		if (parent.dataBiding.anim.timeScale != (tempTimeScale - parent.slow/100f)/3) {
 			parent.dataBiding.anim.timeScale = (tempTimeScale - parent.slow/100f)/3;
 		}

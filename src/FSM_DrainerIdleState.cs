@@ -32,8 +32,8 @@ public class FSM_DrainerIdleState : FSMState {
 
 	public override void OnFixedUpdate ()
 	{
-		Vector3 enemyPos = enemyTrans.position;
-		enemyTrans.position = Vector3.Lerp (enemyPos, new Vector3 (enemyPos.x, enemyPos.y + parent.speedMove, enemyPos.z), Time.fixedDeltaTime);
+		Vector3 posEnemy = enemyTrans.position;
+		enemyTrans.position = Vector3.Lerp (posEnemy, new Vector3 (posEnemy.x, posEnemy.y + parent.speedMove, posEnemy.z), Time.fixedDeltaTime);
 		if (enemyTrans.position.y > parent.posY + 1) {
 			parent.GoToState (parent.attackState);
 		} else if (enemyTrans.position.y < parent.posY) {
