@@ -38,9 +38,9 @@ public class DrumControl : EnemyControl
         while (true)
         {
             int yRandom = UnityEngine.Random.Range(0, maxIndex_ - 1);
-            if (yRandom != SingletonMono<DataMissionManager>.instance.tempYPos)
+            if (yRandom != SingletonMono<DataMissionManager>.instance.lastYPos)
             {
-                SingletonMono<DataMissionManager>.instance.tempYPos = yRandom;
+                SingletonMono<DataMissionManager>.instance.lastYPos = yRandom;
                 return yRandom;
             }
         }

@@ -18,13 +18,13 @@ public class WeaponBehaviourAK47 : WeaponBehaviour
 		}
 		if (!PoolManager.Pools["PoolBulletAK47"].prefabPools.ContainsKey(gunImpactPrefab.name))
 		{
-			PrefabPool prefabPool2 = new PrefabPool(gunImpactPrefab);
-			prefabPool2.preloadAmount = clipSize;
-			prefabPool2.limitAmount = clipSize * 2;
-			prefabPool2.limitInstances = true;
-			prefabPool2.limitFIFO = true;
-			prefabPool2.cullDespawned = false;
-			PoolManager.Pools["PoolBulletAK47"].CreatePrefabPool(prefabPool2);
+			PrefabPool impactPool = new PrefabPool(gunImpactPrefab);
+			impactPool.preloadAmount = clipSize;
+			impactPool.limitAmount = clipSize * 2;
+			impactPool.limitInstances = true;
+			impactPool.limitFIFO = true;
+			impactPool.cullDespawned = false;
+			PoolManager.Pools["PoolBulletAK47"].CreatePrefabPool(impactPool);
 		}
 		poolBullet = PoolManager.Pools["PoolBulletAK47"];
 		SetGoAlgorithm(new IAlgorithmAK47(this));
